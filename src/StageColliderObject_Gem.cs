@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class StageColliderObject_Gem : StageColliderObject 
+{
+	public Transform mainJoint;
+	
+	public Transform effectContainer;
+
+	/// <summary>
+	/// Collider is disabled first so the gem is collected once; the object lives 2 s so the effect
+	/// can play.
+	/// </summary>
+	public void Collided()
+	{
+		GetComponent<Collider>().enabled = false;
+
+		mainJoint.gameObject.SetActive(false);
+		GameEffects.LoadEffect(GameEffects.instance.player_JewelleryGet, effectContainer, false);
+
+		DestroyObject(gameObject, 2f);
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StageObstruct : iMono 
+{
+	public StageObstructId obstructId;
+
+	public void Build(StageObstructId obstructId)
+	{
+		
+	}
+}
