@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Data;
-using Data.Constants;
 using MiniJSON;
-using Assets.Scripts.JSON_Parser;
 
 // This partial class defines all the json request and responses on all api request
 // It is prefered that every json uses declared class as wrapper, instead of direct use of

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityExtensions;
 
 /// <summary>
 /// Static helpers that create a character prefab and dress it.

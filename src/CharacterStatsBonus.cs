@@ -91,6 +91,6 @@ public class CharacterStatsBonus
 		}
 		// The placeholders @var1 and @var2 in the translated text are replaced by the signed
 		// values.
-		return string.IsNullOrEmpty (nameTK) ? string.Empty : RS.Translate.T(nameTK, new object[] {"@var1", this.value1String, "@var2", this.value2String});
+		return string.IsNullOrEmpty (nameTK) ? string.Empty : Translate.T(nameTK, new object[] {"@var1", this.value1String, "@var2", this.value2String});
 	}
 }

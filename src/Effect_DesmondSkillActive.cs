@@ -1,5 +1,4 @@
 using UnityEngine;
-using Services;
 
 public class Effect_DesmondSkillActive : iMono
 {

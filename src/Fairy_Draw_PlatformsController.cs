@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Gem;
-using Gem.Unity3D;
 
 public class Fairy_Draw_PlatformsController : UIComponent
 {

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
-using ApiJson.GameApi;
-using ApiJson.DatabaseApi;
+using static ApiJson.GameApi;
+using static ApiJson.DatabaseApi;
 using System;
 
 public class Game : iMono {

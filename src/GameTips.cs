@@ -1,5 +1,4 @@
 using UnityEngine;
-using RS;
 
 [System.Serializable]
 public class GameTips

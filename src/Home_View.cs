@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using APIProtocol;
-using BattleValidation;
 using System;
 
 public class Home_View : DragView

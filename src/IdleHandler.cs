@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using Data;
-using ApiJson.GameApi;
+using static ApiJson.GameApi;
 using MiniJSON;
 using ExitGames.Client.Photon;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
 using Data;
-using UI;
 
 /// <summary>
 /// Modal overlay that lets the player pick online friends to invite to a team match. It starts busy

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Data;
-using UI;
 using UnityEngine;
 
 /// <summary>

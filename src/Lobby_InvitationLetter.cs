@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Data;
-using UI;
 using UnityEngine;
 
 /// <summary>

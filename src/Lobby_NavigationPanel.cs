@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 public class Lobby_NavigationPanel : UIComponent {
  
 	public Transform mainJoint_T;

@@ -1,5 +1,4 @@
 using Data;
-using UI;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Data;
-using UI;
 
 /// <summary>
 /// This is the right side panel that holds the character and fairy choices. It mirrors the left

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 
-using Services;
  
 /// <summary>
 /// Cosmetic catalogue asset. The per-kind arrays (upper, lower, accessories, effects) are the

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Data;
-using GameDataEditor;
 
 /// <summary>
 /// Invitation code step. It is skipped and registration is sent straight away when the config gives

@@ -1,19 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using ExitGames.Client.Photon;
-using FormulaBase;
-using FormulaBase.BattleLogicData;
-using BattleLogic;
-using RaceLogic;
-using BattleLogic.BattleActionCommand;
 using BattleLogic.BattleActionCommand.BC_CASE;
-using Photon;
-using StateMachine;
-using BattleState;
-using AppAdvisory.FSM;
-using AppAdvisory.FSM.StateEvent;
-using BattleLogicData;
-using DataTable;
 
 /// <summary>
 /// Right-hand panel with four appearance previews. The first is freely selectable; picking the

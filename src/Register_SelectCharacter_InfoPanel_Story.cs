@@ -1,9 +1,4 @@
 using UnityEngine;
-using Entity;
-using Entity.Behavior;
-using ModelView;
-using Photon;
-using FormulaBase;
 
 /// <summary>
 /// Right-hand panel with the story text on a tinted background.

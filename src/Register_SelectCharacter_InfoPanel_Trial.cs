@@ -1,9 +1,5 @@
 using UnityEngine;
 using System;
-using Entity;
-using ModelView;
-using Photon;
-using FormulaBase;
 using ExitGames.Client.Photon;
 
 /// <summary>

@@ -1,8 +1,4 @@
 using UnityEngine;
-using Entity;
-using ModelView;
-using Photon;
-using FormulaBase;
 using ExitGames.Client.Photon;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Data;
-using DG.Tweening;
 
 /// <summary>
 /// One friend request row, with name, uid, level, avatar, and accept and reject buttons.

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ApiJson.GameApi;
+using static ApiJson.GameApi;
 using Data;
 using HTTP;
 using MiniJSON;

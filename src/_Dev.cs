@@ -1,5 +1,4 @@
 using UnityEngine;
-using RS;
 
 public class _Dev : MonoBehaviour {
 

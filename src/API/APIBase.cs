@@ -1,6 +1,6 @@
 using UnityEngine;
 using HTTP;
-using Common;
+using static Common;
 using Data;
 
 namespace API

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Common;
+using static Common;
 
 namespace HTTP
 {

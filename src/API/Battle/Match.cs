@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using ApiJson;
-using ApiJson.GameApi;
+using static ApiJson;
+using static ApiJson.GameApi;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace API.Battle

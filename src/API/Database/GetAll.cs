@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using ApiJson;
-using ApiJson.GameApi;
-using ApiJson.DatabaseApi;
+using static ApiJson;
+using static ApiJson.GameApi;
+using static ApiJson.DatabaseApi;
 using System.Linq;
 
 namespace API.Database

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using ApiJson;
-using ApiJson.DatabaseApi;
+using static ApiJson;
+using static ApiJson.DatabaseApi;
 
 namespace API.Database
 {

@@ -1,4 +1,4 @@
-using ApiJson;
+using static ApiJson;
 
 namespace API.Facebook
 {

@@ -1,5 +1,5 @@
-using ApiJson;
-using ApiJson.GameApi;
+using static ApiJson;
+using static ApiJson.GameApi;
 
 namespace API.FreeGem
 {

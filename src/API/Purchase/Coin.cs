@@ -1,4 +1,4 @@
-using ApiJson.GameApi;
+using static ApiJson.GameApi;
 using Data;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 using System;
-using ApiJson.Response;
+using static ApiJson.Response;
 using Data;
 
 namespace API.User

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ApiJson.GameApi;
+using static ApiJson.GameApi;
 using Data;
 using MiniJSON;
-using API.Script.ApiJson;
-using Data.League;
 
 
 namespace API.User

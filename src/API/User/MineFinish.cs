@@ -3,9 +3,9 @@ using System;
 using System.Collections.Generic;
 using API;
 using HTTP;
-using Common;
+using static Common;
 using Data;
-using ApiJson;
+using static ApiJson;
 
 namespace API.User
 {

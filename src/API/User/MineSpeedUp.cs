@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using API;
 using HTTP;
-using Common;
+using static Common;
 using Data;
 
 namespace API.User

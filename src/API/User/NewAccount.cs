@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using ApiJson.GameApi;
+using static ApiJson.GameApi;
 
 namespace API.User 
 {

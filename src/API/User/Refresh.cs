@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System;
-using ApiJson.Response;
+using static ApiJson.Response;
 
 namespace API.User
 {
