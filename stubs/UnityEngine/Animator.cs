@@ -1,0 +1,57 @@
+// Stand-in for the engine (UnityEngine): animators, curves and gradients. Nothing is animated; the state asked for
+// and the parameters set are kept.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum AnimatorCullingMode
+	{
+		AlwaysAnimate = 0
+	}
+
+	public class RuntimeAnimatorController : Object
+	{
+	}
+
+	public class AnimatorOverrideController : RuntimeAnimatorController
+	{
+	}
+
+	public class Animator : Behaviour
+	{
+		internal readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
+		internal int stateHash;
+
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		public float speed { get; set; } = 1f;
+		public AnimatorCullingMode cullingMode { get; set; }
+		public bool applyRootMotion { get; set; }
+
+		// A stable 32-bit hash of the name (FNV-1a).
+		public static int StringToHash(string name)
+		{
+			uint h = 2166136261;
+			foreach (char c in name ?? "")
+				h = (h ^ c) * 16777619;
+			return (int)h;
+		}
+
+		public void Play(string stateName) { Play(StringToHash(stateName)); }
+		public void Play(int stateNameHash) { stateHash = stateNameHash; }
+		public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
+		public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
+		public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
+	}
+
+	// A curve with no keys, as a new one is in the engine: it evaluates to 0.
+	public class AnimationCurve
+	{
+		public float Evaluate(float time) { return 0f; }
+	}
+
+	// The engine's default gradient: white all along.
+	public class Gradient
+	{
+		public Color Evaluate(float time) { return Color.white; }
+	}
+}

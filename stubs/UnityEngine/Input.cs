@@ -1,0 +1,34 @@
+// Stand-in for the engine (UnityEngine): input devices. There are none: no key is pressed, the device is at rest,
+// and an on-screen keyboard stays open with the text it was given until a caller sets it.
+namespace UnityEngine
+{
+	public enum KeyCode
+	{
+		Escape = 27
+	}
+
+	public enum TouchScreenKeyboardType
+	{
+		Default
+	}
+
+	public class Input
+	{
+		public static Vector3 acceleration { get { return Vector3.zero; } }
+
+		public static bool GetKeyDown(KeyCode key) { return false; }
+	}
+
+	public class TouchScreenKeyboard
+	{
+		public string text { get; set; }
+		public bool active { get; set; }
+		public bool done { get; internal set; }
+		public bool wasCanceled { get; internal set; }
+
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline)
+		{
+			return new TouchScreenKeyboard { text = text, active = true };
+		}
+	}
+}
