@@ -1,0 +1,66 @@
+// Stand-in for the engine (UnityEngine): Component, Behaviour, MonoBehaviour and ScriptableObject.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+		public Transform transform { get { return gameObject.transform; } }
+		public override string name
+		{
+			get { return gameObject != null ? gameObject.name : base.name; }
+			set { if (gameObject != null) gameObject.name = value; else base.name = value; }
+		}
+		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+
+		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
+		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			gameObject.SendMessage(methodName, value, options);
+		}
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, null, options); }
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			gameObject.BroadcastMessage(methodName, parameter, options);
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool isEnabled = true;
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set
+			{
+				if (value == isEnabled) return;
+				isEnabled = value;
+				Life.EnabledChanged(this);
+			}
+		}
+		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken, started;
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine); }
+		public void StopAllCoroutines() { Coroutine.StopAll(this); }
+
+		public void Invoke(string methodName, float time) { Invoker.Add(this, methodName, time, -1f); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Invoker.Add(this, methodName, time, repeatRate); }
+		public void CancelInvoke() { Invoker.Cancel(this, null); }
+		public void CancelInvoke(string methodName) { Invoker.Cancel(this, methodName); }
+	}
+
+	public class ScriptableObject : Object
+	{
+	}
+}

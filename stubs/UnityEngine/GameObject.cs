@@ -1,0 +1,106 @@
+// Stand-in for the engine (UnityEngine): GameObject, a named holder of components in the scene hierarchy.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool isAsset, isPlaceholder, keepOnLoad;
+		internal bool active = true;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, false) { }
+		internal GameObject(string name, bool asset)
+		{
+			this.name = name;
+			isAsset = asset;
+			Attach(new Transform());
+			if (!asset) Host.sceneObjects.Add(this);
+		}
+
+		public Transform transform { get { return (Transform)components[0]; } }
+		public GameObject gameObject { get { return this; } }
+		public bool activeSelf { get { return active; } }
+		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public int layer { get; set; }
+		public string tag { get; set; } = "Untagged";
+
+		public void SetActive(bool value)
+		{
+			if (value == active) return;
+			bool before = activeInHierarchy;
+			active = value;
+			Life.HierarchyChanged(this, before);
+		}
+
+		internal Component Attach(Component c)
+		{
+			c.gameObject = this;
+			components.Add(c);
+			return c;
+		}
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(Type componentType)
+		{
+			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+				if (r.type != null && GetComponent(r.type) == null) AddComponent(r.type);
+			Component c = Attach((Component)Activator.CreateInstance(componentType, true));
+			if (isPlaceholder) Placeholders.Fill(c);
+			Life.Added(c);
+			return c;
+		}
+
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components)
+				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+			if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+			return null;
+		}
+		internal Component GetComponent(string type)
+		{
+			foreach (Component c in components)
+				if (c.GetType().Name == type && !c.destroyed) return c;
+			return null;
+		}
+
+		public T GetComponentInChildren<T>() { return (T)(object)FindInChildren(typeof(T)); }
+		Component FindInChildren(Type type)
+		{
+			if (!activeInHierarchy) return null;
+			foreach (Component c in components)
+				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+			foreach (Transform child in transform.children)
+			{
+				Component found = child.gameObject.FindInChildren(type);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			if (!Messages.Send(this, methodName, value == null ? null : new[] { value }) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			if (!Broadcast(methodName, parameter == null ? null : new[] { parameter }) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+		}
+		bool Broadcast(string methodName, object[] args)
+		{
+			bool any = Messages.Send(this, methodName, args);
+			foreach (Transform child in transform.children.ToArray())
+				if (child.gameObject.activeInHierarchy) any |= child.gameObject.Broadcast(methodName, args);
+			return any;
+		}
+	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+}

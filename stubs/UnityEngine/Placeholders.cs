@@ -1,0 +1,138 @@
+// Stand-in for the engine (UnityEngine): blank placeholders for the art and prefabs that are not here, and the deep
+// copy that Instantiate makes.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+	static class Placeholders
+	{
+		static readonly List<Type> path = new List<Type>();
+
+		internal static object New(Type type)
+		{
+			return type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+				? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
+		}
+
+		// A blank asset for a missing path: a GameObject carrying the component the path's last segment names
+		// (without "_Prefab"), or a blank object of the asked engine type.
+		internal static Object Blank(string assetPath, Type type)
+		{
+			string last = assetPath.Substring(assetPath.LastIndexOf('/') + 1);
+			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			{
+				var go = new GameObject(last, true) { isPlaceholder = true };
+				Type main = Types.Find(last.EndsWith("_Prefab") ? last.Substring(0, last.Length - 7) : last, typeof(Component));
+				if (main != null && !typeof(Transform).IsAssignableFrom(main)) go.AddComponent(main);
+				return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : go;
+			}
+			if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+			var blank = (Object)New(type);
+			blank.name = last;
+			return blank;
+		}
+
+		// Gives a component added to a placeholder blank children for its null GameObject, Transform and component
+		// fields (never a component type already on this path) and empty arrays and lists.
+		internal static void Fill(Component c)
+		{
+			path.Add(c.GetType());
+			try
+			{
+				foreach (FieldInfo f in Resources.SerializedFields(c.GetType()))
+				{
+					if (f.GetValue(c) != null) continue;
+					Type t = f.FieldType;
+					if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+					else if (t == typeof(GameObject)) f.SetValue(c, Child(c, f.Name));
+					else if (t == typeof(Transform)) f.SetValue(c, Child(c, f.Name).transform);
+					else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !path.Contains(t) && !typeof(Transform).IsAssignableFrom(t))
+						f.SetValue(c, Child(c, f.Name).GetComponent(t));
+				}
+			}
+			finally { path.RemoveAt(path.Count - 1); }
+		}
+
+		static GameObject Child(Component owner, string name)
+		{
+			var go = new GameObject(name, owner.gameObject.isAsset) { isPlaceholder = true };
+			go.transform.Link(owner.transform);
+			return go;
+		}
+	}
+
+	static class Cloner
+	{
+		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		// Copies original's hierarchy into the scene, remaps references inside it to the copies, wakes the copies
+		// and returns the copy of wanted.
+		internal static object Clone(GameObject original, Object wanted)
+		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+			GameObject copy = Copy(original, original.name + "(Clone)", map);
+			foreach (var pair in map)
+				if (pair.Key is Component c && !(c is Transform))
+					foreach (FieldInfo f in Resources.SerializedFields(c.GetType()))
+						f.SetValue(pair.Value, Value(f.GetValue(c), map, 0));
+			Wake(copy);
+			return map[wanted];
+		}
+
+		static GameObject Copy(GameObject original, string name, Dictionary<Object, Object> map)
+		{
+			var go = new GameObject(name, false) { isPlaceholder = original.isPlaceholder, layer = original.layer, tag = original.tag, active = original.active };
+			map[original] = go;
+			Transform from = original.transform, to = go.transform;
+			map[from] = to;
+			to.localPosition = from.localPosition;
+			to.localRotation = from.localRotation;
+			to.localScale = from.localScale;
+			foreach (Component c in original.components)
+			{
+				if (c is Transform || c.destroyed) continue;
+				Component nc = go.Attach((Component)Placeholders.New(c.GetType()));
+				if (c is Behaviour b) ((Behaviour)nc).isEnabled = b.isEnabled;
+				map[c] = nc;
+			}
+			foreach (Transform child in from.children)
+				Copy(child.gameObject, child.name, map).transform.Link(to);
+			return go;
+		}
+
+		static void Wake(GameObject go)
+		{
+			foreach (Component c in go.components.ToArray()) if (!(c is Transform)) Life.Added(c);
+			foreach (Transform child in go.transform.children.ToArray()) Wake(child.gameObject);
+		}
+
+		static object Value(object v, Dictionary<Object, Object> map, int depth)
+		{
+			if (v == null || v is string || v.GetType().IsValueType || depth > 8) return v;
+			if (v is Object o) return map.TryGetValue(o, out Object copy) ? copy : o;
+			if (v is Array a)
+			{
+				var na = (Array)a.Clone();
+				for (int i = 0; i < na.Length; i++) na.SetValue(Value(a.GetValue(i), map, depth + 1), i);
+				return na;
+			}
+			Type t = v.GetType();
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				var list = (IList)Activator.CreateInstance(t);
+				foreach (object item in (IList)v) list.Add(Value(item, map, depth + 1));
+				return list;
+			}
+			if (!t.IsSerializable || v is Delegate) return v;
+			object nv = memberwiseClone.Invoke(v, null);
+			foreach (FieldInfo f in Resources.SerializedFields(t)) f.SetValue(nv, Value(f.GetValue(v), map, depth + 1));
+			return nv;
+		}
+	}
+}
