@@ -1,0 +1,592 @@
+// Stand-in for the game's API server: answers the client's signed form POSTs at /api/<path> on 127.0.0.1 from accounts kept in
+// memory. Game data comes from the repo's Resources/ files and from data.json; it has no prices, odds or limits of its own.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading;
+using static Common;
+
+public class ApiServer
+{
+	class Account
+	{
+		public string uid, secret, session = "", acc = "", pwd = "", fb = "";
+		public bool isSetup;
+		public JsonObject user;
+		public List<int> outlooks = new List<int>(), friends = new List<int>(), requests = new List<int>();
+		public JsonArray redeems = new JsonArray();
+	}
+
+	static readonly string[] open = { "/data/get/all", "/data/get/outlook", "/data/get/purchase", "/data/get/translation", "/user/newAccount", "/user/login", "/user/acc/validate", "/facebook/login" };
+	static readonly string[] hidden = { "uid", "coins", "diamonds", "fairyEggs", "qualityEggs", "isTutorial", "starterPackAvailable", "fairies", "mineSlots" };
+	readonly List<Account> accounts = new List<Account>();
+	readonly HashSet<string> claimedTokens = new HashSet<string>();
+	readonly JsonObject db, prod, look;
+	readonly HttpListener listener = new HttpListener();
+	List<KeyValuePair<string, string>> form;
+	Account me;
+
+	public static void Main(string[] args)
+	{
+		new ApiServer(args.Length > 0 ? int.Parse(args[0]) : 5080, args.Length > 1 ? args[1] : "Resources");
+		Thread.Sleep(Timeout.Infinite);
+	}
+
+	public ApiServer(int port, string resourcesFolder)
+	{
+		db = Load(Path.Combine(AppContext.BaseDirectory, "data.json"));
+		prod = Load(Path.Combine(resourcesFolder, "RunningStrikeProductionData.json"));
+		look = Load(Path.Combine(resourcesFolder, "OutlookData.json"));
+		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		listener.Start();
+		new Thread(() => { try { while (true) Serve(listener.GetContext()); } catch (HttpListenerException) { } catch (ObjectDisposedException) { } }) { IsBackground = true }.Start();
+		Console.WriteLine("API server stand-in on http://127.0.0.1:" + port);
+	}
+
+	public void Stop() { listener.Close(); }
+
+	static JsonObject Load(string file)
+	{
+		if (File.Exists(file))
+			return (JsonObject)JsonNode.Parse(File.ReadAllText(file), null, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip });
+		Console.WriteLine("missing " + file);
+		return new JsonObject();
+	}
+
+	void Serve(HttpListenerContext c)
+	{
+		string path = c.Request.Url.AbsolutePath, result = "1";
+		JsonNode data;
+		try
+		{
+			form = new StreamReader(c.Request.InputStream).ReadToEnd().Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
+				.Select(p => new KeyValuePair<string, string>(WebUtility.UrlDecode(p[0]), p.Length > 1 ? WebUtility.UrlDecode(p[1]) : "")).ToList();
+			me = accounts.Find(a => a.session != "" && a.uid == P("uid") && a.session == P("session"));
+			if (c.Request.HttpMethod != "POST" || !path.StartsWith("/api/"))
+				data = null;
+			else if (P("s") != Sign())
+			{
+				result = "2";
+				data = "signature s does not match the parameters";
+			}
+			else if (me == null && !open.Contains(path.Substring(4)))
+			{
+				result = "4";
+				data = "no such session";
+			}
+			else
+				data = Handle(path.Substring(4));
+		}
+		catch (Exception e)
+		{
+			Console.WriteLine(e);
+			result = "0";
+			data = e.Message;
+		}
+		Console.WriteLine(c.Request.HttpMethod + " " + path + " -> " + (data == null ? "404" : result + " " + (data as JsonObject)?["errorCode"]));
+		c.Response.StatusCode = data == null ? 404 : 200;
+		c.Response.ContentType = "application/json";
+		var bytes = Encoding.UTF8.GetBytes(new JsonObject { ["result"] = result, ["data"] = data }.ToJsonString());
+		c.Response.OutputStream.Write(bytes);
+		c.Response.Close();
+	}
+
+	string P(string key) { return form.Where(p => p.Key == key).Select(p => p.Value).FirstOrDefault(); }
+
+	/// <summary>
+	/// The client's signature (HTTP.ApiURL.v): MD5 of the first 6 characters of every non-empty value, in the order sent.
+	/// </summary>
+	string Sign()
+	{
+		var text = string.Concat(form.Where(p => p.Key != "s" && p.Value != "").Select(p => p.Value.Substring(0, Math.Min(6, p.Value.Length))));
+		return Convert.ToHexStringLower(MD5.HashData(Encoding.Default.GetBytes(text)));
+	}
+
+	JsonNode Handle(string path)
+	{
+		var u = me?.user;
+		switch (path)
+		{
+			case "/data/get/all":
+			{
+				var all = (JsonObject)db["all"].DeepClone();
+				all["characterList"] = new JsonArray(Arr(prod, "characterSettingPresets").Select(p =>
+				{
+					var d = Arr(look, "defaultOutlooks").FirstOrDefault(o => CharId(o["characterId"], true) == CharId(p["characterId"], true));
+					return (JsonNode)new JsonObject { ["characterId"] = CharId(p["characterId"], true), ["price"] = N(d?["price"]), ["defaultUpperId"] = N(d?["defaultUpperPart"]), ["defaultLowerId"] = N(d?["defaultLowerPart"]), ["isAvailable"] = true };
+				}).ToArray());
+				all["outlook"] = Outlooks();
+				all["purchase"] = Purchase();
+				return all;
+			}
+			case "/data/get/outlook": return Outlooks();
+			case "/data/get/purchase": return Purchase();
+			case "/data/get/translation": return new JsonObject { ["translationList"] = db["translationList"]?.DeepClone() ?? new JsonArray() };
+			case "/user/newAccount": return Credentials(NewAccount());
+			case "/user/login":
+			{
+				me = accounts.Find(a => a.uid == P("uid") && a.secret == P("secret"));
+				if (me == null)
+					return Error(ErrorCode.SECRET_ERROR);
+				me.session = Guid.NewGuid().ToString("N");
+				if (!me.isSetup)
+					return new JsonObject { ["session"] = me.session, ["isSetup"] = false };
+				ApplyPending();
+				var r = UserReply();
+				r["session"] = me.session;
+				r["isSetup"] = true;
+				r["ownedOutlooks"] = Ints(me.outlooks);
+				r["friends"] = SimpleUsers(me.friends);
+				r["friendRequests"] = SimpleUsers(me.requests);
+				r["dailyUpdateCounter"] = 86400 - Now() % 86400;
+				r["leagueSetting"] = League();
+				r["redeemRecordCount"] = me.redeems.Count;
+				return r;
+			}
+			case "/user/acc/validate":
+			{
+				var a = accounts.Find(x => x.acc != "" && x.acc == P("acc"));
+				if (string.IsNullOrEmpty(P("acc")) || string.IsNullOrEmpty(P("pwd")))
+					return Error(ErrorCode.INVALID_REQUEST);
+				return a == null ? Error(ErrorCode.ACCOUNT_CAN_OPEN) : a.pwd != P("pwd") ? Error(ErrorCode.ACCOUNT_INCORRECT) : Credentials(a);
+			}
+			case "/user/acc/setup":
+				if (string.IsNullOrEmpty(P("acc")) || string.IsNullOrEmpty(P("pwd")))
+					return Error(ErrorCode.INVALID_REQUEST);
+				if (me.acc != "")
+					return Error(ErrorCode.ACCOUNT_ALREADY_EXIST);
+				if (accounts.Any(a => a.acc == P("acc")))
+					return Error(ErrorCode.ACCOUNT_NAME_EXIST);
+				me.acc = P("acc");
+				me.pwd = P("pwd");
+				return new JsonObject();
+			case "/user/setup":
+			{
+				int key = N(P("invitationKey"));
+				if (me.isSetup || (P("acc") ?? "") != "" && accounts.Any(a => a != me && a.acc == P("acc")))
+					return Error(ErrorCode.ACCOUNT_ALREADY_EXIST);
+				if (!NameFree(P("name")))
+					return Error(ErrorCode.INVALID_NAME);
+				if (key != 0 && (ByKey(key) == null || ByKey(key) == me))
+					return Error(ErrorCode.INVITATION_CODE_INVALID);
+				if ((P("acc") ?? "") != "")
+				{
+					me.acc = P("acc");
+					me.pwd = P("pwd");
+				}
+				u["name"] = P("name");
+				u["defaultCharacter"] = CharId(P("characterId"));
+				Character(N(u["defaultCharacter"]))["unlocked"] = true;
+				me.isSetup = true;
+				return new JsonObject();
+			}
+			case "/user/refresh": return UserReply();
+			case "/user/rename":
+				if (!NameFree(P("newName")))
+					return Error(ErrorCode.INVALID_NAME);
+				u["name"] = P("newName");
+				return UserReply();
+			case "/user/tutorial/done":
+				u["isTutorial"] = false;
+				return UserReply();
+			case "/user/character/edit":
+			case "/battle/match":
+				ApplyPending();
+				return UserReply();
+			case "/user/character/unlock":
+				Character(CharId(P("characterId")))["unlocked"] = true;
+				return UserReply();
+			case "/user/character/upgrade":
+				Add(Character(CharId(P("characterId"))), "level", 1);
+				return UserReply();
+			case "/user/fairy/draw":
+			{
+				Add(u, P("eggType") == "1" ? "qualityEggs" : "fairyEggs", -1);
+				int fairyId = N(Arr(prod, "fairyPresets").FirstOrDefault()?["fairyId"]);
+				Add(Obj(u, "fairies"), fairyId.ToString(), 1);
+				var r = UserReply();
+				r["drawedFairies"] = new JsonObject { ["fairyId"] = fairyId, ["drawQuantity"] = 1 };
+				return r;
+			}
+			case "/user/fairy/purchase":
+				Add(u, P("eggType") == "1" ? "qualityEggs" : "fairyEggs", P("isPackage") == "True" ? N(db["eggPackage"]) : 1);
+				return UserReply();
+			case "/user/item/upgrade":
+				Add(Item(N(P("itemId"))), "level", 1);
+				return UserReply();
+			case "/user/item/reforge":
+			{
+				var item = Item(N(P("itemId")));
+				int reforge = N(P("reforgeId"));
+				if (!item["reforgeUnlocked"].AsArray().Any(x => N(x) == reforge))
+					item["reforgeUnlocked"].AsArray().Add(reforge);
+				item["reforgeSelected"] = reforge;
+				return UserReply();
+			}
+			case "/user/outlook/unlock":
+			{
+				if (!me.outlooks.Contains(N(P("outlookId"))))
+					me.outlooks.Add(N(P("outlookId")));
+				var r = UserReply();
+				r["ownedOutlooks"] = Ints(me.outlooks);
+				return r;
+			}
+			case "/user/achievement/claim":
+			{
+				var list = Arr(u, "achievements", true);
+				var achievement = list.FirstOrDefault(x => N(x[0]) == N(P("achievementId")))?.AsArray();
+				if (achievement == null)
+					list.Add(achievement = new JsonArray(N(P("achievementId")), Now(), 0, false));
+				achievement[2] = Now();
+				achievement[3] = true;
+				return UserReply();
+			}
+			case "/user/jewel/mount":
+				Jewel()[2] = N(P("outlookId"));
+				return new JsonObject();
+			case "/user/jewel/unmount":
+				if (P("useGem") == "True")
+					Jewel()[2] = 0;
+				else
+					Arr(u, "jewels", true).Remove(Jewel());
+				return new JsonObject();
+			case "/user/jewel/sell":
+				Arr(u, "jewels", true).Remove(Jewel());
+				return new JsonObject();
+			case "/user/mine/unlock":
+				MineSlot(0)["isUnlocked"] = true;
+				return new JsonObject();
+			case "/user/mine/start": return new JsonObject { ["mineSlot"] = MineSlot(N(P("typeId"))).DeepClone() };
+			case "/user/mine/speedUp":
+				MineSlot(N(MineSlot(-1)["mineType"]));
+				return new JsonObject();
+			case "/user/mine/finish":
+			{
+				MineSlot(0);
+				var jewels = Arr(u, "jewels", true);
+				var jewel = new JsonArray(jewels.Select(j => N(j[0])).DefaultIfEmpty(0).Max() + 1, N(Arr(prod, "jewelPresets").FirstOrDefault()?["id"]), 0);
+				jewels.Add(jewel);
+				return new JsonObject { ["jewel"] = jewel.DeepClone() };
+			}
+			case "/friend/list": return new JsonObject { ["friends"] = SimpleUsers(me.friends), ["friendRequests"] = SimpleUsers(me.requests) };
+			case "/friend/search":
+			case "/friend/request/send":
+			{
+				var t = ByKey(N(P("searchKey")));
+				if (t == null || t == me)
+					return Error(t == null ? ErrorCode.FRIEND_SEARCH_USER_NOT_EXIST : ErrorCode.FRIEND_CAN_NOT_SEARCH_SELF);
+				if (path == "/friend/search")
+				{
+					var friend = (JsonObject)t.user.DeepClone();
+					foreach (var key in hidden)
+						friend.Remove(key);
+					return new JsonObject { ["friend"] = friend };
+				}
+				if (!t.friends.Contains(Key(me)) && !t.requests.Contains(Key(me)))
+					t.requests.Add(Key(me));
+				return new JsonObject();
+			}
+			case "/friend/request/accept":
+			case "/facebook/friend/add":
+			{
+				bool facebook = path == "/facebook/friend/add";
+				var t = facebook ? accounts.Find(a => a.isSetup && a.fb != "" && a.fb == P("facebookId")) : ByKey(N(P("searchKey")));
+				int max = N(db["all"]?["config"]?["friendsMax"]);
+				if (facebook && P("facebookId") == me.fb)
+					return Error(ErrorCode.FACEBOOK_ADD_SELF);
+				if (t == null || t == me)
+					return Error(facebook ? ErrorCode.FACEBOOK_TARGET_NOT_SETUP : ErrorCode.FRIEND_SEARCH_USER_NOT_EXIST);
+				if (max > 0 && me.friends.Count >= max)
+					return Error(ErrorCode.OWN_FRIENDS_IS_FULL);
+				if (max > 0 && t.friends.Count >= max)
+					return Error(ErrorCode.TAEGET_FRIENDS_IS_FULL);
+				foreach (var (a, b) in new[] { (me, t), (t, me) })
+				{
+					a.requests.Remove(Key(b));
+					if (!a.friends.Contains(Key(b)))
+						a.friends.Add(Key(b));
+				}
+				return new JsonObject { ["friend"] = SimpleUser(t) };
+			}
+			case "/friend/request/reject":
+				me.requests.Remove(N(P("searchKey")));
+				return new JsonObject();
+			case "/friend/remove":
+				me.friends.Remove(N(P("searchKey")));
+				ByKey(N(P("searchKey")))?.friends.Remove(Key(me));
+				return new JsonObject();
+			case "/facebook/login":
+			{
+				if (string.IsNullOrEmpty(P("userToken")))
+					return Error(ErrorCode.FACEBOOK_FAIL);
+				var a = accounts.Find(x => x.fb == P("userToken")) ?? NewAccount();
+				a.fb = P("userToken");
+				a.user["facebookUid"] = a.fb;
+				return Credentials(a);
+			}
+			case "/facebook/bind":
+				if (string.IsNullOrEmpty(P("userToken")))
+					return Error(ErrorCode.FACEBOOK_FAIL);
+				if (accounts.Any(a => a != me && a.fb == P("userToken")))
+					return Error(ErrorCode.FACEBOOK_ALREADY_BIND);
+				me.fb = P("userToken");
+				u["facebookUid"] = me.fb;
+				return UserReply();
+			case "/facebook/renew":
+				if (string.IsNullOrEmpty(P("userToken")))
+					return Error(ErrorCode.FACEBOOK_FAIL);
+				return P("userToken") != me.fb ? Error(ErrorCode.FACEBOOK_NOT_SAME) : new JsonObject();
+			case "/league/refresh":
+			{
+				var ladder = accounts.Where(a => a.isSetup).OrderByDescending(a => N(a.user["rank"]?["currentPoint"])).ToList();
+				return new JsonObject { ["leagueSetting"] = League(), ["myLeagues"] = LeagueUsers(ladder.Where(a => a == me || me.friends.Contains(Key(a)))), ["topPlayers"] = LeagueUsers(ladder) };
+			}
+			case "/battle/report":
+			case "/battle/log":
+			case "/tapjoy/enable":
+				return new JsonObject();
+			case "/purchase/coin":
+			{
+				var product = Arr(db["all"]?["purchase"], "coinList").FirstOrDefault(p => N(p["coinId"]) == N(P("coinId")));
+				if (product == null)
+					return Error(ErrorCode.INVALID_REQUEST);
+				Add(u, "diamonds", -N(product["price"]));
+				Add(u, "coins", N(product["coins"]));
+				var r = UserReply();
+				r["coins"] = N(product["coins"]);
+				return r;
+			}
+			case "/purchase/diamond":
+			{
+				var product = Arr(db["all"]?["purchase"], "diamondList").FirstOrDefault(p => S(p["thirdPartyProductId"]) == P("thirdPartyProductId") || N(P("diamondId")) != 0 && N(p["diamondId"]) == N(P("diamondId")));
+				if (product == null || string.IsNullOrEmpty(P("token")))
+					return Error(ErrorCode.INVALID_GOOGLE_PAYMENT_RECEIPT);
+				if (!claimedTokens.Add(P("token")))
+					return Error(ErrorCode.ALREADY_CLAIMED_GOOGLE_PURCHASE);
+				return Gain("diamonds", N(product["diamonds"]));
+			}
+			case "/tapjoy/claim": return Gain("diamonds", N(P("amount")));
+			case "/reward/redeem/claim":
+			{
+				string code = P("key") + P("pass");
+				var redeem = Arr(db, "redeemCodes").FirstOrDefault(x => S(x["code"]) == code);
+				if (redeem == null || me.redeems.Any(x => S(x["code"]) == code))
+					return Error(ErrorCode.INVALID_REDEEM_CODE);
+				var reward = redeem["reward"];
+				int type = N(reward["rewardType"]), value = N(reward["rewardValue"]);
+				if (type == 2 && !me.outlooks.Contains(value))
+					me.outlooks.Add(value);
+				else if (type == 3)
+					Add(Obj(u, "fairies"), value.ToString(), Math.Max(1, N(reward["rewardValue2"])));
+				else if (type >= 0 && type != 2)
+					Add(u, new[] { "diamonds", "coins", "", "", "qualityEggs", "fairyEggs" }[type], value);
+				var record = new JsonObject { ["code"] = code, ["claimTime"] = Now(), ["reward"] = reward.DeepClone() };
+				me.redeems.Add(record);
+				var r = UserReply();
+				r["redeemRecord"] = record.DeepClone();
+				return r;
+			}
+			case "/reward/redeem/getRecord": return new JsonObject { ["redeemRecords"] = me.redeems.DeepClone() };
+		}
+		return null;
+	}
+
+	Account NewAccount()
+	{
+		var a = new Account { uid = (accounts.Count + 1).ToString(), secret = Guid.NewGuid().ToString("N"), user = (JsonObject)db["newUser"]?.DeepClone() ?? new JsonObject() };
+		a.user["uid"] = a.uid;
+		a.user["searchKey"] = 100000001 + accounts.Count;
+		a.user["name"] = "";
+		a.user["characters"] = new JsonArray();
+		a.user["items"] = new JsonArray();
+		a.user["talents"] ??= new JsonObject();
+		accounts.Add(a);
+		foreach (var preset in Arr(prod, "characterSettingPresets"))
+		{
+			var d = Arr(look, "defaultOutlooks").FirstOrDefault(o => CharId(o["characterId"], true) == CharId(preset["characterId"], true));
+			var parts = new[] { "defaultUpperPart", "defaultLowerPart", "defaultHeadpeice", "defaultDecoration", "defaultEffect" }.Select(k => N(d?[k])).ToList();
+			a.outlooks.AddRange(parts.Where(id => id > 0 && !a.outlooks.Contains(id)));
+			a.user["characters"].AsArray().Add(new JsonObject { ["characterId"] = CharId(preset["characterId"], true), ["level"] = 1, ["unlocked"] = false, ["outlook"] = string.Join(",", parts) });
+		}
+		foreach (var preset in Arr(prod, "itemPresets"))
+			Item(N(preset["id"]), a.user);
+		a.user["defaultCharacter"] = N(a.user["characters"].AsArray().FirstOrDefault()?["characterId"]);
+		return a;
+	}
+
+	/// <summary>
+	/// The pending edits that /user/login, /battle/match and /user/character/edit carry: character, its outlooks, talents
+	/// ("id:level,...") and item reforges ("itemId:reforgeId,..."), and the fairy.
+	/// </summary>
+	void ApplyPending()
+	{
+		var u = me.user;
+		if (P("characterId") != null)
+			u["defaultCharacter"] = CharId(P("characterId"));
+		if (P("outlook") != null)
+			Character(N(u["defaultCharacter"]))["outlook"] = P("outlook");
+		if (P("talent") != null)
+			u["talents"] = new JsonObject(Pairs(P("talent")).Select(p => new KeyValuePair<string, JsonNode>(p.Key.ToString(), p.Value)));
+		foreach (var p in Pairs(P("item")))
+			Item(p.Key)["reforgeSelected"] = p.Value;
+		if (P("fairyId") != null)
+			u["defaultFairy"] = N(P("fairyId"));
+	}
+
+	static IEnumerable<KeyValuePair<int, int>> Pairs(string text)
+	{
+		return (text ?? "").Split(',').Select(p => p.Split(':')).Where(p => p.Length == 2 && int.TryParse(p[0], out _) && int.TryParse(p[1], out _))
+			.Select(p => new KeyValuePair<int, int>(int.Parse(p[0]), int.Parse(p[1])));
+	}
+
+	bool NameFree(string name)
+	{
+		return !string.IsNullOrWhiteSpace(name) && !accounts.Any(a => a != me && a.isSetup && S(a.user["name"]) == name);
+	}
+
+	JsonObject Character(int id) { return Find(me.user, "characters", "characterId", id, () => new JsonObject { ["characterId"] = id, ["level"] = 1, ["unlocked"] = false, ["outlook"] = "" }); }
+
+	JsonObject Item(int id, JsonObject user = null) { return Find(user ?? me.user, "items", "itemId", id, () => new JsonObject { ["itemId"] = id, ["level"] = 1, ["reforgeSelected"] = 0, ["reforgeUnlocked"] = new JsonArray() }); }
+
+	/// <summary>
+	/// The slot the request names; a mineType other than -1 starts it over with that type (0 empties it).
+	/// </summary>
+	JsonObject MineSlot(int mineType)
+	{
+		int id = N(P("mineSlotId"));
+		var slot = Find(me.user, "mineSlots", "mineSlotId", id, () => new JsonObject { ["mineSlotId"] = id, ["isUnlocked"] = false, ["mineType"] = 0, ["mineStartTime"] = 0, ["mineFinishTime"] = 0 });
+		if (mineType >= 0)
+		{
+			slot["mineType"] = mineType;
+			slot["mineStartTime"] = mineType == 0 ? 0 : Now();
+			slot["mineFinishTime"] = mineType == 0 ? 0 : Now();
+		}
+		return slot;
+	}
+
+	JsonArray Jewel() { return Arr(me.user, "jewels", true).First(j => N(j[0]) == N(P("jewelUid"))).AsArray(); }
+
+	static JsonObject Find(JsonObject user, string list, string idKey, int id, Func<JsonObject> create)
+	{
+		var array = Arr(user, list, true);
+		var found = array.FirstOrDefault(x => N(x[idKey]) == id)?.AsObject();
+		if (found == null)
+			array.Add(found = create());
+		return found;
+	}
+
+	static JsonArray Arr(JsonNode node, string key, bool create = false)
+	{
+		if (node?[key] is JsonArray array)
+			return array;
+		array = new JsonArray();
+		if (create)
+			node[key] = array;
+		return array;
+	}
+
+	static JsonObject Obj(JsonObject node, string key) { return node[key] as JsonObject ?? (JsonObject)(node[key] = new JsonObject()); }
+
+	/// <summary>
+	/// Adds to a count, which does not go below 0.
+	/// </summary>
+	static void Add(JsonObject node, string key, int amount) { node[key] = Math.Max(0, N(node[key]) + amount); }
+
+	static int N(object value) { return int.TryParse(value?.ToString(), out int n) ? n : 0; }
+
+	static string S(JsonNode node) { return node?.ToString() ?? ""; }
+
+	static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+
+	/// <summary>
+	/// A character id as the API sends it (1-4), from a number or a CharacterId name; a value read from the Resources data
+	/// is a CharacterId (name or enum value).
+	/// </summary>
+	static int CharId(object value, bool isEnum = false)
+	{
+		string text = value?.ToString() ?? "";
+		return !isEnum && int.TryParse(text, out int id) ? id : Enum.TryParse(text, out CharacterId c) ? CharacterEnum2CharacterId(c) : 0;
+	}
+
+	static int Key(Account a) { return N(a.user["searchKey"]); }
+
+	Account ByKey(int key) { return accounts.Find(a => a.isSetup && Key(a) == key); }
+
+	static JsonObject Error(ErrorCode code) { return new JsonObject { ["errorCode"] = (int)code, ["errorMessage"] = code.ToString() }; }
+
+	static JsonObject Credentials(Account a) { return new JsonObject { ["uid"] = a.uid, ["secret"] = a.secret }; }
+
+	static JsonArray Ints(IEnumerable<int> values) { return new JsonArray(values.Select(v => (JsonNode)v).ToArray()); }
+
+	JsonObject UserReply() { return new JsonObject { ["user"] = me.user.DeepClone() }; }
+
+	JsonObject Gain(string key, int amount)
+	{
+		Add(me.user, key, amount);
+		var r = UserReply();
+		r[key] = amount;
+		return r;
+	}
+
+	JsonArray SimpleUsers(List<int> keys) { return new JsonArray(keys.Select(ByKey).Where(a => a != null).Select(a => (JsonNode)SimpleUser(a)).ToArray()); }
+
+	/// <summary>
+	/// ApiJson.GameApi.SimpleUser; the characters, achievements and jewels strings are those BaseUser arrays as JSON text.
+	/// </summary>
+	static JsonArray SimpleUser(Account a)
+	{
+		var u = a.user;
+		var rank = u["rank"];
+		return new JsonArray(Key(a), S(u["facebookUid"]), S(u["facebookName"]), S(u["name"]), N(u["exp"]), N(rank?["season"]) + "," + N(rank?["currentPoint"]) + "," + N(rank?["peakPoint"]),
+			N(u["defaultFairy"]), Arr(u, "characters").ToJsonString(), N(u["defaultCharacter"]), N(u["lastUpdated"]), N(u["eliteSeason"]), Arr(u, "achievements").ToJsonString(), Arr(u, "jewels").ToJsonString());
+	}
+
+	static JsonArray LeagueUsers(IEnumerable<Account> list)
+	{
+		return new JsonArray(list.Select(a =>
+		{
+			var u = a.user;
+			var rank = u["rank"];
+			return (JsonNode)new JsonArray(Key(a), S(u["facebookUid"]), S(u["name"]), N(u["exp"]), N(u["eliteSeason"]), N(rank?["currentPoint"]), N(rank?["peakPoint"]), N(rank?["groupRank"]), N(rank?["groupLifting"]));
+		}).ToArray());
+	}
+
+	/// <summary>
+	/// The season from data.json; it ends with the day, as the daily update does.
+	/// </summary>
+	JsonObject League()
+	{
+		var league = db["leagueSetting"]?.DeepClone().AsObject() ?? new JsonObject();
+		league["seasonEndTime"] = Now() - Now() % 86400 + 86400;
+		return league;
+	}
+
+	/// <summary>
+	/// Every part of OutlookData with the price, availability and event flag it holds there (priceType 1 is coins).
+	/// </summary>
+	JsonObject Outlooks()
+	{
+		return new JsonObject
+		{
+			["expireTime"] = Now() + 3600,
+			["outlookList"] = new JsonArray(Arr(look, "partsDatas").Select(p => (JsonNode)new JsonObject
+			{
+				["outlookId"] = N(p["id"]), ["priceType"] = S(p["buyType"]) is "" or "COIN" or "1" ? 1 : 2, ["price"] = N(p["cost"]),
+				["isAvailable"] = p["isAvailable"]?.DeepClone() ?? false, ["isEventOutlook"] = p["isEventOutlook"]?.DeepClone() ?? false
+			}).ToArray())
+		};
+	}
+
+	JsonObject Purchase()
+	{
+		var purchase = db["all"]?["purchase"]?.DeepClone().AsObject() ?? new JsonObject();
+		purchase["expireTime"] = Now() + 3600;
+		return purchase;
+	}
+}
