@@ -25,7 +25,11 @@ namespace UnityEngine
 			Debug.LogError("Level '" + levelName + "' is not registered");
 			return new AsyncOperation();
 		}
-		public static void Quit() { Host.QuitRequested = true; }
+		public static void Quit()
+		{
+			PlayerPrefs.Save();
+			Host.QuitRequested = true;
+		}
 
 		internal static void Log(string condition, string stackTrace, LogType type)
 		{

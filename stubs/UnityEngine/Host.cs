@@ -14,7 +14,12 @@ namespace UnityEngine
 		static int pendingLevel = -1;
 
 		public static string ResourcesRoot { get; set; }
-		public static string PlayerPrefsPath { get; set; }
+		static string prefsPath;
+		public static string PlayerPrefsPath
+		{
+			get { return prefsPath; }
+			set { prefsPath = value; PlayerPrefs.Clear(); }
+		}
 		public static bool QuitRequested { get; internal set; }
 
 		public static void RegisterScene(int index, Action build) { scenes[index] = build; }

@@ -79,10 +79,19 @@ namespace UnityEngine
 			GameObject copy = Copy(original, original.name + "(Clone)", map);
 			foreach (var pair in map)
 				if (pair.Key is Component c && !(c is Transform))
-					foreach (FieldInfo f in Resources.SerializedFields(c.GetType()))
+					foreach (FieldInfo f in CopiedFields(c.GetType()))
 						f.SetValue(pair.Value, Value(f.GetValue(c), map, 0));
 			Wake(copy);
 			return map[wanted];
+		}
+
+		// The serialized fields of a script; every field of an engine (stand-in) component.
+		static IEnumerable<FieldInfo> CopiedFields(Type type)
+		{
+			for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (t.Assembly == typeof(Object).Assembly || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized)
+						yield return f;
 		}
 
 		static GameObject Copy(GameObject original, string name, Dictionary<Object, Object> map)
