@@ -58,6 +58,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in components)
 				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+			if (isPlaceholder && typeof(Transform).IsAssignableFrom(type)) return components[0] = transform.Become(type);
 			if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
 			return null;
 		}

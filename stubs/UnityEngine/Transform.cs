@@ -84,6 +84,21 @@ namespace UnityEngine
 			parent?.children.Add(this);
 		}
 
+		// A placeholder's transform turned into a subclass (RectTransform) with the same place in the hierarchy.
+		internal Transform Become(System.Type type)
+		{
+			var t = (Transform)System.Activator.CreateInstance(type);
+			t.gameObject = gameObject;
+			t.localPosition = localPosition;
+			t.localRotation = localRotation;
+			t.localScale = localScale;
+			t.parentTransform = parentTransform;
+			if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(this)] = t;
+			foreach (Transform child in children) child.parentTransform = t;
+			t.children.AddRange(children);
+			return t;
+		}
+
 		public Transform Find(string name)
 		{
 			Transform t = this;
