@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading;
@@ -92,7 +93,7 @@ public class ApiServer
 		Console.WriteLine(c.Request.HttpMethod + " " + path + " -> " + (data == null ? "404" : result + " " + (data as JsonObject)?["errorCode"]));
 		c.Response.StatusCode = data == null ? 404 : 200;
 		c.Response.ContentType = "application/json";
-		var bytes = Encoding.UTF8.GetBytes(new JsonObject { ["result"] = result, ["data"] = data }.ToJsonString());
+		var bytes = Encoding.UTF8.GetBytes(new JsonObject { ["result"] = result, ["data"] = data }.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		c.Response.OutputStream.Write(bytes);
 		c.Response.Close();
 	}
@@ -410,8 +411,8 @@ public class ApiServer
 		foreach (var preset in Arr(prod, "characterSettingPresets"))
 		{
 			var d = Arr(look, "defaultOutlooks").FirstOrDefault(o => CharId(o["characterId"], true) == CharId(preset["characterId"], true));
-			var parts = new[] { "defaultUpperPart", "defaultLowerPart", "defaultHeadpeice", "defaultDecoration", "defaultEffect" }.Select(k => N(d?[k])).ToList();
-			a.outlooks.AddRange(parts.Where(id => id > 0 && !a.outlooks.Contains(id)));
+			var parts = new[] { "defaultUpperPart", "defaultLowerPart", "defaultHeadpeice", "defaultDecoration", "defaultEffect" }.Select(k => N(d?[k])).Where(id => id > 0).ToList();
+			a.outlooks.AddRange(parts.Except(a.outlooks).ToList());
 			a.user["characters"].AsArray().Add(new JsonObject { ["characterId"] = CharId(preset["characterId"], true), ["level"] = 1, ["unlocked"] = false, ["outlook"] = string.Join(",", parts) });
 		}
 		foreach (var preset in Arr(prod, "itemPresets"))
