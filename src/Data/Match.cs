@@ -53,6 +53,8 @@ namespace Data
 				this.players.Add(new Player(this, playerJson));
 
 			this.logHandler = new GamePlayRaceLogHandler(this, OnRaceResult, OnRaceResultFail);
+			if (currentMatch != null)
+				currentMatch.Clear();
 			currentMatch = this;
 		}
 
@@ -88,7 +90,7 @@ namespace Data
 		public List<Player> orderdPlayersByGoalResult { get { return orderedPlayers; } }
 
 		/// <summary>
-		/// Stops the match's message handlers; called when a later match replaces it.
+		/// Stops the match's message handlers once a later match replaces it.
 		/// </summary>
 		public void Clear()
 		{
@@ -104,14 +106,16 @@ namespace Data
 		}
 
 		/// <summary>
-		/// Without a result there is nothing to show, so the race ends as a lost connection.
+		/// Without a result there is nothing to show, so the race ends as a lost connection once the
+		/// room is left.
 		/// </summary>
 		void OnRaceResultFail()
 		{
+			GamePlayHandler handler = gamePlayHandler;
 			if (MultiplayController.isInRoom)
 				PhotonNetwork.LeaveRoom();
-			if (gamePlayHandler != null)
-				gamePlayHandler.Disconnected();
+			if (handler != null)
+				Common.RunDelayAction(handler.Disconnected, 1f);
 		}
 	}
 }
