@@ -25,7 +25,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
 
 		public void SetActive(bool value)
 		{

@@ -79,7 +79,6 @@ namespace UnityEngine
 			sceneObjects.Clear();
 			behaviours.Clear();
 			pendingDestroy.Clear();
-			scenes.Clear();
 			pendingLevel = -1;
 			QuitRequested = false;
 			Coroutine.StopAll(null);

@@ -96,7 +96,7 @@ namespace UnityEngine
 
 		static GameObject Copy(GameObject original, string name, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(name, false) { isPlaceholder = original.isPlaceholder, layer = original.layer, tag = original.tag, active = original.active };
+			var go = new GameObject(name, false) { isPlaceholder = original.isPlaceholder, layer = original.layer, active = original.active };
 			map[original] = go;
 			Transform from = original.transform, to = go.transform;
 			map[from] = to;
