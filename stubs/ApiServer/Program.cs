@@ -134,7 +134,7 @@ public class ApiServer
 			{
 				me = accounts.Find(a => a.uid == P("uid") && a.secret == P("secret"));
 				if (me == null)
-					return Error(ErrorCode.SECRET_ERROR);
+					return Error(1, "uid or secret");
 				me.session = Guid.NewGuid().ToString("N");
 				if (!me.isSetup)
 					return new JsonObject { ["session"] = me.session, ["isSetup"] = false };
@@ -296,13 +296,10 @@ public class ApiServer
 			case "/friend/request/accept":
 			case "/facebook/friend/add":
 			{
-				bool facebook = path == "/facebook/friend/add";
-				var t = facebook ? accounts.Find(a => a.isSetup && a.fb != "" && a.fb == P("facebookId")) : ByKey(N(P("searchKey")));
+				var t = path == "/facebook/friend/add" ? accounts.Find(a => a.isSetup && a.fb != "" && a.fb == P("facebookId")) : ByKey(N(P("searchKey")));
 				int max = N(db["all"]?["config"]?["friendsMax"]);
-				if (facebook && P("facebookId") == me.fb)
-					return Error(ErrorCode.FACEBOOK_ADD_SELF);
 				if (t == null || t == me)
-					return Error(facebook ? ErrorCode.FACEBOOK_TARGET_NOT_SETUP : ErrorCode.FRIEND_SEARCH_USER_NOT_EXIST);
+					return Error(t == null ? ErrorCode.FRIEND_SEARCH_USER_NOT_EXIST : ErrorCode.FRIEND_CAN_NOT_SEARCH_SELF);
 				if (max > 0 && me.friends.Count >= max)
 					return Error(ErrorCode.OWN_FRIENDS_IS_FULL);
 				if (max > 0 && t.friends.Count >= max)
@@ -325,7 +322,7 @@ public class ApiServer
 			case "/facebook/login":
 			{
 				if (string.IsNullOrEmpty(P("userToken")))
-					return Error(ErrorCode.FACEBOOK_FAIL);
+					return Error(10, "no token");
 				var a = accounts.Find(x => x.fb == P("userToken")) ?? NewAccount();
 				a.fb = P("userToken");
 				a.user["facebookUid"] = a.fb;
@@ -333,16 +330,16 @@ public class ApiServer
 			}
 			case "/facebook/bind":
 				if (string.IsNullOrEmpty(P("userToken")))
-					return Error(ErrorCode.FACEBOOK_FAIL);
+					return Error(10, "no token");
 				if (accounts.Any(a => a != me && a.fb == P("userToken")))
-					return Error(ErrorCode.FACEBOOK_ALREADY_BIND);
+					return Error(5, "bound to another account");
 				me.fb = P("userToken");
 				u["facebookUid"] = me.fb;
 				return UserReply();
 			case "/facebook/renew":
 				if (string.IsNullOrEmpty(P("userToken")))
-					return Error(ErrorCode.FACEBOOK_FAIL);
-				return P("userToken") != me.fb ? Error(ErrorCode.FACEBOOK_NOT_SAME) : new JsonObject();
+					return Error(10, "no token");
+				return P("userToken") != me.fb ? Error(11, "not the bound token") : new JsonObject();
 			case "/league/refresh":
 			{
 				var ladder = accounts.Where(a => a.isSetup).OrderByDescending(a => N(a.user["rank"]?["currentPoint"])).ToList();
@@ -519,7 +516,12 @@ public class ApiServer
 
 	Account ByKey(int key) { return accounts.Find(a => a.isSetup && Key(a) == key); }
 
-	static JsonObject Error(ErrorCode code) { return new JsonObject { ["errorCode"] = (int)code, ["errorMessage"] = code.ToString() }; }
+	static JsonObject Error(ErrorCode code) { return Error((int)code, code.ToString()); }
+
+	/// <summary>
+	/// A code that Common.ErrorCode does not name is the number the client's API class tests.
+	/// </summary>
+	static JsonObject Error(int code, string message) { return new JsonObject { ["errorCode"] = code, ["errorMessage"] = message }; }
 
 	static JsonObject Credentials(Account a) { return new JsonObject { ["uid"] = a.uid, ["secret"] = a.secret }; }
 
