@@ -15,7 +15,7 @@ public static class PhotonNetwork
 	public static bool autoJoinLobby;
 	public static TypedLobby lobby;
 
-	public static State connectionState { get { return new State(state); } }
+	public static ConnectionState connectionState { get { return state; } }
 	public static bool connectedAndReady { get; private set; }
 	public static PhotonPlayer player { get; private set; }
 	public static Room room { get; private set; }
@@ -25,8 +25,9 @@ public static class PhotonNetwork
 	static Pump pump;
 	static double clock;
 	static bool insideLobby, leaving;
-	const int Disconnected = 0, Connecting = 1, Connected = 2, Disconnecting = 3;
-	static int state;
+	const ConnectionState Disconnected = ConnectionState.Disconnected, Connecting = ConnectionState.Connecting,
+		Connected = ConnectionState.Connected, Disconnecting = ConnectionState.Disconnecting;
+	static ConnectionState state;
 
 	static PhotonNetwork()
 	{
@@ -112,7 +113,7 @@ public static class PhotonNetwork
 		{
 			return;
 		}
-		lobby = typedLobby ?? new TypedLobby(string.Empty, null);
+		lobby = typedLobby ?? new TypedLobby(string.Empty, LobbyType.Default);
 		Send(() =>
 		{
 			if (onMaster)
@@ -329,34 +330,12 @@ public static class PhotonNetwork
 		clock = 0;
 		OnEventCall = null;
 		autoJoinLobby = true;
-		lobby = new TypedLobby(string.Empty, null);
+		lobby = new TypedLobby(string.Empty, LobbyType.Default);
 		state = Disconnected;
 		connectedAndReady = insideLobby = leaving = false;
 		player = new PhotonPlayer();
 		room = null;
 		Friends = null;
-	}
-
-	// The ConnectionState enum is the project's own (src/Enumerations.cs), out of this assembly's sight: the state
-	// compares with its values by number (Disconnected 0, Connecting 1, Connected 2, Disconnecting 3).
-	public struct State
-	{
-		readonly int value;
-
-		internal State(int value)
-		{
-			this.value = value;
-		}
-
-		public static bool operator ==(State state, Enum other)
-		{
-			return state.value == Convert.ToInt32(other);
-		}
-
-		public static bool operator !=(State state, Enum other)
-		{
-			return !(state == other);
-		}
 	}
 
 	class Pump : MonoBehaviour

@@ -79,15 +79,15 @@ public class RoomOptions
 public class TypedLobby
 {
 	internal readonly string name;
-	internal readonly int type;
+	internal readonly LobbyType type;
 
-	public TypedLobby(string name, Enum type)
+	public TypedLobby(string name, LobbyType type)
 	{
 		this.name = name;
-		this.type = Convert.ToInt32(type);
+		this.type = type;
 	}
 
-	internal bool isSql { get { return type == 2; } }
+	internal bool isSql { get { return type == LobbyType.SqlLobby; } }
 
 	internal bool Is(TypedLobby other)
 	{
