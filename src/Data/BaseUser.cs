@@ -62,6 +62,10 @@ namespace Data
 				characters[Common.CharacterId2CharacterEnum(c.characterId)] = new Character(c);
 			foreach (var item in json.items)
 				itemDataDict[item.itemId] = new ItemData(item);
+			// Items the reply leaves out are at level 1.
+			foreach (var preset in RSProductionData.Get().itemPresets)
+				if (!itemDataDict.ContainsKey(preset.id))
+					itemDataDict.Add(preset.id, new ItemData(preset.id, 1));
 			foreach (var jewel in json.jewels)
 				apiJewelsDict[jewel.jewelUid] = jewel;
 			foreach (var preset in RSProductionData.Get().achievementPresetDict.Values)
