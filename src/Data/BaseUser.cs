@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 
 namespace Data
 {
@@ -10,35 +9,13 @@ namespace Data
 	/// </summary>
 	public class BaseUser
 	{
-		/// <summary>
-		/// Counters of the profile plus the two totals the detail dialog shows.
-		/// </summary>
-		public class Stats
-		{
-			public int battleKill, battleDeath, totalRankRace, totalRankWins, maxKeepWins;
-			public int rankWood, rankBronze, rankSliver, rankGold, rankPlatium, rankDiamond, rankElite;
-
-			public Stats (ApiJson.GameApi.BaseUser.Stats s)
-			{
-				battleKill = s.battleKill; battleDeath = s.battleDeath;
-				totalRankRace = s.totalRankRace; totalRankWins = s.totalRankWins; maxKeepWins = s.maxKeepWins;
-				rankWood = s.rankWood; rankBronze = s.rankBronze; rankSliver = s.rankSliver; rankGold = s.rankGold;
-				rankPlatium = s.rankPlatium; rankDiamond = s.rankDiamond; rankElite = s.rankElite;
-			}
-
-			// Every finished season counts once, in the tier it ended in.
-			public int totalSeason { get { return rankWood + rankBronze + rankSliver + rankGold + rankPlatium + rankDiamond + rankElite; } }
-
-			public float killDeathRatio { get { return (float)battleKill / Mathf.Max(1, battleDeath); } }
-		}
-
 		public int searchKey;
 		public string name = string.Empty;
 		public int exp;
 		public int eliteSeason;
 		public FacebookUser facebook;
 		public Rank rank;
-		public Stats stats;
+		public ApiJson.GameApi.BaseUser.Stats stats;
 		public CharacterId currentCharacterId;
 		public Dictionary<CharacterId, Character> characters = new Dictionary<CharacterId, Character>();
 		public Dictionary<int, ItemData> itemDataDict = new Dictionary<int, ItemData>();
@@ -57,7 +34,7 @@ namespace Data
 			Setup(json.searchKey, json.name, json.exp, json.eliteSeason, json.facebookUid, json.facebookName, json.defaultCharacter);
 			if (json.userRank != null)
 				rank = new Rank(json.userRank);
-			stats = new Stats(json.stats);
+			stats = json.stats;
 			foreach (var c in json.characters)
 				characters[Common.CharacterId2CharacterEnum(c.characterId)] = new Character(c);
 			foreach (var item in json.items)

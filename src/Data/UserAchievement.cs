@@ -44,7 +44,7 @@ namespace Data
 
 		public string fullDetail { get { return Translate.T(collection.detailTK, "@num", Common.NumberText(requirement)); } }
 
-		public override Color subSpriteColor { get { return isCompleted ? Color.white : Color.gray; } }
+		public override Color subSpriteColor { get { return isCompleted ? Color.white : new Color(0.5f, 0.5f, 0.5f); } }
 
 		public void Claim ()
 		{
