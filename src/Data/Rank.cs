@@ -38,21 +38,26 @@ namespace Data
 				bo3 = json.bo3Object.Split(',').Select(s => { int v; int.TryParse(s, out v); return (BO3Status)v; }).ToList();
 		}
 
+		/// <summary>
+		/// RankType holds NONE, BRONZE_END (no points yet, so nothing to show), then the tiers.
+		/// </summary>
+		const int firstTierType = (int)RankType.BRONZE_END + 1;
+
 		public static RankType GetRankFullTypeByIndex (int index)
 		{
-			return (RankType)Mathf.Clamp(index, 0, rankScoresList.Count - 1);
+			return (RankType)(firstTierType + Mathf.Clamp(index, 0, rankScoresList.Count - 1));
 		}
 
 		public static string GetRankFullName (RankType rankType)
 		{
-			return Translate.T("league.tier." + tierKeys[(int)rankType]);
+			return Translate.T("league.tier." + tierKeys[Mathf.Clamp((int)rankType - firstTierType, 0, tierKeys.Length - 1)]);
 		}
 
 		int tierIndex { get { return Mathf.Max(0, rankScoresList.FindLastIndex(p => peakPoint >= p)); } }
 
 		public RankTier tier { get { return (RankTier)tierIndex; } }
 
-		public RankType fullType { get { return GetRankFullTypeByIndex(tierIndex); } }
+		public RankType fullType { get { return isInRank ? GetRankFullTypeByIndex(tierIndex) : RankType.BRONZE_END; } }
 
 		public string fullName { get { return GetRankFullName(fullType); } }
 
