@@ -24,42 +24,47 @@ namespace Data
 		public UserTalentManager userTalentManager;
 
 		/// <summary>
-		/// False for a friend-list row, which lacks items, talents, stats and achievements.
+		/// False for a friend-list row, which lacks items, talents and stats.
 		/// </summary>
 		public bool isFullInfomation { get; protected set; }
 
 		public BaseUser (ApiJson.GameApi.BaseUser json)
 		{
 			isFullInfomation = true;
-			Setup(json.searchKey, json.name, json.exp, json.eliteSeason, json.facebookUid, json.facebookName, json.defaultCharacter);
+			Setup(json.searchKey, json.name, json.exp, json.eliteSeason, json.facebookUid, json.facebookName, json.defaultCharacter,
+				json.characters, json.achievements, json.jewels);
 			if (json.userRank != null)
 				rank = new Rank(json.userRank);
 			stats = json.stats;
-			foreach (var c in json.characters)
-				characters[Common.CharacterId2CharacterEnum(c.characterId)] = new Character(c);
 			foreach (var item in json.items)
 				itemDataDict[item.itemId] = new ItemData(item);
 			// Items the reply leaves out are at level 1.
 			foreach (var preset in RSProductionData.Get().itemPresets)
 				if (!itemDataDict.ContainsKey(preset.id))
 					itemDataDict.Add(preset.id, new ItemData(preset.id, 1));
-			foreach (var jewel in json.jewels)
-				apiJewelsDict[jewel.jewelUid] = jewel;
-			foreach (var preset in RSProductionData.Get().achievementPresetDict.Values)
-				achievementDict[preset.achievementId] = new UserAchievement(this, preset, json.achievements.FirstOrDefault(a => a.achievementId == preset.achievementId));
 			userTalentManager = new UserTalentManager(this, json.talentDict);
-			FillCharacters();
 		}
 
+		/// <summary>
+		/// A friend-list row carries its characters, achievements and jewels as JSON text of the
+		/// profile's arrays.
+		/// </summary>
 		protected BaseUser (ApiJson.GameApi.SimpleUser json)
 		{
-			Setup(json.searchKey, json.name, json.exp, json.eliteSeason, json.facebookUid, json.facebookName, json.defaultCharacterId);
+			Setup(json.searchKey, json.name, json.exp, json.eliteSeason, json.facebookUid, json.facebookName, json.defaultCharacterId,
+				Rows(json.characters).Select(o => new ApiJson.GameApi.BaseUser.Character(o as Dictionary<string, object>)).ToArray(),
+				Rows(json.achievements).Select(o => new ApiJson.GameApi.BaseUser.Achievement(o as List<object>)).ToArray(),
+				Rows(json.mountedJewelsString).Select(o => new ApiJson.GameApi.Jewel(o as List<object>)).ToArray());
 			rank = new Rank(json.rankSeason, json.rankCurrentPoint, json.rankPeakPoint);
-			userTalentManager = new UserTalentManager(this, new Dictionary<int, int>());
-			FillCharacters();
 		}
 
-		void Setup (int searchKey, string name, int exp, int eliteSeason, string facebookUid, string facebookName, int characterId)
+		static List<object> Rows (string jsonText)
+		{
+			return (string.IsNullOrEmpty(jsonText) ? null : MiniJSON.Json.Deserialize(jsonText) as List<object>) ?? new List<object>();
+		}
+
+		void Setup (int searchKey, string name, int exp, int eliteSeason, string facebookUid, string facebookName, int characterId,
+			ApiJson.GameApi.BaseUser.Character[] characterRows, ApiJson.GameApi.BaseUser.Achievement[] achievements, ApiJson.GameApi.Jewel[] jewels)
 		{
 			this.searchKey = searchKey;
 			this.name = name;
@@ -68,14 +73,16 @@ namespace Data
 			facebook = new FacebookUser(facebookUid, facebookName);
 			currentCharacterId = Common.CharacterId2CharacterEnum(characterId);
 			rank = new Rank(0, 0, 0);
-		}
-
-		// Characters the reply leaves out are shown locked, with their default look.
-		void FillCharacters ()
-		{
+			foreach (var c in characterRows)
+				characters[Common.CharacterId2CharacterEnum(c.characterId)] = new Character(c);
+			// Characters the reply leaves out are shown locked, with their default look.
 			foreach (var preset in RSProductionData.Get().characterSettingPresets)
 				if (!characters.ContainsKey(preset.characterId))
 					characters.Add(preset.characterId, new Character(preset.characterId));
+			foreach (var jewel in jewels)
+				apiJewelsDict[jewel.jewelUid] = jewel;
+			foreach (var preset in RSProductionData.Get().achievementPresetDict.Values)
+				achievementDict[preset.achievementId] = new UserAchievement(this, preset, achievements.FirstOrDefault(a => a.achievementId == preset.achievementId));
 		}
 
 		public Character currentCharacter
