@@ -697,6 +697,9 @@ public partial class ApiJson {
 				public int totalRankRace;
 				public int totalRankWins;
 				public int maxKeepWins = 0;
+				// Each season ends in one tier, so the tier counts add up to the seasons played.
+				public int totalSeason { get { return rankWood + rankBronze + rankSliver + rankGold + rankPlatium + rankDiamond + rankElite; } }
+				public float killDeathRatio { get { return battleDeath == 0 ? battleKill : (float)battleKill / battleDeath; } }
 				public Stats (string jsonString) : base(jsonString) {
 				}
 				

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The values are implicit, from TAP=0 to POTENIAL_END=8. TAP is the default, and inserting a
+/// The values are implicit, from TAP=0 to ENABLE=9. TAP is the default, and inserting a
 /// member renumbers the ones after it.
 /// </summary>
 public enum ButtonEventId : int
@@ -14,5 +14,6 @@ public enum ButtonEventId : int
     MOVE,
     MOVE_OVER,
     POTENIAL_MOVE,
-    POTENIAL_END
+    POTENIAL_END,
+    ENABLE
 }

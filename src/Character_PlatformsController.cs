@@ -77,7 +77,7 @@ public class Character_PlatformsController : UIComponent {
 	public void SwitchCharacter(CharacterId characterId) {
 
 		// The first selection snaps into place without animation; later ones slide.
-		if (currentCharacterId == CharacterId.UNKNOWN) {
+		if (currentCharacterId == CharacterId.NONE) {
 			currentCharacterId = characterId;
 			charactersContainer_T.localPosition = new Vector3(-1 * presetDict[characterId].containerPosition.x, 0, 0);
 		} else {
@@ -86,7 +86,7 @@ public class Character_PlatformsController : UIComponent {
 			iTween.Stop(charactersContainer_T.gameObject);
 			float positionXFrom = charactersContainer_T.localPosition.x;
 			// UNKNOWN has no entry in presetDict, so it maps to position 0 instead of a lookup.
-			float positionXTo = (characterId == CharacterId.UNKNOWN) ? 0 : -1 * presetDict[characterId].containerPosition.x;
+			float positionXTo = (characterId == CharacterId.NONE) ? 0 : -1 * presetDict[characterId].containerPosition.x;
 			Common.iTweenChange(charactersContainer_T.gameObject, .5f, (offset) => {
 				charactersContainer_T.localPosition = new Vector3(Mathf.Lerp(positionXFrom, positionXTo, offset), 0, 0);
 			}, null);
@@ -99,7 +99,7 @@ public class Character_PlatformsController : UIComponent {
 	}
 
 	public void OnDrag(float x) {
-		if (currentCharacterId != CharacterId.UNKNOWN) {
+		if (currentCharacterId != CharacterId.NONE) {
 			// Drag offset scales to yaw: a drag of 0.25 turns the model -100 degrees. It sets the
 			// angle outright, so each drag starts from the current offset, not from the last
 			// angle.

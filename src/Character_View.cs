@@ -153,7 +153,7 @@ public class Character_View : DragView {
 		navigationPanel.WalkOut(() => {
 			// Only an unlocked character is saved as current; leaving while viewing a locked one
 			// keeps the previous choice.
-			if (currentCharacterId != CharacterId.UNKNOWN && Game.runtimeData.user.characters[currentCharacterId].isUnlocked) {
+			if (currentCharacterId != CharacterId.NONE && Game.runtimeData.user.characters[currentCharacterId].isUnlocked) {
 				Game.runtimeData.user.SwitchCharacter(currentCharacterId);
 				// 0 means nothing is waiting to sync; otherwise the id is kept so a later sync can
 				// send it.

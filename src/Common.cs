@@ -5,6 +5,17 @@ using System.Linq;
 
 public class Common : MonoBehaviour
 {
+	/// <summary>
+	/// The server's error codes; the numbers match the literal codes other API classes test.
+	/// </summary>
+	public enum ErrorCode
+	{
+		FRIEND_CAN_NOT_SEARCH_SELF=6, FRIEND_SEARCH_USER_NOT_EXIST=9, OWN_FRIENDS_IS_FULL=12, TAEGET_FRIENDS_IS_FULL=13,
+		INVALID_NAME=16, ACCOUNT_INCORRECT=25, INVALID_REQUEST=31, ACCOUNT_NAME_EXIST=32, ACCOUNT_ALREADY_EXIST=33,
+		ACCOUNT_CAN_OPEN=34, INVITATION_CODE_INVALID=35, INVALID_REDEEM_CODE=36, INVALID_GOOGLE_PAYMENT_RECEIPT=37,
+		ALREADY_CLAIMED_GOOGLE_PURCHASE=38
+	}
+
 	public Common()
 	{
 	}

@@ -4,5 +4,6 @@
 public enum DrawLayerIds : int
 {
     DEFAULT=0,
-    HUD=1
+    HUD=1,
+    UI=2
 }

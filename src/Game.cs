@@ -351,7 +351,7 @@ public class Game : iMono {
 			}
 		}
 
-		public void UpdateOutlookDatabase(OutlookData[] outlooksJson, int outlookExpire) {
+		public void UpdateOutlookDatabase(ApiJson.DatabaseApi.OutlookData[] outlooksJson, int outlookExpire) {
 			outlookDbExpireTime = new ITime(outlookExpire);
 			// A null outlooksJson keeps the previous outlookDb but still moves the expire time.
 			if (outlooksJson != null) {
@@ -376,8 +376,8 @@ public class Game : iMono {
 				outlooksJson.ToList().ForEach(outlookJson => {
 					if (tempDb.ContainsKey(outlookJson.outlookId)) {
 						var partData = tempDb[outlookJson.outlookId];
-						// priceType 1 means gems; any other value is treated as diamonds.
-						partData.buyType = (outlookJson.priceType == 1)?BuyType.Gem:BuyType.Diamond;
+						// priceType 1 means coins; any other value is treated as diamonds.
+						partData.buyType = (outlookJson.priceType == 1)?BuyType.COIN:BuyType.DIAMOND;
 						partData.isAvailable = outlookJson.isAvailable;
 						partData.isEventOutlook = outlookJson.isEventOutlook;
 						partData.cost = outlookJson.price;

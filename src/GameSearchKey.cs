@@ -26,6 +26,15 @@ public class GameSearchKey {
 	{
 		_searchKey = searchKey;
 	}
+
+	public enum KeyType { NONE }
+
+	/// <summary>
+	/// NONE leaves the key at 0, an empty, invalid key.
+	/// </summary>
+	public GameSearchKey (KeyType keyType)
+	{
+	}
 		
 	/// <summary>
 	/// Formats as 3-3-rest, e.g. 123456789 becomes "123-456-789" and 12345 becomes "123-45"; zero

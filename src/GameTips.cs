@@ -13,7 +13,7 @@ public class GameTips
 		System.Random random = new System.Random ();
 		switch(gameTipsType)
 		{
-			case GameTipsType.GAMELOADING:
+			case GameTipsType.GAME_LOADING:
 			{
 				// Throws if the tip list is empty or null; the chosen key is passed through
 				// translation.

@@ -3,6 +3,7 @@ using System.Linq;
 using System;
 using Data;
 using static ApiJson.GameApi;
+using BaseUser = Data.BaseUser;
 using MiniJSON;
 using ExitGames.Client.Photon;
 

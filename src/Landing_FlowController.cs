@@ -391,7 +391,7 @@ public class Landing_FlowController {
     public void OnAccountLoginException(API.User.ApiUserAccountValidate.ErrorType errorType, string in_accName, string in_accPwd) {
 
         switch (errorType) {
-            case API.User.ApiUserAccountValidate.ErrorType.WRONG_PASSWORD:
+            case API.User.ApiUserAccountValidate.ErrorType.WRONG_ACC_PWD:
                 var dsetting1 = new DialogSetting();
                 dsetting1.SetTitle("@error.account.wrongPassword.title");
                 dsetting1.SetSubTitle("@error.account.wrongPassword.description");

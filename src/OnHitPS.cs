@@ -9,11 +9,11 @@ public class OnHitPS : MonoBehaviour
 	public float destroyAfter = 5.0f;
 
 	/// <summary>
-	/// SfxIds.NULL means the effect plays no sound on spawn.
+	/// SfxIds.NONE means the effect plays no sound on spawn.
 	/// </summary>
 	void Start()
 	{
-		if (soundIds != SfxIds.NULL)
+		if (soundIds != SfxIds.NONE)
 		{
 			AudioManager.sfx.Play(soundIds);
 		}

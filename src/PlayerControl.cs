@@ -161,7 +161,7 @@ public class PlayerControl : iMono
 		{
 			return;
 		}
-		if (actionManageType == ActionManager.Type.NULL)
+		if (actionManageType == ActionManager.Type.NONE)
 		{
 			return;
 		}

@@ -19,8 +19,8 @@ public class PlayerPrefsBaseJson : JsonObject
 
     public bool playerSetting_IsMusicOn = true;
     public bool playerSetting_IsAudioOn = true;
-    public int playerSetting_LanguageKey = (int)LanguageId.English;
-    public int playerSetting_FPSKey = (int)TargetFPS.FPS_60;
+    public int playerSetting_LanguageKey = (int)LanguageId.EN;
+    public int playerSetting_FPSKey = (int)TargetFPS.SIXTY;
     public int localTranslationVersion = -1;
     public string localTranslationJson = string.Empty;
 
@@ -57,39 +57,39 @@ public class PlayerPrefsBaseJson : JsonObject
 
         // The device language is only a fallback for first run; once a language key is saved it
         // wins.
-        int detectedLangKey = (int)LanguageId.English;
+        int detectedLangKey = (int)LanguageId.EN;
         switch (Application.systemLanguage)
         {
             case SystemLanguage.ChineseTraditional:
             // Generic Chinese is mapped to the Traditional variant, not Simplified.
             case SystemLanguage.Chinese:
-                detectedLangKey = (int)LanguageId.ChineseTraditional;
+                detectedLangKey = (int)LanguageId.ZH_TW;
                 break;
             case SystemLanguage.ChineseSimplified:
-                detectedLangKey = (int)LanguageId.ChineseSimplified;
+                detectedLangKey = (int)LanguageId.CN;
                 break;
             case SystemLanguage.Indonesian:
-                detectedLangKey = (int)LanguageId.Indonesian;
+                detectedLangKey = (int)LanguageId.ID;
                 break;
             case SystemLanguage.Thai:
-                detectedLangKey = (int)LanguageId.Thai;
+                detectedLangKey = (int)LanguageId.TH;
                 break;
             case SystemLanguage.Korean:
-                detectedLangKey = (int)LanguageId.Korean;
+                detectedLangKey = (int)LanguageId.KR;
                 break;
             case SystemLanguage.Japanese:
-                detectedLangKey = (int)LanguageId.Japanese;
+                detectedLangKey = (int)LanguageId.JP;
                 break;
             // Every Portuguese device gets the Brazilian variant.
             case SystemLanguage.Portuguese:
-                detectedLangKey = (int)LanguageId.PortugueseBR;
+                detectedLangKey = (int)LanguageId.Pt_Br;
                 break;
             default:
-                detectedLangKey = (int)LanguageId.English;
+                detectedLangKey = (int)LanguageId.EN;
                 break;
         }
         this.TryGetInt("playerSetting_LanguageKey", out playerSetting_LanguageKey, detectedLangKey);
-        this.TryGetInt("playerSetting_FPSKey", out playerSetting_FPSKey, (int)TargetFPS.FPS_60);
+        this.TryGetInt("playerSetting_FPSKey", out playerSetting_FPSKey, (int)TargetFPS.SIXTY);
     }
 
     public override Dictionary<string, object> SerializeToDict()

@@ -207,7 +207,7 @@ public class Setting_Panel : UIComponent {
 	/// </summary>
 	public void OnAccountLoginException ( ApiUserAccountSetup.ErrorType errorType ){
 
-		if ( errorType == ApiUserAccountSetup.ErrorType.ACCOUNT_EXIST ){
+		if ( errorType == ApiUserAccountSetup.ErrorType.ACC_EXIST ){
 			DialogSetting setting = new DialogSetting ();
 			setting.SetTitle ( "@dialog.account.accountExist.title" );
 			setting.SetSubTitle ( "@dialog.account.accountExist.description" );

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// NONE is 0 and is the default. The ids run without gaps from 1 to 68 across groups: UI sounds at
+/// NONE is 0 and is the default. The ids run without gaps from 1 to 71 across groups: UI sounds at
 /// 1 to 20, movement effects at 21 to 27, item sounds at 28 to 56, character skills at 57 to 63 and
-/// egg sounds at 64 to 68.
+/// egg sounds at 64 to 68, then CLEAR (no sound) and the buy sounds at 69 to 71.
 /// </summary>
 public enum SfxIds : int
 {
@@ -85,12 +85,15 @@ public enum SfxIds : int
 
 
     /// <summary>
-    /// The egg sounds come after the skills. A new sound should take the next free number, 69, so
+    /// The egg sounds come after the skills. A new sound should take the next free number, 72, so
     /// that existing ids keep their meaning.
     /// </summary>
     UI_EGG_DRAW=64,
     UI_EGG_GROUND=65,
     UI_EGG_OPEN=66,
     UI_EGG_RAISE=67,
-    UI_EGG_SHAKE=68
+    UI_EGG_SHAKE=68,
+    CLEAR=69,
+    UI_BUY_COIN=70,
+    UI_BUY_DIAMOND=71
 }

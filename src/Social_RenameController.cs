@@ -23,7 +23,7 @@ public class Social_RenameController : UIComponent {
                 .SetDrawOrder(50);
         confirmButton.Commit();
 
-        inputLabel = UIComponent.Label.Create(inputLabelContainer_T)
+        inputLabel = Label.Create(inputLabelContainer_T)
                 .SetTextAnchor(UnityEngine.TextAnchor.MiddleLeft)
                 .SetSize(8.5f)
                 .SetColor(new UnityEngine.Color(0.7f, 0.7f, 0.7f));

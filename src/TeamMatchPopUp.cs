@@ -58,7 +58,7 @@ public class TeamMatchPopUp : UIComponent {
 	public tk2dSlicedSprite progressSprite;
 
 	Color mainColor = UIConfig.titleTextColor;
-	Color subColor = "#837058".HexToColor();
+	Color subColor = Common.HexToColor("#837058");
 
 	bool canGoToLobby = true;
 
@@ -122,8 +122,8 @@ public class TeamMatchPopUp : UIComponent {
 			autoIgnoreLabel.SetText(Translate.T("ui.invitationPopup.description", "@num", Common.NumberText(Common.Round(remainingTime,1)))).Commit();
 			progressSprite.dimensions = new Vector2(Mathf.Lerp(54f, 740f, ratio), progressSprite.dimensions.y);
 			
-			lobbyButton.SetText("@ui.invitationPopup.action.busy").SetTextColor("#a19688".HexToColor()).SetBackgroundSprite("GrowButton_Brown", "GrowButton_Brown").Commit();
-			lobbyButton.SetText("@ui.invitationPopup.action.lobby").SetTextColor("#ffffff".HexToColor()).SetBackgroundSprite("GrowButton_Accept", "GrowButton_AcceptHover").Commit();
+			lobbyButton.SetText("@ui.invitationPopup.action.busy").SetTextColor(Common.HexToColor("#a19688")).SetBackgroundSprite("GrowButton_Brown", "GrowButton_Brown").Commit();
+			lobbyButton.SetText("@ui.invitationPopup.action.lobby").SetTextColor(Common.HexToColor("#ffffff")).SetBackgroundSprite("GrowButton_Accept", "GrowButton_AcceptHover").Commit();
 		}	
 	}
 

@@ -26,7 +26,7 @@ public class TeamMatch_HeaderPanel : UIComponent {
 	} }
 
 	Color mainColor = UIConfig.titleTextColor;
-	Color subColor = "#837058".HexToColor();
+	Color subColor = Common.HexToColor("#837058");
 
 	public Transform hostPanelJoint_T;
 	

@@ -20,7 +20,7 @@ public class TeamMatch_NavigationPanel : UIComponent {
 
 	Color textColor = new Color(0.2f, 0.15f, 0.11f, 0.9f);
 	Color backgroundColor = new Color(0.2f, 0.15f, 0.11f, 0.1f);
-	Color statusColor = "#a19688".HexToColor();
+	Color statusColor = Common.HexToColor("#a19688");
 
 	float height = 140;
 
@@ -93,7 +93,7 @@ public class TeamMatch_NavigationPanel : UIComponent {
 		if(matchingHandler == null)
 			return;
 
-		if(matchingHandler.mode == TeamMatchingHandler.Mode.READY_CREATE_TEAM) {
+		if(matchingHandler.mode == TeamMatchingHandler.Mode.WAIT_START) {
 			if(!isHost) {
 				statusButton.SetText("@ui.teamMatch.waiting", statusColor, 8f).SetBackgroundSprite("GrowButton_Brown", "GrowButton_Brown").Commit();
 				statusButton.isEnable = false;

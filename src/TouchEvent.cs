@@ -170,11 +170,12 @@ public class TouchEvent : iMono {
     finderUpButtons.Intersect(fingerDownButtons).ToList().ForEach((button) => {
       fingerTapButtons.Add(button);
 
-      // TAP fires even when isEnable is false; only the sound is gated.
+      // TAP fires even when isEnable is false; the sound and ENABLE only for enabled buttons.
       if (button.isEnable) {
         if (button.tapSound != SfxIds.CLEAR) {
           AudioManager.sfx.Play(button.tapSound);
         }
+        Game.GetActivity().OnButtonEventListener(ButtonEventId.ENABLE, this, button);
       }
 
       Game.GetActivity().OnButtonEventListener(ButtonEventId.TAP, this, button);

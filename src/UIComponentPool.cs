@@ -23,12 +23,12 @@ public class UIComponentPool : iMono
     List<UIComponent> uiComponents = new List<UIComponent>();
 
     /// <summary>
-    /// Components with the NullPrefab id are not reusable and are destroyed; all others are
+    /// Components with the None id are not reusable and are destroyed; all others are
     /// deactivated and parked under the pool object.
     /// </summary>
     public static void Unload(UIComponent uiComponent)
     {
-        if (uiComponent.prefabId != PrefabID.NullPrefab)
+        if (uiComponent.prefabId != PrefabID.None)
         {
             uiComponent.transform.parent = instance.transform;
             uiComponent.transform.localPosition = Vector3.zero;

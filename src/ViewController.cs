@@ -110,7 +110,7 @@ public class ViewController : iMono
 				yield return null;
 				
 				newView.OnPreLoading(()=> {
-					if (newView.backgroundId != BackgroundId.Default)
+					if (newView.backgroundId != BackgroundId.NONE)
 						BackgroundController.LoadBackbround(newView.backgroundId);
 					// _currentView stays null until the walk-in finishes, so button events are
 					// ignored during the whole transition.
@@ -279,7 +279,7 @@ public class ViewController : iMono
 			
 			switch (buttonEventId)
 			{
-			case ButtonEventId.Tap:
+			case ButtonEventId.TAP:
 				_currentView.OnButtonTap(button);
 				break;
 			}

@@ -5,6 +5,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace API.Battle
 {
+    using User = ApiJson.GameApi.User;
     /// <summary>
     /// Asks the server for a match, sending any character, outlook, talent and reforge changes
     /// still waiting to be synced.

@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace API.Database
 {
+    using CharacterData = ApiJson.DatabaseApi.CharacterData;
     /// <summary>
     /// Loads config, characters, achievements, levels, cosmetics, shop products and login bonuses
     /// in one call at startup.

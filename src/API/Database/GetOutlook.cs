@@ -5,6 +5,8 @@ using static ApiJson.DatabaseApi;
 
 namespace API.Database
 {
+    using OutlookData = ApiJson.DatabaseApi.OutlookData;
+    using TranslationData = ApiJson.DatabaseApi.TranslationData;
     /// <summary>
     /// Fetches cosmetic (outlook) data. It skips the network while the cached copy has not expired.
     /// </summary>

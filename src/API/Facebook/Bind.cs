@@ -31,7 +31,7 @@ namespace API.Facebook
         {
             Dictionary<string, object> jsonDict = (Dictionary<string, object>) MiniJSON.Json.Deserialize(apiResult);
 
-            User user = new User((Dictionary<string, object>)jsonDict["user"]);
+            ApiJson.GameApi.User user = new ApiJson.GameApi.User((Dictionary<string, object>)jsonDict["user"]);
 
             Game.runtimeData.UpdateUser(user);
 

@@ -32,7 +32,7 @@ namespace API.FreeGem
             // A missing or non-numeric "diamonds" leaves gain at 0.
             int.TryParse(JsonObject.GetValueByKey(apiResult, "diamonds"), out gain);
 
-            User user = new User((System.Collections.Generic.Dictionary<string, object>) ((System.Collections.Generic.Dictionary<string, object>) MiniJSON.Json.Deserialize(apiResult))["user"]);
+            ApiJson.GameApi.User user = new ApiJson.GameApi.User((System.Collections.Generic.Dictionary<string, object>) ((System.Collections.Generic.Dictionary<string, object>) MiniJSON.Json.Deserialize(apiResult))["user"]);
 
             Game.runtimeData.UpdateUser(user);
 

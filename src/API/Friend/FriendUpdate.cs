@@ -19,7 +19,7 @@ namespace API.Friend
 		private Action onFriendListFull = null;			///< 自己的好友清單已滿
 		private Action onTargetFriendListFull = null;	///< (被申請方)的好友清單已滿
 
-		public RequestAccept(BaseUser friend, Action<Data.Friend> onSuccess, Action onFriendListFull, Action onTargetFriendListFull)
+		public RequestAccept(Data.BaseUser friend, Action<Data.Friend> onSuccess, Action onFriendListFull, Action onTargetFriendListFull)
 		{
 			this.onSuccess = onSuccess;
 			this.onFriendListFull = onFriendListFull;

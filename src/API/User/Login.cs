@@ -8,6 +8,10 @@ using MiniJSON;
 
 namespace API.User
 {
+    using Reward = ApiJson.GameApi.Reward;
+    using Announcement = ApiJson.GameApi.Announcement;
+    using AdHoc = ApiJson.GameApi.AdHoc;
+    using DiscountedOutlook = ApiJson.GameApi.DiscountedOutlook;
     /// <summary>
     /// Sends the login request with device details and any locally pending changes. The reply
     /// replaces the local user, social, reward, announcement and league data.

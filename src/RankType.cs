@@ -1,0 +1,5 @@
+public enum RankType : int
+{
+	NONE=0,
+	BRONZE_END
+}

@@ -1,0 +1,6 @@
+public enum StageSpecialId : int
+{
+	RESPAWN_POINT,
+	THE_BOX,
+	GEM
+}
