@@ -230,7 +230,7 @@ public class Activity : iMono
     /// Each button event goes to all three controllers in turn, and each decides whether it handles
     /// the event.
     /// </summary>
-    public void OnButtonEventListener(ButtonEventId buttonEventId, TouchEvent touchEvent, Button button)
+    public void OnButtonEventListener(ButtonEventId buttonEventId, TouchEvent touchEvent, Button button = null)
     {
         ViewController.OnButtonEventListener(buttonEventId, touchEvent, button);
         DialogController.OnButtonEventListener(buttonEventId, touchEvent, button);
@@ -261,7 +261,7 @@ public class Activity : iMono
     /// The label and value are only attached when both the label and action are non-empty. Any
     /// exception from any analytics backend is swallowed, so logging never interrupts gameplay.
     /// </summary>
-    public void SetGAEvent(GoogleAnalyticsEventCategory category, string action, string lable = null, int value = 0)
+    public void SetGAEvent(GoogleAnalyticsEventCategory category, string action = null, string lable = null, int value = 0)
     {
         try
         {
@@ -309,7 +309,7 @@ public class Activity : iMono
             TapjoyService.Init();
             TapjoyService.instance.OnReportBalance += delegate(int balance)
             {
-                new API.FreeGem.TapjoyEnable(balance, delegate{ TapjoyService.serverReady = true;}).Request(showProgress: false);
+                new API.FreeGem.TapjoyEnable(balance, delegate{ TapjoyService.serverReady = true;}).Request(false);
             };
             TapjoyService.instance.OnEarnReward += delegate(int reward, int balance)
             {
@@ -318,14 +318,14 @@ public class Activity : iMono
                     var ds = new DialogSetting();
                     ds.SetTitle("@shop.dialog.purchase.freeGem.complete.title");
                     ds.SetSubTitle("@shop.dialog.purchase.freeGem.complete.description", "@gain", reward.ToString());
-                    ds.AddButton("@button.ok", null, isDefault: true);
+                    ds.AddButton("@button.ok", null, true);
                     DialogController.Show(ds);
 
                     AudioManager.sfx.Play(SfxIds.UI_GEM_USE);
 
                     // The balance is re-fetched after a claim so the displayed count reflects the
                     // new reward.
-                    TapjoyService.GetBalance(force: true);
+                    TapjoyService.GetBalance(true);
                 }).Request();
             };
             TapjoyService.SetupPlacement("ShopOfferwall");

@@ -54,7 +54,7 @@ public abstract class DragView : View
     /// Setting both the last and current offsets moves the position without producing a drag delta.
     /// Before walk-in finishes there is no drag area, so the call is ignored.
     /// </summary>
-    protected void SetDragOffset(float x, float y)
+    protected void SetDragOffset(float x, float y = 0)
     {
         if (dragArea == null)
             return;

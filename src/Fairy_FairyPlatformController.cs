@@ -10,7 +10,7 @@ public class Fairy_FairyPlatformController : UIComponent
 	/// Shows the model for the given data, or clears the platform on null; asking for the shown id
 	/// again does nothing.
 	/// </summary>
-	public void Refresh (Data.Fairy fairyData)
+	public void Refresh (Data.Fairy fairyData = null)
 	{
 		if (fairyData == null) {
 			currentId = -1;

@@ -43,7 +43,7 @@ public class Fairy_GridPanel : UIComponent
 	public void Refresh ()
 	{
 		foreach (var kv in fairyIcons) {
-			kv.Value.Setup (new Data.Fairy (kv.Key), level: 10, isQualityDisplay: true);
+			kv.Value.Setup (new Data.Fairy (kv.Key), 10, true);
 		}
 	}
 	public override void OnWalkInOut (float offset)

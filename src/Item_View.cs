@@ -35,7 +35,7 @@ public class Item_View : DragView
 		myAssetPanel = MyAsset.Create (rightBottomJoint_T);
 		myAssetPanel.Refresh ();
 		navigationPanel = Common.InstantiateAt<Item_NavigationPanel> (navigationPanel_Prefab, leftBottomJoint_T);
-		navigationPanel.Setup (myAssetPanel, OnBack, OnSelectedItem);
+		navigationPanel.Setup (myAssetPanel, OnBack, itemData => OnSelectedItem (itemData));
 		infoPanel = Common.InstantiateAt<Item_InfoPanel> (infoPanel_Prefab, leftTopJoint_T);
 		infoPanel.Setup (OnPowerUp, OnReforge, OnSwitchReforge);
 

@@ -147,7 +147,7 @@ public class Label : iMono
     /// <summary>
     /// Resets the colour to opaque black even when disabling, so a colour set earlier is lost.
     /// </summary>
-    public Label SetBorder(bool isEnable)
+    public Label SetBorder(bool isEnable = true)
     {
         _isEnableBorder = isEnable;
         borderColor = new Color(0, 0, 0, 1);
@@ -244,7 +244,7 @@ public class Label : iMono
         return this;
     }
 
-    public Label SetShadow(AnchorIds anchorIds)
+    public Label SetShadow(AnchorIds anchorIds = AnchorIds.BOTTOM_RIGHT)
     {
         shadowAnchorId = anchorIds;
         shadowColorString = Common.Int2ColorString(0, 0, 0, 255);
@@ -290,7 +290,7 @@ public class Label : iMono
         }
     }
 
-    public Label SetBold(bool isBold)
+    public Label SetBold(bool isBold = true)
     {
         this._isBold = isBold;
         return this;

@@ -231,8 +231,8 @@ public class ListArea : UIComponent {
 
     // Foreach item
     var i = 0;
-    var totalOffsetX = setting.padding.left;
-    var totalOffsetY = -setting.padding.top;
+    var totalOffsetX = (float)setting.padding.left;
+    var totalOffsetY = (float)-setting.padding.top;
     // Items are laid out from the top-left inside the padding, stacking rightward or downward; y
     // grows negative going down.
     itemDataList.ForEach((item) => {

@@ -36,7 +36,7 @@ public class NavigationPanel : UIComponent
     /// Must be called before RefreshBadge or any walk-in; navButtons is null until SetupButtons
     /// runs.
     /// </summary>
-    public void Setup(Action onBack, NavButtonSetting[] navButtonSettings)
+    public void Setup(Action onBack, params NavButtonSetting[] navButtonSettings)
     {
         this.onBack = onBack;
         this.navButtonSettings = navButtonSettings;

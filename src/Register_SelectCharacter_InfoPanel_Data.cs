@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
-using BattleLogic.BattleActionCommand.BC_CASE;
 
 /// <summary>
 /// Left-hand panel showing the chosen character's six stats as a filled hexagon with a name and

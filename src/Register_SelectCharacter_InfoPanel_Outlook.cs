@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Linq;
 using ExitGames.Client.Photon;
-using BattleLogic.BattleActionCommand.BC_CASE;
 
 /// <summary>
 /// Right-hand panel with four appearance previews. The first is freely selectable; picking the

@@ -212,7 +212,7 @@ public class ResultOverViewPanel : UIComponent {
         }
     }
 
-    public override void WalkIn(Action onComplete, float time)
+    public override void WalkIn(Action onComplete = null, float time = 0.2f)
     {
         Common.iTweenChange(gameObject, time,
             (float offset) =>

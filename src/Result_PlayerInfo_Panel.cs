@@ -82,7 +82,7 @@ public class Result_PlayerInfo_Panel : UIComponent {
 		addFriendTitleLabel.Commit();
 
 		facebookNameLabel = Label.Create(facebookNameLabelContainer_T).SetSize(6).SetTextAnchor(TextAnchor.MiddleLeft).SetDrawOrder(1).SetColor(subColor);
-		facebookButton = GrowButton.Create(facebookButtonContainer_T).SetText(string.Empty, Color.white).SetBackgroundSprite("GrowButton_FacebookHard").SetIcon("facebookIconSmall", 35, targetScale: 0.6f).SetSize(35, 35).SetAnchor(AnchorIds.MIDDLE_LEFT);
+		facebookButton = GrowButton.Create(facebookButtonContainer_T).SetText(string.Empty, Color.white).SetBackgroundSprite("GrowButton_FacebookHard").SetIcon("facebookIconSmall", 35, scale: 0.6f).SetSize(35, 35).SetAnchor(AnchorIds.MIDDLE_LEFT);
 		facebookButton.Commit();
 
 		levelLabel = AddLabel(levelLabelContainer_T).SetColor(levelTextColor).SetSize(12).SetTextAnchor(TextAnchor.MiddleCenter).SetBorder(true, new Color(0, 0, 0)).SetBold(true);

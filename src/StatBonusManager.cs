@@ -23,7 +23,7 @@ public class StatBonusManager
     /// <summary>
     /// Types with no case here fall through to 0.
     /// </summary>
-    public static float  GetStateBouns(Type type, Data.Player player, Data.UserItemData userItemData)
+    public static float  GetStateBouns(Type type, Data.Player player, Data.UserItemData userItemData = null)
     {
         switch(type)
         {

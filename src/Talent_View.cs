@@ -93,8 +93,8 @@ public class Talent_View : View {
 	/// </summary>
 	void TalentResetPoint () {
 		DialogSetting dialogSetting = new DialogSetting ();
-		dialogSetting.SetTitle ("@dialog.talent.reset.title").SetSubTitle ("@dialog.talent.reset.description")
-			.SetCancelButton (() => {});
+		dialogSetting.SetTitle ("@dialog.talent.reset.title"); dialogSetting.SetSubTitle ("@dialog.talent.reset.description");
+		dialogSetting.SetCancelButton (() => {});
 		dialogSetting.AddButton ("@dialog.talent.reset.button", () => {
 			ConfirmedTalentResetPoint ();
 		}, true);

@@ -19,7 +19,7 @@ public class UserAvatar : Button
     /// </summary>
     string donwloadUrl = string.Empty; 
  
-    public static UserAvatar Create(Transform parentTransform, float scale)
+    public static UserAvatar Create(Transform parentTransform, float scale = 1f)
 	{
 		
 		UserAvatar userAvatar = UIComponentPool.Load<UserAvatar>(PrefabID.UserAvatar_Prefab, parentTransform);

@@ -44,7 +44,7 @@ namespace HTTP
 			// A fresh Guid per URL gives each request distinct parameters and signature.
 			AddParams("hash", Guid.NewGuid().ToString());
 			
-			var accountData = new AccountData();
+			var accountData = new Data.AccountData();
 			AddParams("uid", accountData.uid);
 			AddParams("session", accountData.session);
 		}

@@ -129,7 +129,7 @@ namespace API.Database
         /// <summary>
         /// An empty coin or diamond list forces a refetch even when the cache has not expired.
         /// </summary>
-        public override void Request(bool haveWaitingDialog)
+        public override void Request(bool haveWaitingDialog = true)
         {
             if(Game.runtimeData.productCoins.Count()>0 && Game.runtimeData.productDiamonds.Count()>0 && Game.runtimeData.productExpireTime.isExpired == false)
             {

@@ -35,7 +35,7 @@ namespace API.Friend
             onSuccess();
         }
 
-        public override void Request(bool haveWaitingDialog)
+        public override void Request(bool haveWaitingDialog = true)
         {
             // 900 seconds is 15 minutes. A null timestamp means no fetch yet, so the request is
             // sent.
