@@ -15,6 +15,10 @@ public class Debugger : MonoBehaviour {
 		
 	public void TriggerConsole(bool closeWithSame = false)
 	{
+		if (debuggerHome == null)
+			debuggerHome = DebuggerHome.Create(this);
+		else if (closeWithSame)
+			debuggerHome.Dismiss();
 	}
 	
 	/// <summary>

@@ -116,6 +116,6 @@ public class Lobby_NavigationPanel : UIComponent {
 
 	 
 	public void Refresh() {
-		 
+		ResetModeButton();
 	}
 }

@@ -6,6 +6,6 @@ public class StageObstruct : iMono
 
 	public void Build(StageObstructId obstructId)
 	{
-		
+		this.obstructId = obstructId;
 	}
 }
