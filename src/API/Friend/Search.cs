@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace API.Friend
 {
-    using BaseUser = Data.BaseUser;
+	using BaseUser = Data.BaseUser;
 	/// <summary>
 	///		玩家搜尋
 	/// </summary>
