@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	static class Placeholders
 	{
-		static readonly List<Type> path = new List<Type>();
+		static readonly List<Component> path = new List<Component>();
 
 		internal static object New(Type type)
 		{
@@ -37,10 +37,11 @@ namespace UnityEngine
 		}
 
 		// Gives a component added to a placeholder blank children for its null GameObject, Transform and component
-		// fields (never a component type already on this path) and empty arrays and lists.
+		// fields, and empty arrays and lists. A field of a component type already on this path gets that component
+		// (as a prefab links back to its owner) instead of a new child.
 		internal static void Fill(Component c)
 		{
-			path.Add(c.GetType());
+			path.Add(c);
 			try
 			{
 				foreach (FieldInfo f in Resources.SerializedFields(c.GetType()))
@@ -51,8 +52,9 @@ namespace UnityEngine
 					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
 					else if (t == typeof(GameObject)) f.SetValue(c, Child(c, f.Name));
 					else if (t == typeof(Transform)) f.SetValue(c, Child(c, f.Name).transform);
-					else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !path.Contains(t) && !typeof(Transform).IsAssignableFrom(t))
-						f.SetValue(c, Child(c, f.Name).GetComponent(t));
+					else if (!typeof(Component).IsAssignableFrom(t) || typeof(Transform).IsAssignableFrom(t)) continue;
+					else if (path.FindLast(t.IsInstanceOfType) is Component owner) f.SetValue(c, owner);
+					else if (!t.IsAbstract) f.SetValue(c, Child(c, f.Name).GetComponent(t));
 				}
 			}
 			finally { path.RemoveAt(path.Count - 1); }
