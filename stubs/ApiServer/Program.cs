@@ -9,9 +9,13 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
-using System.Text.Json.Nodes;
 using System.Threading;
 using static Common;
+
+namespace StandIn;
+
+// Inside the namespace, so that these win over the game's global JsonObject and JsonArray.
+using System.Text.Json.Nodes;
 
 public class ApiServer
 {
