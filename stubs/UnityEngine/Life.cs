@@ -133,6 +133,7 @@ namespace UnityEngine
 		internal static bool Send(GameObject go, string name, object[] args)
 		{
 			bool any = false;
+			if (!go.activeInHierarchy) return false;
 			foreach (Component c in go.components.ToArray())
 				if (c is MonoBehaviour && !c.destroyed) any |= Life.Call(c, name, args);
 			return any;
