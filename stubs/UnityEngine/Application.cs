@@ -33,7 +33,7 @@ namespace UnityEngine
 
 		internal static void Log(string condition, string stackTrace, LogType type)
 		{
-			Console.WriteLine(type == LogType.Log ? condition : type + ": " + condition);
+			Console.WriteLine(type == LogType.Log ? condition : type == LogType.Exception ? condition + " " + stackTrace.Split('\n')[0].Trim() : type + ": " + condition);
 			try
 			{
 				logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
