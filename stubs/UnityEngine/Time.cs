@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; } = Step;
 		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
-		internal static float time { get { return frames * Step; } }
+		public static float time { get { return frames * Step; } }
 
 		internal static void Advance() { frames++; }
 		internal static void Reset() { frames = 0; }
