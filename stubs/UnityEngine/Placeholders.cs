@@ -36,9 +36,27 @@ namespace UnityEngine
 			return blank;
 		}
 
+		// A prefab that a Resources file describes: a placeholder carrying main, set as the file says, the rest blank.
+		internal static GameObject Prefab(string name, Type main, Action<Component> set)
+		{
+			var go = new GameObject(name, true);
+			Component c = go.AddComponent(main);
+			set(c);
+			go.isPlaceholder = true;
+			Fill(c);
+			return go;
+		}
+
+		// A named part of a prefab: a blank child of owner, carrying type.
+		internal static Object Part(Component owner, string name, Type type)
+		{
+			GameObject go = Child(owner, name);
+			return type == typeof(GameObject) ? go : go.GetComponent(type);
+		}
+
 		// Gives a component added to a placeholder blank children for its null GameObject, Transform and component
 		// fields, and empty arrays and lists. A field of a component type already on this path gets that component
-		// (as a prefab links back to its owner) instead of a new child.
+		// (as a prefab links back to its owner) instead of a new child. A [HideInInspector] field is set only at run time.
 		internal static void Fill(Component c)
 		{
 			path.Add(c);
@@ -46,7 +64,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in Resources.SerializedFields(c.GetType()))
 				{
-					if (f.GetValue(c) != null) continue;
+					if (f.GetValue(c) != null || f.IsDefined(typeof(HideInInspector))) continue;
 					Type t = f.FieldType;
 					if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
 					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
@@ -54,10 +72,32 @@ namespace UnityEngine
 					else if (t == typeof(Transform)) f.SetValue(c, Child(c, f.Name).transform);
 					else if (!typeof(Component).IsAssignableFrom(t) || typeof(Transform).IsAssignableFrom(t)) continue;
 					else if (path.FindLast(t.IsInstanceOfType) is Component owner) f.SetValue(c, owner);
-					else if (!t.IsAbstract) f.SetValue(c, Child(c, f.Name).GetComponent(t));
+					else if (!t.IsAbstract && !Holds(t, c.GetType())) f.SetValue(c, Child(c, f.Name).GetComponent(t));
 				}
 			}
 			finally { path.RemoveAt(path.Count - 1); }
+		}
+
+		// Whether type's components hold one of the owner's type only deeper down, not in a field of their own: then
+		// type is the owner's owner, and the field is a link set at run time.
+		static bool Holds(Type type, Type owner)
+		{
+			var seen = new HashSet<Type> { type };
+			var level = new List<Type> { type };
+			for (int depth = 1; level.Count > 0; depth++)
+			{
+				var next = new List<Type>();
+				foreach (Type t in level)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
+					{
+						Type ft = f.FieldType;
+						if (!typeof(Component).IsAssignableFrom(ft)) continue;
+						if (ft.IsAssignableFrom(owner)) return depth > 1;
+						if (seen.Add(ft)) next.Add(ft);
+					}
+				level = next;
+			}
+			return false;
 		}
 
 		static GameObject Child(Component owner, string name)

@@ -1,5 +1,7 @@
 // Stand-in for the engine (UnityEngine): Resources. Resources/<path>.json under Host.ResourcesRoot is read into the
-// ScriptableObject class its "$type" names; any other path gives a blank placeholder (see Placeholders).
+// ScriptableObject class its "$type" names, or, where it names a component class, is a prefab: a placeholder carrying
+// that component with the fields the file sets (a name in a component or GameObject field is a blank part of the
+// prefab). Any other path gives a blank placeholder (see Placeholders).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,6 +14,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+		static Component prefab;
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
@@ -21,6 +24,7 @@ namespace UnityEngine
 			if (loaded.TryGetValue(key, out Object found) && found != null) return found;
 			string file = Host.ResourcesRoot == null ? null : Path.Combine(Host.ResourcesRoot, path + ".json");
 			Object asset = file != null && File.Exists(file) ? ReadAsset(file) : Placeholders.Blank(path, systemTypeInstance);
+			if (asset is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance)) asset = go.GetComponent(systemTypeInstance);
 			if (asset != null && !systemTypeInstance.IsInstanceOfType(asset)) asset = null;
 			return loaded[key] = asset;
 		}
@@ -35,6 +39,16 @@ namespace UnityEngine
 			{
 				string typeName = doc.RootElement.GetProperty("$type").GetString();
 				Type type = Types.Find(typeName, typeof(ScriptableObject));
+				if (type == null && Types.Find(typeName, typeof(Component)) is Type main)
+				{
+					JsonElement root = doc.RootElement;
+					return Placeholders.Prefab(Path.GetFileNameWithoutExtension(file), main, c =>
+					{
+						prefab = c;
+						try { Fill(c, root); }
+						finally { prefab = null; }
+					});
+				}
 				if (type == null) throw new InvalidDataException(file + ": no ScriptableObject class " + typeName);
 				var asset = (ScriptableObject)Activator.CreateInstance(type, true);
 				asset.name = Path.GetFileNameWithoutExtension(file);
@@ -66,6 +80,7 @@ namespace UnityEngine
 			if (type.IsPrimitive || type == typeof(decimal))
 				return json.ValueKind == JsonValueKind.True || json.ValueKind == JsonValueKind.False ? json.GetBoolean()
 					: Convert.ChangeType(json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText(), type, System.Globalization.CultureInfo.InvariantCulture);
+			if (prefab != null && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) return Placeholders.Part(prefab, json.GetString(), type);
 			if (typeof(Object).IsAssignableFrom(type)) return Load(json.GetString(), type);
 			if (type.IsArray)
 			{
