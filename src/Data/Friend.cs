@@ -22,11 +22,20 @@ namespace Data
 		public RoomInfo roomInfo { get { return MultiplayController.GetRoomInfoFromFriends(this); } }
 
 		/// <summary>
-		/// The invitation to the room this friend is in, or null.
+		/// The user's invitation among the packages of the room this friend hosts, or null.
 		/// </summary>
 		public GameInvitation GetGameInvitation ()
 		{
-			return roomInfo != null ? new GameInvitation(this) : null;
+			object packages;
+			if (roomInfo == null || !roomInfo.customProperties.TryGetValue("invitation", out packages) || packages == null)
+				return null;
+			foreach (string package in packages.ToString().Split('|'))
+			{
+				GameInvitation invitation = new GameInvitation(package);
+				if (invitation.targetSearchKey == Game.runtimeData.user.searchKey && invitation.owner == this)
+					return invitation;
+			}
+			return null;
 		}
 	}
 }
