@@ -50,9 +50,8 @@ public class CharacterSettingPreset
 	public void UpdateDataFromServer(ApiJson.DatabaseApi.CharacterData characterData)
 	{
 		this.price = characterData.price;
-		// Upper and lower defaults are assigned crosswise from the server data.
-		this.defaultUpperId = characterData.defaultLowerId;
-		this.defaultLowerId = characterData.defaultUpperId;
+		this.defaultUpperId = characterData.defaultUpperId;
+		this.defaultLowerId = characterData.defaultLowerId;
 		this.isAvailable = characterData.isAvailable;
 	}
 }
