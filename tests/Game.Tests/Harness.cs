@@ -1,0 +1,100 @@
+// Shared test harness: the API server stand-in in process, a fresh engine per test, frames until a condition,
+// and a logged-in user made through the game's own API classes.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The engine and the game keep static state: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GameTests
+{
+	public sealed class Harness : IDisposable
+	{
+		public static readonly string Repo = FindRepo();
+		static StandIn.ApiServer server;
+		public static int Port { get; private set; }
+
+		/// <summary>The folder with Game.csproj above the test binaries, or (built elsewhere) above this source file.</summary>
+		static string FindRepo([CallerFilePath] string source = "")
+		{
+			foreach (string start in new[] { AppContext.BaseDirectory, source })
+				for (string dir = start; !string.IsNullOrEmpty(dir); dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar)))
+					if (File.Exists(Path.Combine(dir, "Game.csproj"))) return dir;
+			throw new DirectoryNotFoundException("Game.csproj");
+		}
+
+		/// <summary>A fresh engine and game state, pointed at the API server stand-in (started once, on a free port).</summary>
+		public Harness()
+		{
+			if (server == null)
+			{
+				var probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+				server = new StandIn.ApiServer(Port, Path.Combine(Repo, "Resources"));
+			}
+			Host.Reset();
+			Host.ResourcesRoot = Path.Combine(Repo, "Resources");
+			Host.PlayerPrefsPath = null;
+			foreach (string name in new[] { "_userData", "_baseData", "_completedTransactions" })
+				typeof(PPs).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			RSProductionData._pData = null;
+			RSProductionData.Get().apiServerAddress = "http://127.0.0.1:" + Port;
+		}
+
+		public void Dispose() { Host.Reset(); }
+
+		/// <summary>Runs frames until the condition holds; fails naming what was awaited after maxFrames.</summary>
+		public static void RunUntil(Func<bool> done, string what, int maxFrames = 3000)
+		{
+			for (int i = 0; i < maxFrames; i++)
+			{
+				if (done()) return;
+				Host.RunFrame();
+				Thread.Sleep(1);  // lets the stand-in's HTTP replies arrive within few frames
+			}
+			if (!done()) Assert.Fail("Not reached after " + maxFrames + " frames: " + what);
+		}
+
+		public static void Frames(int count)
+		{
+			for (int i = 0; i < count; i++) Host.RunFrame();
+		}
+
+		/// <summary>Runs an API call's Request and frames until its success callback has set the flag.</summary>
+		public static void Call(API.APIBase api, Func<bool> done, string what)
+		{
+			api.Request(false);
+			RunUntil(done, what);
+		}
+
+		/// <summary>
+		/// A registered, logged-in user as the start makes one: NewAccount (saved to PPs), Login (not set up yet:
+		/// only the session), Setup with the given name and first character, then Login, which fills Game.runtimeData.
+		/// </summary>
+		public static Data.User LogIn(string name = "Tester", CharacterId first = CharacterId.PAGO)
+		{
+			bool created = false, session = false, setUp = false, loggedIn = false;
+			Call(new API.User.NewAccount(a => { a.SaveToPPs(); created = true; }, null, null, null, null), () => created, "new account");
+			Call(Login(ok => session = !ok), () => session, "first login (not set up)");
+			var reg = new Data.RegisterData { userName = name, selectedCharacter = first };
+			Call(new API.User.Setup(reg, () => setUp = true, null, null, null), () => setUp, "setup");
+			Call(Login(ok => loggedIn = ok), () => loggedIn, "login");
+			return Game.runtimeData.user;
+		}
+
+		public static API.User.Login Login(Action<bool> onSuccess)
+		{
+			var acc = new Data.AccountData();
+			return new API.User.Login(acc.uid, acc.secret, acc.accName, acc.accPwd, onSuccess, null, null, null, null, null);
+		}
+	}
+}
