@@ -1,5 +1,6 @@
 // The engine's part of the start: Resources and PlayerPrefs in the repo, scene 1 holding BootLoader, frames at 60 a
-// second in real time until Application.Quit or the seconds given (first argument). Second argument: the prefs file.
+// second in real time until Application.Quit or the seconds given (first argument), then PlayerPrefs saved as on exit.
+// Second argument: the prefs file.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -27,5 +28,6 @@ static class Program
 			if (wait > TimeSpan.Zero)
 				Thread.Sleep(wait);
 		}
+		PlayerPrefs.Save();
 	}
 }
