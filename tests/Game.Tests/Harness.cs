@@ -20,6 +20,7 @@ namespace GameTests
 		public static readonly string Repo = FindRepo();
 		static StandIn.ApiServer server;
 		public static int Port { get; private set; }
+		static int users;
 
 		/// <summary>The folder with Game.csproj above the test binaries, or (built elsewhere) above this source file.</summary>
 		static string FindRepo([CallerFilePath] string source = "")
@@ -80,8 +81,9 @@ namespace GameTests
 		/// A registered, logged-in user as the start makes one: NewAccount (saved to PPs), Login (not set up yet:
 		/// only the session), Setup with the given name and first character, then Login, which fills Game.runtimeData.
 		/// </summary>
-		public static Data.User LogIn(string name = "Tester", CharacterId first = CharacterId.PAGO)
+		public static Data.User LogIn(string name = null, CharacterId first = CharacterId.PAGO)
 		{
+			name = name ?? "Tester" + ++users;
 			bool created = false, session = false, setUp = false, loggedIn = false;
 			Call(new API.User.NewAccount(a => { a.SaveToPPs(); created = true; }, null, null, null, null), () => created, "new account");
 			Call(Login(ok => session = !ok), () => session, "first login (not set up)");
@@ -89,6 +91,65 @@ namespace GameTests
 			Call(new API.User.Setup(reg, () => setUp = true, null, null, null), () => setUp, "setup");
 			Call(Login(ok => loggedIn = ok), () => loggedIn, "login");
 			return Game.runtimeData.user;
+		}
+
+		/// <summary>A registered user, then the game's own start (scene 1 with BootLoader: data, translations, login) up to HOME.</summary>
+		public static Data.User StartToHome(string name = null, CharacterId first = CharacterId.PAGO)
+		{
+			LogIn(name, first);
+			Host.RegisterScene(1, () => new GameObject("BootLoader").AddComponent<BootLoader>());
+			Application.LoadLevel(1);
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME, "HOME view after the start", 6000);
+			return Game.runtimeData.user;
+		}
+
+		/// <summary>Switches views as the game does and runs frames until the view has walked in.</summary>
+		public static void Open(ViewIndex view)
+		{
+			ViewController.SwitchView(view);
+			RunUntil(() => ViewController.currentViewIndex == view, view + " view");
+		}
+
+		/// <summary>A field of a game object by name (the views keep their buttons and panels private).</summary>
+		public static T Get<T>(object owner, string field)
+		{
+			for (Type t = owner.GetType(); t != null; t = t.BaseType)
+			{
+				var f = t.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (f != null) return (T)f.GetValue(owner);
+			}
+			throw new MissingFieldException(owner.GetType().Name, field);
+		}
+
+		public static T View<T>() where T : View { return Assert.IsAssignableFrom<T>(ViewController.currentView); }
+
+		/// <summary>Taps a button of the current view as the touch handler reports it.</summary>
+		public static void Tap(Button button)
+		{
+			Assert.NotNull(button);
+			ViewController.OnButtonEventListener(ButtonEventId.TAP, null, button);
+		}
+
+		/// <summary>The dialog on screen, or null.</summary>
+		public static DialogTemplate Dialog()
+		{
+			var controller = Game.GetActivity().dialogCameraContainer_T.gameObject.GetComponentInChildren<DialogController>();
+			return controller == null ? null : Get<DialogTemplate>(controller, "currentDialogTemplate");
+		}
+
+		/// <summary>Waits for a dialog with a button of that title and taps the button as the dialog's touch handler reports it.</summary>
+		public static void PressDialog(string title)
+		{
+			Func<GrowButton> find = () =>
+			{
+				var d = Dialog();
+				if (d == null || Get<bool>(d, "isBusy")) return null;
+				int i = d.dialogSetting.buttonSettings.FindIndex(b => b.title == title);
+				var buttons = Get<System.Collections.Generic.Dictionary<GrowButton, Action>>(d, "buttonDict");
+				return i < 0 || i >= buttons.Count ? null : System.Linq.Enumerable.ElementAt(buttons.Keys, i);
+			};
+			RunUntil(() => find() != null, "a dialog with the button " + title);
+			DialogController.OnButtonEventListener(ButtonEventId.ENABLE, null, find());
 		}
 
 		public static API.User.Login Login(Action<bool> onSuccess)
