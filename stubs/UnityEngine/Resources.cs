@@ -1,7 +1,7 @@
 // Stand-in for the engine (UnityEngine): Resources. Resources/<path>.json under Host.ResourcesRoot is read into the
 // ScriptableObject class its "$type" names, or, where it names a component class, is a prefab: a placeholder carrying
 // that component with the fields the file sets (a name in a component or GameObject field is a blank part of the
-// prefab). Any other path gives a blank placeholder (see Placeholders).
+// prefab, a path with a '/' another resource). Any other path gives a blank placeholder (see Placeholders).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,11 +42,12 @@ namespace UnityEngine
 				if (type == null && Types.Find(typeName, typeof(Component)) is Type main)
 				{
 					JsonElement root = doc.RootElement;
+					Component outer = prefab;
 					return Placeholders.Prefab(Path.GetFileNameWithoutExtension(file), main, c =>
 					{
 						prefab = c;
 						try { Fill(c, root); }
-						finally { prefab = null; }
+						finally { prefab = outer; }
 					});
 				}
 				if (type == null) throw new InvalidDataException(file + ": no ScriptableObject class " + typeName);
@@ -80,7 +81,8 @@ namespace UnityEngine
 			if (type.IsPrimitive || type == typeof(decimal))
 				return json.ValueKind == JsonValueKind.True || json.ValueKind == JsonValueKind.False ? json.GetBoolean()
 					: Convert.ChangeType(json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText(), type, System.Globalization.CultureInfo.InvariantCulture);
-			if (prefab != null && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) return Placeholders.Part(prefab, json.GetString(), type);
+			if (prefab != null && !json.GetString().Contains('/') && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+				return Placeholders.Part(prefab, json.GetString(), type);
 			if (typeof(Object).IsAssignableFrom(type)) return Load(json.GetString(), type);
 			if (type.IsArray)
 			{
