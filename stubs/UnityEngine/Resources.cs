@@ -81,7 +81,7 @@ namespace UnityEngine
 			if (type.IsPrimitive || type == typeof(decimal))
 				return json.ValueKind == JsonValueKind.True || json.ValueKind == JsonValueKind.False ? json.GetBoolean()
 					: Convert.ChangeType(json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText(), type, System.Globalization.CultureInfo.InvariantCulture);
-			if (prefab != null && !json.GetString().Contains('/') && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+			if (prefab != null && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && !json.GetString().Contains('/'))
 				return Placeholders.Part(prefab, json.GetString(), type);
 			if (typeof(Object).IsAssignableFrom(type)) return Load(json.GetString(), type);
 			if (type.IsArray)
