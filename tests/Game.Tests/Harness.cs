@@ -93,21 +93,26 @@ namespace GameTests
 			return Game.runtimeData.user;
 		}
 
-		/// <summary>A registered user, then the game's own start (scene 1 with BootLoader: data, translations, login) up to HOME.</summary>
-		public static Data.User StartToHome(string name = null, CharacterId first = CharacterId.PAGO)
+		/// <summary>
+		/// A registered user, then the game's own start (scene 1 with BootLoader: data, translations, login) up to HOME;
+		/// unless told otherwise, as a player past the tutorial (its checkpoint at FINISH_ALL).
+		/// </summary>
+		public static Data.User StartToHome(string name = null, CharacterId first = CharacterId.PAGO, bool tutorialDone = true)
 		{
 			LogIn(name, first);
+			if (tutorialDone) TutorialControl.SaveTutorialCheckPoint(TutorialCheckPoint.FINISH_ALL);
 			Host.RegisterScene(1, () => new GameObject("BootLoader").AddComponent<BootLoader>());
 			Application.LoadLevel(1);
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME, "HOME view after the start", 6000);
 			return Game.runtimeData.user;
 		}
 
-		/// <summary>Switches views as the game does and runs frames until the view has walked in.</summary>
+		/// <summary>Switches views as the game does, runs frames until the view has walked in, then a few for its delayed setup.</summary>
 		public static void Open(ViewIndex view)
 		{
 			ViewController.SwitchView(view);
 			RunUntil(() => ViewController.currentViewIndex == view, view + " view");
+			Frames(10);
 		}
 
 		/// <summary>A field of a game object by name (the views keep their buttons and panels private).</summary>
@@ -150,6 +155,25 @@ namespace GameTests
 			};
 			RunUntil(() => find() != null, "a dialog with the button " + title);
 			DialogController.OnButtonEventListener(ButtonEventId.ENABLE, null, find());
+		}
+
+		/// <summary>Logs in again as a stored account (new Data.AccountData() taken after its LogIn): Game.runtimeData becomes that user.</summary>
+		public static Data.User As(Data.AccountData account)
+		{
+			account.SaveToPPs();
+			bool loggedIn = false;
+			Call(Login(ok => loggedIn = ok), () => loggedIn, "login as " + account.uid);
+			return Game.runtimeData.user;
+		}
+
+		/// <summary>Another registered account on the API server (its stored sign-in and UID); the game stays the account it was.</summary>
+		public static (Data.AccountData account, int key) Other(string name = null)
+		{
+			var me = new Data.AccountData();
+			int key = LogIn(name).searchKey;
+			var other = new Data.AccountData();
+			As(me);
+			return (other, key);
 		}
 
 		public static API.User.Login Login(Action<bool> onSuccess)

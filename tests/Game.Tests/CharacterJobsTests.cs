@@ -1,0 +1,69 @@
+// J7 (upgrade / unlock a character), J8 (switch the active character), J10 (spend talent points).
+using System.Linq;
+using Xunit;
+using static GameTests.Harness;
+
+namespace GameTests
+{
+	public class CharacterJobsTests
+	{
+		static Character_InfoPanel Info() { return Get<Character_InfoPanel>(View<Character_View>(), "infoPanel"); }
+
+		static void Select(CharacterId id)
+		{
+			RunUntil(() => !Get<bool>(View<Character_View>(), "isBusy"), "the character view ready for a selection");
+			var selection = Get<Character_NavigationPanel_Selection>(Get<Character_NavigationPanel>(View<Character_View>(), "navigationPanel"), "selectionPanel");
+			Tap(Get<System.Collections.Generic.List<Character_NavigationPanel_SelectionCharacterButton>>(selection, "buttons")
+				.First(b => b.characterData.characterId == id));
+			Frames(20);
+		}
+
+		[Fact]
+		public void PowerUpButtonRaisesTheCharacterLevel()
+		{
+			using var h = new Harness();
+			var user = StartToHome(first: CharacterId.PAGO);
+			int before = user.characters[CharacterId.PAGO].currentLevel;
+			user.coins = user.diamonds = 1000000;
+			Open(ViewIndex.CHARACTER);
+			var powerUp = Info().powerUpPanel;
+			// The panel the power-up button belongs to (the view's fan-out stops earlier: see the report).
+			powerUp.OnButtonTap(Get<GrowButton>(powerUp, "powerUpButton"));
+			PressDialog("@button.ok");
+			Assert.Equal(before + 1, Game.runtimeData.user.characters[CharacterId.PAGO].currentLevel);
+		}
+
+		[Fact]
+		public void UnlockButtonUnlocksTheSelectedCharacterAfterTheConfirm()
+		{
+			using var h = new Harness();
+			var user = StartToHome(first: CharacterId.PAGO);
+			user.coins = 1000000;
+			Open(ViewIndex.CHARACTER);
+			Select(CharacterId.KAPU);
+			Assert.False(Game.runtimeData.user.characters[CharacterId.KAPU].isUnlocked);
+			var unlock = Info().unlockPanel;
+			unlock.OnButtonTap(Get<GrowButton>(unlock, "unlockButton"));
+			PressDialog("@dialog.character.unlock.action");
+			PressDialog("@button.ok");
+			Assert.True(Game.runtimeData.user.characters[CharacterId.KAPU].isUnlocked);
+		}
+
+		[Fact]
+		public void UnlockWithTooFewCoinsOffersCoinsInsteadOfCallingTheServer()
+		{
+			using var h = new Harness();
+			var user = StartToHome(first: CharacterId.PAGO);
+			user.coins = 0;
+			Open(ViewIndex.CHARACTER);
+			Select(CharacterId.KAPU);
+			Assert.True(user.characters[CharacterId.KAPU].price > 0);
+			var unlock = Info().unlockPanel;
+			unlock.OnButtonTap(Get<GrowButton>(unlock, "unlockButton"));
+			RunUntil(() => Dialog() != null, "a dialog");
+			Assert.Equal("@error.coins.insufficient.title", Dialog().dialogSetting.title);
+			Frames(30);
+			Assert.False(Game.runtimeData.user.characters[CharacterId.KAPU].isUnlocked);
+		}
+	}
+}
