@@ -65,5 +65,48 @@ namespace GameTests
 			Frames(30);
 			Assert.False(Game.runtimeData.user.characters[CharacterId.KAPU].isUnlocked);
 		}
+
+		[Fact]
+		public void BackFromTheCharacterViewSwitchesCharacterAndTheNextLoginSendsIt()
+		{
+			using var h = new Harness();
+			StartToHome(first: CharacterId.PAGO);
+			bool unlocked = false;
+			Call(new API.User.CharacterUnlock(CharacterId.KAPU, () => unlocked = true), () => unlocked, "unlock");
+			Open(ViewIndex.CHARACTER);
+			Select(CharacterId.KAPU);
+			Get<System.Action>(Get<Character_NavigationPanel>(View<Character_View>(), "navigationPanel"), "onBack")();
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME, "HOME after back");
+			Assert.Equal(CharacterId.KAPU, Game.runtimeData.user.currentCharacterId);
+			Assert.Equal(Common.CharacterEnum2CharacterId(CharacterId.KAPU), PPs.baseData.pendingUpdate_CurrentCharacter);
+
+			bool loggedIn = false;
+			Call(Login(ok => loggedIn = ok), () => loggedIn, "login");
+			Assert.Equal(CharacterId.KAPU, Game.runtimeData.user.currentCharacterId);
+			Assert.True(Game.runtimeData.user.isCurrentCharacterSyncWithServer);
+			Assert.Equal(0, PPs.baseData.pendingUpdate_CurrentCharacter);
+		}
+
+		[Fact]
+		public void TalentPointAddedInTheTalentViewIsSavedOnLeavingAndSentWithTheNextLogin()
+		{
+			using var h = new Harness();
+			StartToHome();
+			Open(ViewIndex.TALENT);
+			var view = View<Talent_View>();
+			var icon = Get<System.Collections.Generic.Dictionary<Data.Talent, TalentIcon>>(Get<Talent_OverviewPanel>(view, "overviewPanelSta"), "talentIcons")
+				.First(p => !p.Key.isRequireOtherTalent).Value;
+			int id = icon.talent.id;
+			ViewController.OnButtonEventListener(ButtonEventId.DOUBLE_TAP, null, icon);
+			Assert.Equal(1, Game.runtimeData.user.userTalentManager.GetCurrentLevel(id));
+			Tap(view.backButton);
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME, "HOME after back");
+			Assert.True(PPs.baseData.isPendingUpdate_TalentsVal);
+
+			bool loggedIn = false;
+			Call(Login(ok => loggedIn = ok), () => loggedIn, "login");
+			Assert.False(PPs.baseData.isPendingUpdate_TalentsVal);
+			Assert.Equal(1, Game.runtimeData.user.userTalentManager.GetCurrentLevel(id));
+		}
 	}
 }
