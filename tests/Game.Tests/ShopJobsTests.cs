@@ -35,5 +35,45 @@ namespace GameTests
 			Assert.True(Game.runtimeData.user.currentCharacter.IsUsingOutlook(403));
 			Assert.True(Game.runtimeData.user.isOutlookSyncWithServer);
 		}
+
+		static Item_InfoPanel ItemInfo() { return Get<Item_InfoPanel>(View<Item_View>(), "infoPanel"); }
+
+		[Fact]
+		public void PowerUpInTheItemViewRaisesTheItemLevel()
+		{
+			using var h = new Harness();
+			var user = StartToHome();
+			user.coins = user.diamonds = 1000000;
+			Open(ViewIndex.ITEM);
+			int id = RSProductionData.Get().itemPresets[0].id, before = user.itemDataDict[id].level;
+			var upgrade = ItemInfo().mainPanel.upgradePanel;
+			upgrade.OnButtonTap(Get<GrowButton>(upgrade, "powerUpButton"));
+			PressDialog("@button.ok");
+			Assert.Equal(before + 1, Game.runtimeData.user.itemDataDict[id].level);
+		}
+
+		[Fact]
+		public void ReforgeUnlockedInTheItemViewIsWornAndSwitchingBackIsKeptPendingOnLeaving()
+		{
+			using var h = new Harness();
+			var user = StartToHome();
+			user.coins = 1000000;
+			Open(ViewIndex.ITEM);
+			int id = RSProductionData.Get().itemPresets[0].id;
+			var reforge = ItemInfo().reforgePanel;
+			System.Func<int, Item_InfoPanel_Reforge_Button> button = r => Get<List<Item_InfoPanel_Reforge_Button>>(ItemInfo().reforgePanel, "buttons").First(b => b.reforgeId == r);
+			Tap(button(1));
+			reforge.unlockPanel.OnButtonTap(Get<GrowButton>(reforge.unlockPanel, "reforgeButton"));
+			PressDialog("@dialog.item.reforge.unlock.action");
+			PressDialog("@button.ok");
+			Assert.True(Game.runtimeData.user.itemDataDict[id].IsReforgeUnlocked(1));
+			Assert.Equal(1, Game.runtimeData.user.itemDataDict[id].reforge);
+
+			Tap(button(0));
+			Assert.Equal(0, Game.runtimeData.user.itemDataDict[id].reforge);
+			Get<System.Action>(Get<Item_NavigationPanel>(View<Item_View>(), "navigationPanel"), "onBack")();
+			Assert.True(PPs.baseData.isPendingUpdate_ReforgesVal);
+			Assert.Contains(id + ":0", PPs.baseData.pendingUpdate_Reforges);
+		}
 	}
 }
