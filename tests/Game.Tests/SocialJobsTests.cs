@@ -1,4 +1,5 @@
-// J18 (find a player, view the profile), J19-J21 (friend requests, unfriend), J22 (friend list), J32 (report).
+// J18 (find a player, view the profile), J19-J21 (friend requests, unfriend), J22 (friend list), J23-J24 (Facebook link
+// and friends), J32 (report).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -182,6 +183,50 @@ namespace GameTests
 			TapProfile("UI_Icon_Report");
 			RunUntil(() => Game.runtimeData.reportRecords.Contains("room-1" + other.key), "report recorded");
 			Assert.Null(ProfileButton("UI_Icon_Report"));
+		}
+
+		[Fact]
+		public void FacebookButtonLinksTheSignedInAccountAndOpensTheFacebookFriends()
+		{
+			using var h = new Harness();
+			StartToHome();
+			try
+			{
+				FB.TestAccessToken = "fb-linked";
+				Open(ViewIndex.SOCIAL);
+				var view = View<Social_View>();
+				RunUntil(() => !Get<bool>(view, "isBusy"), "social view ready");
+				view.SwitchMode(SocialViewMode.FACEBOOK_FRIENDS);
+				RunUntil(() => !Get<bool>(view, "isBusy"), "facebook mode");
+				Tap(Get<GrowButton>(Get<Social_FacebookBindPanel>(view, "facebookBindPanel"), "facebookBindButton"));
+				RunUntil(() => Game.runtimeData.lastFacebookFriendUpdateTime != null, "the facebook friend list loaded");
+				Assert.Equal("fb-linked", Game.runtimeData.user.facebook.facebookUid);
+				Assert.NotNull(Get<Social_FacebookPanel>(view, "facebookPanel"));
+			}
+			finally
+			{
+				FB.TestAccessToken = null;
+				FacebookController.Clear();
+			}
+		}
+
+		[Fact]
+		public void AddingAFacebookFriendMakesThemAGameFriend()
+		{
+			using var h = new Harness();
+			int myKey = StartToHome().searchKey;
+			var me = new Data.AccountData();
+			var other = Other();
+			bool bound = false;
+			As(other.account);
+			Call(new API.Facebook.Bind("fb-other", () => bound = true, null, null), () => bound, "facebook bind");
+			As(me);
+			Data.Friend added = null;
+			Call(new API.Facebook.Friend.Add(new Data.FacebookUser("fb-other", "Other"), (u, f) => added = f, null, null, null, null), () => added != null, "facebook friend add");
+			Assert.Equal(other.key, added.searchKey);
+			Assert.Contains(other.key, Game.runtimeData.ownedFriends.Keys);
+			As(other.account);
+			Assert.Contains(myKey, Game.runtimeData.ownedFriends.Keys);
 		}
 	}
 }
