@@ -75,5 +75,56 @@ namespace GameTests
 			Assert.True(PPs.baseData.isPendingUpdate_ReforgesVal);
 			Assert.Contains(id + ":0", PPs.baseData.pendingUpdate_Reforges);
 		}
+
+		static void FairyReady() { RunUntil(() => !View<Fairy_View>().isBusy, "the fairy view idle"); }
+
+		[Fact]
+		public void EggBoughtInTheFairyShopIsAddedToTheUser()
+		{
+			using var h = new Harness();
+			var user = StartToHome();
+			user.coins = 1000000;
+			Open(ViewIndex.FAIRY);
+			FairyReady();
+			Tap(Get<NavigationButton>(Get<Fairy_NavigationPanel>(View<Fairy_View>(), "navigationPanel"), "buyEggButton"));
+			FairyReady();
+			Tap(Get<Fairy_BuyEggPanelOption[]>(Get<Fairy_BuyEggPanel>(View<Fairy_View>(), "buyEggPanel"), "buyOptions")[0]);
+			PressDialog("@dialog.fairy.buyEgg.action");
+			PressDialog("@button.ok");
+			Assert.Equal(1, Game.runtimeData.user.fairyEggs);
+		}
+
+		[Fact]
+		public void TappingTheEggPlatformDrawsAFairyIntoTheUsersCollection()
+		{
+			using var h = new Harness();
+			StartToHome();
+			bool bought = false;
+			Call(new API.User.FairyPurchase(0, false, () => bought = true), () => bought, "egg purchase");
+			Open(ViewIndex.FAIRY);
+			FairyReady();
+			Tap(View<Fairy_View>().platformsController.presetDict[0].fairyPlatform);
+			RunUntil(() => Get<Fairy_DrawResultPanel>(View<Fairy_View>(), "drawResultPanel") != null, "the draw result");
+			int fairyId = RSProductionData.Get().fairyPresets[0].fairyId;
+			Assert.Equal(0, Game.runtimeData.user.fairyEggs);
+			Assert.Equal(1, Game.runtimeData.user.fairyDict[fairyId]);
+		}
+
+		[Fact]
+		public void FairyPickedInTheLobbyIsTheCompanion()
+		{
+			using var h = new Harness();
+			StartToHome();
+			bool bought = false, drawn = false;
+			Call(new API.User.FairyPurchase(0, false, () => bought = true), () => bought, "egg purchase");
+			Call(new API.User.FairyDraw(0, (id, n) => drawn = true), () => drawn, "draw");
+			int fairyId = RSProductionData.Get().fairyPresets[0].fairyId;
+			Open(ViewIndex.LOBBY);
+			var fairies = Get<Lobby_FairyrSelectionPanel>(Get<Lobby_RightPanel>(View<Lobby_View>(), "rightPanel"), "fairySelection");
+			var row = Get<List<Lobby_FairyOption_ListData>>(fairies, "listDatas").First(d => d.fairyId == fairyId);
+			// The list's tap callback (the rows' own buttons are blank placeholders of the engine stand-in: see the report).
+			Get<ListArea.Setting>(Get<ListArea>(fairies, "listArea"), "setting").onListItemTapped(row.index, row, null);
+			Assert.Equal(fairyId, Game.runtimeData.user.currentFairyId);
+		}
 	}
 }
