@@ -22,6 +22,9 @@ namespace UnityEngine
 		}
 		public static bool QuitRequested { get; internal set; }
 
+		// The person types text into the open on-screen keyboard, and with done presses Done; false if none is open.
+		public static bool Type(string text, bool done) { return TouchScreenKeyboard.Type(text, done); }
+
 		public static void RegisterScene(int index, Action build) { scenes[index] = build; }
 
 		public static void RunFrame()

@@ -1,5 +1,5 @@
 // Stand-in for the engine (UnityEngine): input devices. There are none: no key is pressed, the device is at rest,
-// and an on-screen keyboard stays open with the text it was given until a caller sets it.
+// and an on-screen keyboard stays open with the text it was given until a caller sets it or the person types (Host.Type).
 namespace UnityEngine
 {
 	public enum KeyCode
@@ -26,9 +26,23 @@ namespace UnityEngine
 		public bool done { get; internal set; }
 		public bool wasCanceled { get; internal set; }
 
+		static TouchScreenKeyboard open;
+
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline)
 		{
-			return new TouchScreenKeyboard { text = text, active = true };
+			return open = new TouchScreenKeyboard { text = text, active = true };
+		}
+
+		internal static bool Type(string text, bool done)
+		{
+			if (open == null || !open.active) return false;
+			open.text = text;
+			if (done)
+			{
+				open.done = true;
+				open.active = false;
+			}
+			return true;
 		}
 	}
 }
