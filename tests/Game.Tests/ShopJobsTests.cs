@@ -126,5 +126,52 @@ namespace GameTests
 			Get<ListArea.Setting>(Get<ListArea>(fairies, "listArea"), "setting").onListItemTapped(row.index, row, null);
 			Assert.Equal(fairyId, Game.runtimeData.user.currentFairyId);
 		}
+
+		static BuyAssetController BuyAsset()
+		{
+			return (BuyAssetController)typeof(BuyAssetController).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		}
+
+		/// <summary>HOME's coin button, then the first coin pack tapped as the shop's list reports it.</summary>
+		static Data.CoinProduct TapFirstCoinPack()
+		{
+			var home = View<Home_View>();
+			RunUntil(() => !Get<bool>(home, "isBusy"), "home ready");
+			Tap(Get<Home_HeaderPanel>(home, "headerPanel").buyCoinButton);
+			RunUntil(() => BuyAsset() != null && Get<ShopPanel>(BuyAsset(), "shopPanel") != null && !Get<bool>(BuyAsset(), "isBusy"), "the coin shop");
+			var panel = Get<ShopPanel>(BuyAsset(), "shopPanel");
+			System.Func<List<ShopProductItem_ListData>> tiles = () => Get<List<ShopProductItem_ListData>>(panel, "listDatas");
+			RunUntil(() => tiles()?.Count > 0, "the coin packs listed");
+			panel.OnItemSelected(0, tiles()[0], null);
+			return tiles()[0].coinProduct;
+		}
+
+		[Fact]
+		public void CoinPackBoughtWithDiamondsMovesDiamondsToCoins()
+		{
+			using var h = new Harness();
+			StartToHome();
+			int gained = 0;
+			Call(new API.Purchase.DiamondAndroid("diamonds_7", "token-" + System.Guid.NewGuid(), n => gained = n, null, null), () => gained > 0, "diamonds for the test");
+			int coins = Game.runtimeData.user.coins, diamonds = Game.runtimeData.user.diamonds;
+			var pack = TapFirstCoinPack();
+			PressDialog("@shop.dialog.buy.action");
+			PressDialog("@button.ok");
+			Assert.Equal(coins + pack.coins, Game.runtimeData.user.coins);
+			Assert.Equal(diamonds - pack.diamondPrice.diamond, Game.runtimeData.user.diamonds);
+		}
+
+		[Fact]
+		public void CoinPackWithTooFewDiamondsOffersTheDiamondShop()
+		{
+			using var h = new Harness();
+			var user = StartToHome();
+			Assert.Equal(0, user.diamonds);
+			TapFirstCoinPack();
+			RunUntil(() => Dialog() != null, "a dialog");
+			Assert.Equal("@error.diamond.insufficient.title", Dialog().dialogSetting.title);
+			Frames(30);
+			Assert.Equal(0, Game.runtimeData.user.coins);
+		}
 	}
 }
