@@ -1,0 +1,92 @@
+// J25 (rename), J26 (redeem a code / history), J28 (claim an achievement).
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static GameTests.Harness;
+
+namespace GameTests
+{
+	public class ProfileJobsTests
+	{
+		static void Nav(View view, int index)
+		{
+			RunUntil(() => !Get<bool>(view, "isBusy"), view.GetType().Name + " idle");
+			Tap(Get<NavigationButton[]>(Get<NavigationPanel>(view, "navigationPanel"), "navButtons")[index]);
+			RunUntil(() => !Get<bool>(view, "isBusy"), view.GetType().Name + " switched");
+		}
+
+		/// <summary>Taps an input area, and the person types the text and confirms on the on-screen keyboard.</summary>
+		static void Type(UIComponent panel, Button inputArea, string text)
+		{
+			panel.OnButtonTap(inputArea);
+			Frames(2);
+			Assert.True(Host.Type(text, false));
+			Frames(2);
+			Assert.True(Host.Type(text, true));
+		}
+
+		[Fact]
+		public void RenameInTheSocialViewChangesTheName()
+		{
+			using var h = new Harness();
+			StartToHome();
+			int gained = 0;
+			Call(new API.Purchase.DiamondAndroid("diamonds_7", "token-" + System.Guid.NewGuid(), n => gained = n, null, null), () => gained > 0, "diamonds for the rename");
+			Open(ViewIndex.SOCIAL);
+			var view = View<Social_View>();
+			Nav(view, 3);
+			var rename = Get<Social_RenamePanel>(view, "renamePanel").renameController;
+			string name = "Renamed" + System.Guid.NewGuid().ToString("N").Substring(0, 4);
+			Type(rename, rename.inputArea_Button, name);
+			PressDialog("@button.ok");
+			PressDialog("@button.ok");
+			Assert.Equal(name, Game.runtimeData.user.name);
+		}
+
+		[Fact]
+		public void RedeemedCodeGivesItsRewardAndJoinsTheHistory()
+		{
+			using var h = new Harness();
+			int coins = StartToHome().coins;
+			Open(ViewIndex.SOCIAL);
+			var view = View<Social_View>();
+			Nav(view, 4);
+			var input = Get<Reward_RedeemPanel>(view, "redeemPanel").inputControl;
+			Type(input, input.inputArea_Button, "12345678-ABCDEFGH-1234-5678");
+			PressDialog("@button.ok");
+			PressDialog("@button.ok");
+			Assert.Equal(coins + 5000, Game.runtimeData.user.coins);
+			Assert.Contains(Game.runtimeData.redeemCodes.Keys, k => k.code == "12345678ABCDEFGH12345678");
+		}
+
+		[Fact]
+		public void CodeTheServerRefusesShowsTheInvalidCodeDialog()
+		{
+			using var h = new Harness();
+			int coins = StartToHome().coins;
+			Open(ViewIndex.SOCIAL);
+			var view = View<Social_View>();
+			Nav(view, 4);
+			var input = Get<Reward_RedeemPanel>(view, "redeemPanel").inputControl;
+			Type(input, input.inputArea_Button, "87654321ZZZZZZZZ99999999");
+			PressDialog("@button.ok");
+			RunUntil(() => Dialog()?.dialogSetting.subTitle == "@ui.reward.redeem.fail.description", "the refused code dialog");
+			Assert.Equal(coins, Game.runtimeData.user.coins);
+		}
+
+		[Fact]
+		public void ClaimFromTheAchievementListMarksTheAchievementClaimed()
+		{
+			using var h = new Harness();
+			StartToHome();
+			Open(ViewIndex.ACHIEVEMENT);
+			var view = View<Achievement_View>();
+			Nav(view, 1);
+			var row = Get<List<Achievement_BasicAchv_ListData>>(Get<Achievement_BasicAchv_ListPanel>(view, "basicListPanel"), "achievementListDatas")[0];
+			Assert.False(Game.runtimeData.user.achievementDict[row.achievementId].isClaimed);
+			row.onClaim(row.achievementId);
+			RunUntil(() => Game.runtimeData.user.achievementDict[row.achievementId].isClaimed, "the achievement claimed");
+		}
+	}
+}
