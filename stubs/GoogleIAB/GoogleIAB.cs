@@ -1,7 +1,7 @@
 // Stand-in for Prime31 Google Play In-App Billing (GoogleIAB, GoogleIABManager, GooglePurchase, GoogleSkuInfo):
 // no store is reached and nothing is paid: a purchase fails through purchaseFailedEvent and the inventory is empty,
 // unless a test has set GoogleIAB.TestPurchaseToken, which pays for a purchase; an owned purchase stays in the
-// inventory until consumed.
+// inventory until consumed. The store lists every product the game asks about, with no price of its own.
 using System;
 using System.Collections.Generic;
 
@@ -28,7 +28,7 @@ public static class GoogleIABManager
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
-	internal static void InventoryQueried(List<GooglePurchase> purchases) { queryInventorySucceededEvent?.Invoke(purchases, new List<GoogleSkuInfo>()); }
+	internal static void InventoryQueried(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(purchases, skus); }
 	internal static void Purchased(GooglePurchase p) { purchaseSucceededEvent?.Invoke(p); }
 	internal static void PurchaseFailed(string error, int code) { purchaseFailedEvent?.Invoke(error, code); }
 	internal static void Consumed(GooglePurchase p) { consumePurchaseSucceededEvent?.Invoke(p); }
@@ -47,7 +47,8 @@ public static class GoogleIAB
 
 	public static void queryInventory(string[] skus)
 	{
-		GoogleIABManager.InventoryQueried(owned.FindAll(p => Array.IndexOf(skus, p.productId) >= 0));
+		GoogleIABManager.InventoryQueried(owned.FindAll(p => Array.IndexOf(skus, p.productId) >= 0),
+			new List<GoogleSkuInfo>(Array.ConvertAll(skus, sku => new GoogleSkuInfo { productId = sku, price = string.Empty })));
 	}
 
 	public static void purchaseProduct(string sku)
