@@ -437,13 +437,15 @@ public class BuyAssetController : UIComponent {
         dialogSetting.SetTitle("@shop.dialog.purchase.diamond.complete.title");
         dialogSetting.SetSubTitle("@shop.dialog.purchase.diamond.complete.description#@gain#" + Common.NumberText(count) + "#@current#" + Game.runtimeData.user.gameDiamond.diamondString + "#");
         dialogSetting.SetObject(DialogPresetIcon.Create().SetupShopGemsIcon(count), 1f);
+        // Not closed by its own button: the next restore dialog or the shop's DismissCurrent
+        // closes it, which a second dismiss of a closing dialog would never finish.
         dialogSetting.AddButton("@button.ok", delegate
         {
             if (onComplete != null)
             {
                 onComplete();
             }
-        }, true);
+        }, false);
 
         DialogController.Show(dialogSetting);
         AudioManager.sfx.Play(SfxIds.UI_GEM_USE);
