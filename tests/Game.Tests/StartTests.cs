@@ -59,8 +59,13 @@ namespace GameTests
 
 		static bool At(ViewIndex view) { return ViewController.currentViewIndex == view; }
 
+		static Landing_View Landing() { return ViewController.currentView as Landing_View; }
+
+		static readonly List<string> exceptions = new List<string>();
+
 		static void Boot(string prefs)
 		{
+			Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); };
 			Host.PlayerPrefsPath = prefs;
 			typed = false;
 			Host.RegisterScene(1, () => new GameObject("BootLoader").AddComponent<BootLoader>());
@@ -81,7 +86,7 @@ namespace GameTests
 		static void Register(string name, Func<bool> done)
 		{
 			Play(() => At(ViewIndex.REGISTER_SELECTCHARACTER), "register: select character",
-				() => DialogButton("@dialog.landing.guestlogin.confirm"), () => (ViewController.currentView as Landing_View)?.guestButton);
+				() => DialogButton("@dialog.landing.guestlogin.confirm"), () => Landing()?.guestButton);
 			Play(() => At(ViewIndex.REGISTER_SETNAME), "register: set name", () =>
 			{
 				var nav = All<Register_SelectCharacter_NavigationPanel>().FirstOrDefault();
@@ -96,12 +101,14 @@ namespace GameTests
 		[Fact]
 		public void AGuestRegistersToHomeAndTheNextStartLogsInWithoutInput()
 		{
+			exceptions.Clear();
 			string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
 			try
 			{
 				using (new Harness())
 				{
 					Boot(prefs);
+					RunUntil(() => Landing()?.guestButton.gameObject.activeInHierarchy == true && Landing().facebookButton.gameObject.activeInHierarchy, "landing with the guest and Facebook buttons");
 					Register("Runner", () => At(ViewIndex.HOME));
 					Assert.Equal("Runner", Game.runtimeData.user.name);
 				}
@@ -110,7 +117,9 @@ namespace GameTests
 					Boot(prefs);
 					RunUntil(() => At(ViewIndex.HOME), "HOME on the second start", 6000);
 					Assert.Equal("Runner", Game.runtimeData.user.name);
+					Frames(300);
 				}
+				Assert.Empty(exceptions);
 			}
 			finally { File.Delete(prefs); }
 		}
