@@ -16,7 +16,11 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, null, options); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
+		{
+			if (!gameObject.Broadcast(methodName) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+		}
 	}
 
 	public class Behaviour : Component
@@ -32,7 +36,6 @@ namespace UnityEngine
 				Life.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -42,10 +45,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine); }
 		public void StopAllCoroutines() { Coroutine.StopAll(this); }
 
-		public void Invoke(string methodName, float time) { Invoker.Add(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Invoker.Add(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Invoker.Cancel(this, null); }
-		public void CancelInvoke(string methodName) { Invoker.Cancel(this, methodName); }
+		public void Invoke(string methodName, float time) { Invoker.Add(this, methodName, time); }
 	}
 
 	public class ScriptableObject : Object

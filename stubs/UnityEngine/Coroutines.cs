@@ -1,27 +1,23 @@
 // Stand-in for the engine (UnityEngine): coroutines (yield null, WaitForSeconds, WWW, a started Coroutine,
-// AsyncOperation) stepped once per frame after Update, and Invoke/InvokeRepeating.
+// AsyncOperation) stepped once per frame after Update, and Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get { return true; } }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		static readonly List<Coroutine> running = new List<Coroutine>();
 		readonly MonoBehaviour owner;
@@ -99,17 +95,18 @@ namespace UnityEngine
 
 	static class Invoker
 	{
-		class Call { public MonoBehaviour target; public string method; public float due, repeat; }
+		class Call { public MonoBehaviour target; public string method; public float due; }
 		static readonly List<Call> calls = new List<Call>();
 
-		internal static void Add(MonoBehaviour target, string method, float time, float repeat)
+		internal static void Add(MonoBehaviour target, string method, float time)
 		{
-			calls.Add(new Call { target = target, method = method, due = Time.time + time, repeat = repeat });
+			calls.Add(new Call { target = target, method = method, due = Time.time + time });
 		}
 
-		internal static void Cancel(MonoBehaviour target, string method)
+		// Cancels the calls on target (all of them when target is null).
+		internal static void Cancel(MonoBehaviour target)
 		{
-			calls.RemoveAll(c => (target == null || ReferenceEquals(c.target, target)) && (method == null || c.method == method));
+			calls.RemoveAll(c => target == null || ReferenceEquals(c.target, target));
 		}
 
 		internal static void Run()
@@ -117,8 +114,7 @@ namespace UnityEngine
 			foreach (Call c in calls.ToArray())
 			{
 				if (c.due > Time.time + 1e-4f || !calls.Contains(c)) continue;
-				if (c.repeat > 0f) c.due += c.repeat;
-				else calls.Remove(c);
+				calls.Remove(c);
 				if (!c.target.destroyed && !Life.Call(c.target, c.method))
 					Debug.LogError("Trying to Invoke method: " + c.target.GetType().Name + "." + c.method + " couldn't be called.");
 			}

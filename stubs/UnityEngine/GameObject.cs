@@ -82,22 +82,15 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		// Calls methodName on the active object's MonoBehaviours and its active children's; true if any has it.
+		internal bool Broadcast(string methodName)
 		{
-			if (!Messages.Send(this, methodName, value == null ? null : new[] { value }) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!Broadcast(methodName, parameter == null ? null : new[] { parameter }) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		bool Broadcast(string methodName, object[] args)
-		{
-			bool any = Messages.Send(this, methodName, args);
+			if (!activeInHierarchy) return false;
+			bool any = false;
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour && !c.destroyed) any |= Life.Call(c, methodName);
 			foreach (Transform child in transform.children.ToArray())
-				if (child.gameObject.activeInHierarchy) any |= child.gameObject.Broadcast(methodName, args);
+				any |= child.gameObject.Broadcast(methodName);
 			return any;
 		}
 	}

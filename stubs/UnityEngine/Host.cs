@@ -85,7 +85,7 @@ namespace UnityEngine
 			pendingLevel = -1;
 			QuitRequested = false;
 			Coroutine.StopAll(null);
-			Invoker.Cancel(null, null);
+			Invoker.Cancel(null);
 			Time.Reset();
 			Resources.Clear();
 			PlayerPrefs.Clear();

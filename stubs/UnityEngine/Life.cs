@@ -27,8 +27,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static bool Has(Component c, string name) { return Find(c.GetType(), name).Length > 0; }
-
 		// Calls `name` on c with args when a method takes that many, else with none when one takes none.
 		internal static bool Call(Component c, string name, object[] args = null)
 		{
@@ -119,24 +117,12 @@ namespace UnityEngine
 					if (mb.awoken && mb.enabled && c.gameObject.activeInHierarchy) Call(mb, "OnDisable");
 					if (mb.awoken) Call(mb, "OnDestroy");
 					Coroutine.StopAll(mb);
-					Invoker.Cancel(mb, null);
+					Invoker.Cancel(mb);
 					Host.behaviours.Remove(mb);
 				}
 				c.gameObject.components.Remove(c);
 			}
 			obj.destroyed = true;
-		}
-	}
-
-	static class Messages
-	{
-		internal static bool Send(GameObject go, string name, object[] args)
-		{
-			bool any = false;
-			if (!go.activeInHierarchy) return false;
-			foreach (Component c in go.components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed) any |= Life.Call(c, name, args);
-			return any;
 		}
 	}
 }
