@@ -139,7 +139,8 @@ namespace GameTests
 		public static DialogTemplate Dialog()
 		{
 			var controller = Game.GetActivity().dialogCameraContainer_T.gameObject.GetComponentInChildren<DialogController>();
-			return controller == null ? null : Get<DialogTemplate>(controller, "currentDialogTemplate");
+			var d = controller == null ? null : Get<DialogTemplate>(controller, "currentDialogTemplate");
+			return d == null ? null : d;  // a destroyed dialog counts as none (the engine's ==), also for ?.
 		}
 
 		/// <summary>Waits for a dialog with a button of that title and taps the button as the dialog's touch handler reports it.</summary>
@@ -174,6 +175,13 @@ namespace GameTests
 			var other = new Data.AccountData();
 			As(me);
 			return (other, key);
+		}
+
+		/// <summary>Waits for a dialog with a cancel button and taps it as the dialog's touch handler reports it.</summary>
+		public static void PressDialogCancel()
+		{
+			RunUntil(() => Dialog() is DialogTemplate d && d.dialogSetting.cancelAction != null && !Get<bool>(d, "isBusy"), "a dialog with a cancel button");
+			DialogController.OnButtonEventListener(ButtonEventId.ENABLE, null, Dialog().cancelButton);
 		}
 
 		public static API.User.Login Login(Action<bool> onSuccess)
