@@ -108,5 +108,19 @@ namespace GameTests
 			Assert.False(PPs.baseData.isPendingUpdate_TalentsVal);
 			Assert.Equal(1, Game.runtimeData.user.userTalentManager.GetCurrentLevel(id));
 		}
+
+		[Fact]
+		public void TalentPointsFollowTheLevelReachedByExperience()
+		{
+			using var h = new Harness();
+			var user = StartToHome();
+			int[] thresholds = Game.database.accumlateExp;
+			user.exp = thresholds[6] - 1;
+			Assert.Equal(5, user.gameLevel.level);
+			Assert.Equal(5 + 5 / 2, user.userTalentManager.pointsTotal);
+			user.exp = thresholds[6];
+			Assert.Equal(6, user.gameLevel.level);
+			Assert.Equal(5 + 6 / 2, user.userTalentManager.pointsTotal);
+		}
 	}
 }

@@ -88,5 +88,20 @@ namespace GameTests
 			row.onClaim(row.achievementId);
 			RunUntil(() => Game.runtimeData.user.achievementDict[row.achievementId].isClaimed, "the achievement claimed");
 		}
+
+		[Fact]
+		public void RedeemHistoryIsLoadedFromTheServerAfterARestart()
+		{
+			using var h = new Harness();
+			StartToHome();
+			bool claimed = false;
+			Call(new API.Reward.RedeemClaim(new GameRedeemCode("12345678ABCDEFGH12345678"), r => claimed = true, null), () => claimed, "redeem");
+			Game.Restart();
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME && Game.runtimeData.redeemRecordCount == 1, "HOME after the restart", 6000);
+			Assert.Empty(Game.runtimeData.redeemCodes);
+			Open(ViewIndex.SOCIAL);
+			Nav(View<Social_View>(), 4);
+			RunUntil(() => Game.runtimeData.redeemCodes.Count == 1, "the redeem history");
+		}
 	}
 }
