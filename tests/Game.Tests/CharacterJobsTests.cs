@@ -27,7 +27,8 @@ namespace GameTests
 			user.coins = user.diamonds = 1000000;
 			Open(ViewIndex.CHARACTER);
 			var powerUp = Info().powerUpPanel;
-			// The panel the power-up button belongs to (the view's fan-out stops earlier: see the report).
+			// Tapped on its own panel: through the view, the selection row's GetComponent<its button>() check adds that
+			// component to the blank power-up button in the engine stand-in (Unity gives null) and throws.
 			powerUp.OnButtonTap(Get<GrowButton>(powerUp, "powerUpButton"));
 			PressDialog("@button.ok");
 			Assert.Equal(before + 1, Game.runtimeData.user.characters[CharacterId.PAGO].currentLevel);

@@ -122,7 +122,8 @@ namespace GameTests
 			Open(ViewIndex.LOBBY);
 			var fairies = Get<Lobby_FairyrSelectionPanel>(Get<Lobby_RightPanel>(View<Lobby_View>(), "rightPanel"), "fairySelection");
 			var row = Get<List<Lobby_FairyOption_ListData>>(fairies, "listDatas").First(d => d.fairyId == fairyId);
-			// The list's tap callback (the rows' own buttons are blank placeholders of the engine stand-in: see the report).
+			// The list's tap callback: in the engine stand-in a list slot's listObject field starts as a blank placeholder,
+			// so the slot never loads the row's own button (ListAreaItemContainer.Load).
 			Get<ListArea.Setting>(Get<ListArea>(fairies, "listArea"), "setting").onListItemTapped(row.index, row, null);
 			Assert.Equal(fairyId, Game.runtimeData.user.currentFairyId);
 		}
