@@ -133,7 +133,7 @@ public class MatchingHandler : PhotonBase
             {"C4",Game.runtimeData.matchPref_isRankQuery?1:0}
         };
 
-        PhotonNetwork.CreateRoom(roomName, new RoomOptions() { customRoomProperties = roomProps, customRoomPropertiesForLobby = MultiplayController.roomPropsInLobby }, MultiplayController.sqlLobby);
+        PhotonNetwork.CreateRoom(roomName, new RoomOptions() { maxPlayers = 4, customRoomProperties = roomProps, customRoomPropertiesForLobby = MultiplayController.roomPropsInLobby }, MultiplayController.sqlLobby);
     }
 
     public override void OnRoomStatusChanged(RoomStatus roomStatus)
