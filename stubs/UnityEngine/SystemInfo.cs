@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public enum DeviceType
 	{
-		Unknown, Handheld, Console, Desktop
+		Desktop
 	}
 
 	public enum FullScreenMovieControlMode

@@ -8,12 +8,10 @@ namespace UnityEngine
 
 	public enum TextAlignment
 	{
-		Left, Center, Right
 	}
 
 	public enum FontStyle
 	{
-		Normal, Bold, Italic, BoldAndItalic
 	}
 
 	public class TextMesh : Component
