@@ -1,5 +1,6 @@
 // J30 (public match: Photon connection, random join or a room of its own), J31 (friend match: a private room with
-// invitations that the invited friend reads).
+// invitations that the invited friend sees and accepts). One process has one Photon client: another player's client is
+// an actor made on the in-process server.
 using System.Linq;
 using System.Reflection;
 using ExitGames.Client.Photon;
@@ -32,12 +33,29 @@ namespace GameTests
 		{
 			RunUntil(() => PhotonNetwork.inRoom, "a room");
 			var room = PhotonNetwork.room;
-			typeof(PhotonNetwork).Assembly.GetType("PhotonServer").GetMethod("Join", BindingFlags.NonPublic | BindingFlags.Static)
-				.Invoke(null, new object[] { room, new PhotonPlayer { name = "100000000" } });
+			AnotherClientIn(room, 100000000);
 			RunUntil(() => Get<MatchingHandler>(panel, "matchHandler") != null, "the matching handler");
 			Tap(panel.cancelButton);
 			RunUntil(() => !PhotonNetwork.inRoom && PhotonNetwork.GetRoomList().Length > 0 && !Get<bool>(View<Lobby_View>(), "isBusy"), "back in the lobby");
 			return room;
+		}
+
+		static MethodInfo Server(string name)
+		{
+			return typeof(PhotonNetwork).Assembly.GetType("PhotonServer").GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static);
+		}
+
+		/// <summary>Another client of that player, as the in-process server sees it: an actor in the room (one process has one client).</summary>
+		static void AnotherClientIn(Room room, int key)
+		{
+			Server("Join").Invoke(null, new object[] { room, new PhotonPlayer { name = key.ToString() } });
+		}
+
+		/// <summary>The idle handler's next rounds: Photon's friend list asked again (its 8-second real-time wait skipped), then merged.</summary>
+		static void RefreshOnlineFriends()
+		{
+			typeof(IdleHandler).GetField("lastUpdateFriendList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(IdleHandler.instance, null);
+			Frames(2 * 5 * 60 + 2);
 		}
 
 		static object Property(string key) { return PhotonNetwork.room.customProperties[key]; }
@@ -99,6 +117,58 @@ namespace GameTests
 			Frames((int)(Game.runtimeData.matchPref_leaguePointsAdjustInterval * 60) + 2);
 			Assert.Equal(points - 2 * step, Property("C1"));
 			Assert.Equal(points + 2 * step, Property("C2"));
+		}
+
+		[Fact]
+		public void AFriendMatchRoomCarriesTheInvitationThatTheFriendSeesAndAccepts()
+		{
+			using var h = new Harness();
+			int host = StartToHome().searchKey;
+			var hostAccount = new Data.AccountData();
+			var guest = Other();
+			SocialJobsTests.Befriend(guest.account, guest.key);
+			// The guest plays elsewhere: online for the host's friend list.
+			var elsewhere = (Room)Server("Create").Invoke(null, new object[] { "elsewhere", new RoomOptions(), new TypedLobby("elsewhere", LobbyType.Default) });
+			AnotherClientIn(elsewhere, guest.key);
+			RefreshOnlineFriends();
+			Assert.Contains(guest.key, Game.runtimeData.ownedOnlineFriends.Keys);
+
+			Open(ViewIndex.LOBBY);
+			var lobby = View<Lobby_View>();
+			RunUntil(() => !Get<bool>(lobby, "isBusy"), "lobby ready");
+			var teamPanel = Get<Lobby_LeftPanel>(lobby, "leftPanel").teamMatchPanel;
+			RunUntil(() => Get<Lobby_TeamMatch_CreatePanel>(teamPanel, "createPanel") != null && !Get<bool>(teamPanel, "isBusy"), "the create room panel");
+			teamPanel.OnButtonTap(Get<GrowButton>(Get<Lobby_TeamMatch_CreatePanel>(teamPanel, "createPanel"), "actionButton"));
+			var selection = Get<Lobby_FriendSelection_Panel>(lobby, "friendSelection_Panel");
+			RunUntil(() => !Get<bool>(selection, "isBusy"), "the friend selection");
+			var row = Get<System.Collections.Generic.List<FriendSelection_ListData>>(selection, "friendListDatas").Single(r => r.friend.searchKey == guest.key);
+			Get<ListArea.Setting>(Get<ListArea>(selection, "listArea"), "setting").onListItemTapped(row.index, row, null);
+			Tap(Get<GrowButton>(selection, "nextButton"));
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH, "TEAMMATCH view");
+			var room = PhotonNetwork.room;
+			Assert.Equal(0, room.customProperties["publicGame"]);
+			Assert.Equal(host, room.customProperties["masterId"]);
+
+			// The host's own client stays in its room while this process's one client becomes the guest's.
+			AnotherClientIn(room, host);
+			PhotonNetwork.LeaveRoom();
+			RunUntil(() => !PhotonNetwork.inRoom, "out of the room");
+			As(guest.account);
+			RefreshOnlineFriends();
+			var invitation = Game.runtimeData.ownedFriends[host].GetGameInvitation();
+			Assert.NotNull(invitation);
+			Assert.True(invitation.isValid);
+			Assert.Contains(Game.runtimeData.gameInvitations, i => i.invitationHash == invitation.invitationHash);
+
+			// The guest accepts in the lobby and joins the host's room.
+			Open(ViewIndex.LOBBY);
+			lobby = View<Lobby_View>();
+			teamPanel = Get<Lobby_LeftPanel>(lobby, "leftPanel").teamMatchPanel;
+			RunUntil(() => Get<Lobby_TeamMatch_JoinPanel>(teamPanel, "joinPanel") != null && !Get<bool>(teamPanel, "isBusy"), "the invitation panel");
+			teamPanel.OnButtonTap(Get<GrowButton>(Get<Lobby_TeamMatch_JoinPanel>(teamPanel, "joinPanel"), "acceptButton"));
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH, "TEAMMATCH view as the guest");
+			Assert.Same(room, PhotonNetwork.room);
+			Assert.Equal(host.ToString(), PhotonNetwork.masterClient.name);
 		}
 	}
 }

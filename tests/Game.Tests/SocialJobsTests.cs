@@ -47,7 +47,7 @@ namespace GameTests
 		}
 
 		/// <summary>As that account: the player with the key found through the API and sent a friend request; then back.</summary>
-		static void RequestFrom(Data.AccountData from, int to)
+		internal static void RequestFrom(Data.AccountData from, int to)
 		{
 			var me = new Data.AccountData();
 			As(from);
@@ -58,7 +58,7 @@ namespace GameTests
 			As(me);
 		}
 
-		static void Befriend(Data.AccountData other, int key)
+		internal static void Befriend(Data.AccountData other, int key)
 		{
 			RequestFrom(other, Game.runtimeData.user.searchKey);
 			Game.runtimeData.friendRequests[key].AcceptFriendRequest(null);
