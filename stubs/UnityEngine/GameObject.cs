@@ -58,7 +58,10 @@ namespace UnityEngine
 			foreach (Component c in components)
 				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			if (isPlaceholder && typeof(Transform).IsAssignableFrom(type)) return components[0] = transform.Become(type);
-			if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+			// A blank takes the engine or plug-in component asked for, and a game script unless it carries one already.
+			if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
+				&& (type.Assembly == typeof(Object).Assembly || components.TrueForAll(c => c.GetType().Assembly == typeof(Object).Assembly)))
+				return AddComponent(type);
 			return null;
 		}
 		internal Component GetComponent(string type)

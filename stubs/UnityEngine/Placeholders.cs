@@ -37,13 +37,13 @@ namespace UnityEngine
 		}
 
 		// A prefab that a Resources file describes: a placeholder carrying main, set as the file says, the rest blank.
-		internal static GameObject Prefab(string name, Type main, Action<Component> set)
+		internal static GameObject Prefab(string name, Type main, Func<Component, ICollection<FieldInfo>> set)
 		{
 			var go = new GameObject(name, true);
 			Component c = go.AddComponent(main);
-			set(c);
+			ICollection<FieldInfo> given = set(c);
 			go.isPlaceholder = true;
-			Fill(c);
+			Fill(c, given);
 			return go;
 		}
 
@@ -57,14 +57,14 @@ namespace UnityEngine
 		// Gives a component added to a placeholder blank children for its null GameObject, Transform and component
 		// fields, and empty arrays and lists. A field of a component type already on this path gets that component
 		// (as a prefab links back to its owner) instead of a new child. A [HideInInspector] field is set only at run time.
-		internal static void Fill(Component c)
+		internal static void Fill(Component c, ICollection<FieldInfo> given = null)
 		{
 			path.Add(c);
 			try
 			{
 				foreach (FieldInfo f in Resources.SerializedFields(c.GetType()))
 				{
-					if (f.GetValue(c) != null || f.IsDefined(typeof(HideInInspector))) continue;
+					if (f.GetValue(c) != null || f.IsDefined(typeof(HideInInspector)) || given != null && given.Contains(f)) continue;
 					Type t = f.FieldType;
 					if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
 					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));

@@ -1,7 +1,7 @@
 // Stand-in for the engine (UnityEngine): Resources. Resources/<path>.json under Host.ResourcesRoot is read into the
 // ScriptableObject class its "$type" names, or, where it names a component class, is a prefab: a placeholder carrying
 // that component with the fields the file sets (a name in a component or GameObject field is a blank part of the
-// prefab, a path with a '/' another resource). Any other path gives a blank placeholder (see Placeholders).
+// prefab, a path with a '/' another resource, and a null stays null). Any other path gives a blank placeholder (see Placeholders).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -46,7 +46,7 @@ namespace UnityEngine
 					return Placeholders.Prefab(Path.GetFileNameWithoutExtension(file), main, c =>
 					{
 						prefab = c;
-						try { Fill(c, root); }
+						try { return Fill(c, root); }
 						finally { prefab = outer; }
 					});
 				}
@@ -67,10 +67,17 @@ namespace UnityEngine
 						yield return f;
 		}
 
-		static void Fill(object target, JsonElement json)
+		// Sets the fields the file gives and returns them.
+		static List<FieldInfo> Fill(object target, JsonElement json)
 		{
+			var given = new List<FieldInfo>();
 			foreach (FieldInfo f in SerializedFields(target.GetType()))
-				if (json.TryGetProperty(f.Name, out JsonElement value)) f.SetValue(target, Read(value, f.FieldType));
+				if (json.TryGetProperty(f.Name, out JsonElement value))
+				{
+					f.SetValue(target, Read(value, f.FieldType));
+					given.Add(f);
+				}
+			return given;
 		}
 
 		static object Read(JsonElement json, Type type)
