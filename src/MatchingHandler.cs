@@ -38,6 +38,7 @@ public class MatchingHandler : PhotonBase
 
     public void CancelAndQuit(bool isForceCancel){
         isCancel = true;
+        mode = Mode.DONE;
         Destroy();
         if (MultiplayController.isInRoom)
         {
