@@ -170,5 +170,21 @@ namespace GameTests
 			Assert.Same(room, PhotonNetwork.room);
 			Assert.Equal(host.ToString(), PhotonNetwork.masterClient.name);
 		}
+
+		[Fact]
+		public void ACancelledSearchNoLongerWidensTheWindowOfTheNextRoom()
+		{
+			using var h = new Harness();
+			int points = StartToHome().rank.currentPoint;
+			var panel = Match();
+			RunUntil(() => PhotonNetwork.inRoom && Get<MatchingHandler>(panel, "matchHandler") != null, "a room");
+			int frames = 0;
+			Tap(panel.cancelButton);
+			RunUntil(() => { frames++; return !PhotonNetwork.inRoom && !Get<bool>(View<Lobby_View>(), "isBusy"); }, "back in the lobby");
+			Match();
+			RunUntil(() => { frames++; return PhotonNetwork.inRoom; }, "the next room");
+			Frames((int)(Game.runtimeData.matchPref_leaguePointsAdjustInterval * 60) + 5 - frames);
+			Assert.Equal(points - Game.runtimeData.matchPref_leaguePointsAdjust, Property("C1"));
+		}
 	}
 }
