@@ -11,17 +11,13 @@ namespace GameTests
 {
 	public class OnlineJobsTests
 	{
-		/// <summary>
-		/// LOBBY, as HOME's GO leads there, and its navigation panel's match button tapped. (Through the view, the tap
-		/// also reaches the character panel, whose GetComponent check the engine stand-in answers with an added component.)
-		/// </summary>
+		/// <summary>LOBBY, as HOME's GO leads there, and its match button tapped.</summary>
 		static Matching_NavigationPanel Match()
 		{
 			if (ViewController.currentViewIndex != ViewIndex.LOBBY) Open(ViewIndex.LOBBY);
 			var lobby = View<Lobby_View>();
 			RunUntil(() => !Get<bool>(lobby, "isBusy"), "lobby ready");
-			var navigation = Get<Lobby_NavigationPanel>(lobby, "navigationPanel");
-			navigation.OnButtonTap(Get<GrowButton>(navigation, "matchButton"));
+			Tap(Get<GrowButton>(Get<Lobby_NavigationPanel>(lobby, "navigationPanel"), "matchButton"));
 			return Get<Matching_NavigationPanel>(lobby, "matchingPanel");
 		}
 
@@ -138,7 +134,7 @@ namespace GameTests
 			RunUntil(() => !Get<bool>(lobby, "isBusy"), "lobby ready");
 			var teamPanel = Get<Lobby_LeftPanel>(lobby, "leftPanel").teamMatchPanel;
 			RunUntil(() => Get<Lobby_TeamMatch_CreatePanel>(teamPanel, "createPanel") != null && !Get<bool>(teamPanel, "isBusy"), "the create room panel");
-			teamPanel.OnButtonTap(Get<GrowButton>(Get<Lobby_TeamMatch_CreatePanel>(teamPanel, "createPanel"), "actionButton"));
+			Tap(Get<GrowButton>(Get<Lobby_TeamMatch_CreatePanel>(teamPanel, "createPanel"), "actionButton"));
 			var selection = Get<Lobby_FriendSelection_Panel>(lobby, "friendSelection_Panel");
 			RunUntil(() => !Get<bool>(selection, "isBusy"), "the friend selection");
 			var row = Get<System.Collections.Generic.List<FriendSelection_ListData>>(selection, "friendListDatas").Single(r => r.friend.searchKey == guest.key);
@@ -165,7 +161,7 @@ namespace GameTests
 			lobby = View<Lobby_View>();
 			teamPanel = Get<Lobby_LeftPanel>(lobby, "leftPanel").teamMatchPanel;
 			RunUntil(() => Get<Lobby_TeamMatch_JoinPanel>(teamPanel, "joinPanel") != null && !Get<bool>(teamPanel, "isBusy"), "the invitation panel");
-			teamPanel.OnButtonTap(Get<GrowButton>(Get<Lobby_TeamMatch_JoinPanel>(teamPanel, "joinPanel"), "acceptButton"));
+			Tap(Get<GrowButton>(Get<Lobby_TeamMatch_JoinPanel>(teamPanel, "joinPanel"), "acceptButton"));
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH, "TEAMMATCH view as the guest");
 			Assert.Same(room, PhotonNetwork.room);
 			Assert.Equal(host.ToString(), PhotonNetwork.masterClient.name);
