@@ -1,4 +1,5 @@
-// J27 (the league ladder).
+// J27 (the league ladder; a row opens the player's profile, J18).
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using static GameTests.Harness;
@@ -18,7 +19,7 @@ namespace GameTests
 		static int[] TopPlayers() { return Game.runtimeData.leagueData.topPlayers.Select(u => u.searchKeyObject.key).ToArray(); }
 
 		[Fact]
-		public void LeagueDetailLoadsTheLadder()
+		public void LeagueDetailLoadsTheLadderWhoseRowsOpenProfiles()
 		{
 			using var h = new Harness();
 			int me = StartToHome().searchKey;
@@ -27,6 +28,16 @@ namespace GameTests
 			Assert.Contains(me, TopPlayers());
 			Assert.Contains(other.key, TopPlayers());
 			Assert.Contains(Game.runtimeData.leagueData.groupPlayers, u => u.isMe);
+
+			// A top player's row opens that player's profile.
+			var ladder = Get<League_Panel>(View<League_View>(), "mainPanel");
+			ladder.SwitchMode(League_Panel.Mode.TOP_PLAYERS);
+			var list = Get<League_TopPlayerListPanel>(ladder, "topPlayerListPanel");
+			var row = Get<List<League_TopPlayerListData>>(list, "listDatas").First(r => r.leagueUser.searchKeyObject.key == other.key);
+			Get<ListArea.Setting>(Get<ListArea>(list, "listArea"), "setting").onListItemDoubleTapped(row.index, row, null);
+			var dialogs = Game.GetActivity().dialogCameraContainer_T.gameObject.GetComponentInChildren<DialogController>();
+			RunUntil(() => Get<UserDetailDialog>(dialogs, "currentUserDetailDialog") != null, "the player's profile");
+			Assert.Equal(other.key, Get<Data.BaseUser>(Get<UserDetailDialog>(dialogs, "currentUserDetailDialog"), "baseUser").searchKey);
 		}
 
 		[Fact]
