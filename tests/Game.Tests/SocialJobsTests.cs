@@ -185,6 +185,19 @@ namespace GameTests
 			Assert.Null(ProfileButton("UI_Icon_Report"));
 		}
 
+		/// <summary>SOCIAL's Facebook mode (not linked yet: the link panel) and its Facebook button tapped, signed in as that token.</summary>
+		static Social_View TapFacebookLink(string token)
+		{
+			FB.TestAccessToken = token;
+			Open(ViewIndex.SOCIAL);
+			var view = View<Social_View>();
+			RunUntil(() => !Get<bool>(view, "isBusy"), "social view ready");
+			view.SwitchMode(SocialViewMode.FACEBOOK_FRIENDS);
+			RunUntil(() => !Get<bool>(view, "isBusy"), "facebook mode");
+			Tap(Get<GrowButton>(Get<Social_FacebookBindPanel>(view, "facebookBindPanel"), "facebookBindButton"));
+			return view;
+		}
+
 		[Fact]
 		public void FacebookButtonLinksTheSignedInAccountAndOpensTheFacebookFriends()
 		{
@@ -192,16 +205,35 @@ namespace GameTests
 			StartToHome();
 			try
 			{
-				FB.TestAccessToken = "fb-linked";
-				Open(ViewIndex.SOCIAL);
-				var view = View<Social_View>();
-				RunUntil(() => !Get<bool>(view, "isBusy"), "social view ready");
-				view.SwitchMode(SocialViewMode.FACEBOOK_FRIENDS);
-				RunUntil(() => !Get<bool>(view, "isBusy"), "facebook mode");
-				Tap(Get<GrowButton>(Get<Social_FacebookBindPanel>(view, "facebookBindPanel"), "facebookBindButton"));
+				var view = TapFacebookLink("fb-linked");
 				RunUntil(() => Game.runtimeData.lastFacebookFriendUpdateTime != null, "the facebook friend list loaded");
 				Assert.Equal("fb-linked", Game.runtimeData.user.facebook.facebookUid);
 				Assert.NotNull(Get<Social_FacebookPanel>(view, "facebookPanel"));
+			}
+			finally
+			{
+				FB.TestAccessToken = null;
+				FacebookController.Clear();
+			}
+		}
+
+		[Fact]
+		public void AFacebookAccountLinkedToAnotherPlayerIsRefused()
+		{
+			using var h = new Harness();
+			StartToHome();
+			var me = new Data.AccountData();
+			var other = Other();
+			bool bound = false;
+			As(other.account);
+			Call(new API.Facebook.Bind("fb-taken", () => bound = true, null, null), () => bound, "facebook bind");
+			As(me);
+			try
+			{
+				TapFacebookLink("fb-taken");
+				RunUntil(() => Dialog()?.dialogSetting.subTitle == "@error.social.facebook.bind.description", "the already linked dialog");
+				Assert.False(Game.runtimeData.user.facebook.isFacebookConnected);
+				Assert.False(FB.IsLoggedIn);
 			}
 			finally
 			{
