@@ -115,15 +115,15 @@ namespace GameTests
 			Assert.Equal(points + 2 * step, Property("C2"));
 		}
 
-		[Fact]
-		public void AFriendMatchRoomCarriesTheInvitationThatTheFriendSeesAndAccepts()
+		/// <summary>
+		/// The host (this player) with a friend playing elsewhere (online in the host's friend list): LOBBY's create room
+		/// button, the friend picked in the friend selection, and its next button; up to TEAMMATCH in the new room.
+		/// </summary>
+		static (int host, (Data.AccountData account, int key) guest) HostFriendMatch()
 		{
-			using var h = new Harness();
-			int host = StartToHome().searchKey;
-			var hostAccount = new Data.AccountData();
+			int host = Game.runtimeData.user.searchKey;
 			var guest = Other();
 			SocialJobsTests.Befriend(guest.account, guest.key);
-			// The guest plays elsewhere: online for the host's friend list.
 			var elsewhere = (Room)Server("Create").Invoke(null, new object[] { "elsewhere", new RoomOptions(), new TypedLobby("elsewhere", LobbyType.Default) });
 			AnotherClientIn(elsewhere, guest.key);
 			RefreshOnlineFriends();
@@ -141,6 +141,15 @@ namespace GameTests
 			Get<ListArea.Setting>(Get<ListArea>(selection, "listArea"), "setting").onListItemTapped(row.index, row, null);
 			Tap(Get<GrowButton>(selection, "nextButton"));
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH, "TEAMMATCH view");
+			return (host, guest);
+		}
+
+		[Fact]
+		public void AFriendMatchRoomCarriesTheInvitationThatTheFriendSeesAndAccepts()
+		{
+			using var h = new Harness();
+			StartToHome();
+			var (host, guest) = HostFriendMatch();
 			var room = PhotonNetwork.room;
 			Assert.Equal(0, room.customProperties["publicGame"]);
 			Assert.Equal(host, room.customProperties["masterId"]);
@@ -158,8 +167,7 @@ namespace GameTests
 
 			// The guest accepts in the lobby and joins the host's room.
 			Open(ViewIndex.LOBBY);
-			lobby = View<Lobby_View>();
-			teamPanel = Get<Lobby_LeftPanel>(lobby, "leftPanel").teamMatchPanel;
+			var teamPanel = Get<Lobby_LeftPanel>(View<Lobby_View>(), "leftPanel").teamMatchPanel;
 			RunUntil(() => Get<Lobby_TeamMatch_JoinPanel>(teamPanel, "joinPanel") != null && !Get<bool>(teamPanel, "isBusy"), "the invitation panel");
 			Tap(Get<GrowButton>(Get<Lobby_TeamMatch_JoinPanel>(teamPanel, "joinPanel"), "acceptButton"));
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH, "TEAMMATCH view as the guest");
@@ -181,6 +189,25 @@ namespace GameTests
 			RunUntil(() => { frames++; return PhotonNetwork.inRoom; }, "the next room");
 			Frames((int)(Game.runtimeData.matchPref_leaguePointsAdjustInterval * 60) + 5 - frames);
 			Assert.Equal(points - Game.runtimeData.matchPref_leaguePointsAdjust, Property("C1"));
+		}
+
+		[Fact]
+		public void TheHostsStartOpensTheFriendRoomToTheSearch()
+		{
+			using var h = new Harness();
+			StartToHome();
+			var (host, guest) = HostFriendMatch();
+			AnotherClientIn(PhotonNetwork.room, guest.key);
+			string invitation = (string)Property("invitation");
+			var view = View<TeamMatch_View>();
+			RunUntil(() => !Get<bool>(view, "isBusy"), "team match view ready");
+			Tap(Get<GrowButton>(Get<TeamMatch_NavigationPanel>(view, "navigationPanel"), "statusButton"));
+			var handler = Get<TeamMatchingHandler>(view, "matchingHandler");
+			RunUntil(() => handler.mode == TeamMatchingHandler.Mode.WAIT_MATCH_RESPONSE, "waiting for the match data");
+			Assert.Equal(1, Property("publicGame"));
+			Assert.Equal(1, Property("C0"));
+			Assert.Equal(0, Property("C4"));
+			Assert.Equal(invitation, Property("invitation"));
 		}
 	}
 }
