@@ -1,6 +1,5 @@
-// Stand-in for the engine (UnityEngine): animators, curves and gradients. Nothing is animated; the state asked for
-// and the parameters set are kept.
-using System.Collections.Generic;
+// Stand-in for the engine (UnityEngine): animators, curves and gradients. Nothing is animated; the animator's
+// settings are kept.
 
 namespace UnityEngine
 {
@@ -19,9 +18,6 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		internal readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
-		internal int stateHash;
-
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public float speed { get; set; } = 1f;
 		public AnimatorCullingMode cullingMode { get; set; }
@@ -36,11 +32,11 @@ namespace UnityEngine
 			return (int)h;
 		}
 
-		public void Play(string stateName) { Play(StringToHash(stateName)); }
-		public void Play(int stateNameHash) { stateHash = stateNameHash; }
-		public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
-		public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
-		public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
+		public void Play(string stateName) { }
+		public void Play(int stateNameHash) { }
+		public void SetFloat(string name, float value) { }
+		public void SetInteger(string name, int value) { }
+		public void SetBool(string name, bool value) { }
 	}
 
 	// A curve with no keys, as a new one is in the engine: it evaluates to 0.

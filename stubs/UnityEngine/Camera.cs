@@ -23,13 +23,8 @@ namespace UnityEngine
 			return new Vector3(rect.x * Screen.width + PixelWidth / 2f + d.x / u, rect.y * Screen.height + PixelHeight / 2f + d.y / u, d.z);
 		}
 
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			float u = UnitsPerPixel;
-			Vector3 c = transform.position;
-			Vector3 o = new Vector3(c.x + (position.x - rect.x * Screen.width - PixelWidth / 2f) * u, c.y + (position.y - rect.y * Screen.height - PixelHeight / 2f) * u, c.z);
-			return new Ray(o, Vector3.forward);
-		}
+		// No physics world holds anything a ray could hit, so the ray carries nothing.
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(); }
 	}
 
 	public class Canvas : Behaviour

@@ -60,13 +60,6 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		internal Vector3 origin, direction;
-
-		internal Ray(Vector3 origin, Vector3 direction)
-		{
-			this.origin = origin;
-			this.direction = direction.normalized;
-		}
 	}
 
 	public struct RaycastHit

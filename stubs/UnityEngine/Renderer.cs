@@ -1,4 +1,5 @@
-// Stand-in for the engine (UnityEngine): renderers, materials, meshes and textures. Nothing is drawn; values are kept.
+// Stand-in for the engine (UnityEngine): renderers, materials, meshes and textures. Nothing is drawn; the properties
+// set are kept, shader properties and pixels are not.
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -9,7 +10,7 @@ namespace UnityEngine
 		public int sortingOrder { get; set; }
 		public int sortingLayerID { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
-		public Bounds bounds { get; internal set; }
+		public Bounds bounds { get; }
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
 		public Material sharedMaterial { get { return material; } set { mat = value; } }
 	}
@@ -24,14 +25,12 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly System.Collections.Generic.Dictionary<string, object> properties = new System.Collections.Generic.Dictionary<string, object>();
-
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
 		public Shader shader { get; set; }
 
-		public void SetColor(string propertyName, Color color) { properties[propertyName] = color; }
-		public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
+		public void SetColor(string propertyName, Color color) { }
+		public void SetFloat(string propertyName, float value) { }
 	}
 
 	public class Shader : Object
@@ -50,22 +49,12 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		internal int width, height;
-		internal TextureFormat format;
-		internal Color[] pixels;
-
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
-			this.width = width;
-			this.height = height;
-			this.format = format;
-			pixels = new Color[width * height];
 		}
 
 		public void SetPixel(int x, int y, Color color)
 		{
-			if (x >= 0 && y >= 0 && x < width && y < height)
-				pixels[y * width + x] = color;
 		}
 
 		public void Apply()

@@ -53,7 +53,7 @@ namespace UnityEngine
 		public Dictionary<string, string> responseHeaders { get { return isDone ? headersReceived : new Dictionary<string, string>(); } }
 		public ThreadPriority threadPriority { get; set; }
 
-		// No image decoder here: the texture keeps its pixels.
+		// No image decoder here: the texture is left as it was.
 		public void LoadImageIntoTexture(Texture2D tex) { }
 		public void Dispose() { }
 
