@@ -16,7 +16,7 @@ public static class PhotonNetwork
 	public static TypedLobby lobby;
 
 	public static ConnectionState connectionState { get { return state; } }
-	public static bool connectedAndReady { get; private set; }
+	public static bool connectedAndReady { get { return state == Connected; } }
 	public static PhotonPlayer player { get; private set; }
 	public static Room room { get; private set; }
 	public static List<FriendInfo> Friends { get; private set; }
@@ -77,7 +77,6 @@ public static class PhotonNetwork
 				return;
 			}
 			state = Connected;
-			connectedAndReady = true;
 			Host.Broadcast("OnConnectedToPhoton");
 			if (autoJoinLobby)
 			{
@@ -93,7 +92,6 @@ public static class PhotonNetwork
 			return;
 		}
 		state = Disconnecting;
-		connectedAndReady = false;
 		Send(() =>
 		{
 			if (room != null)
@@ -157,73 +155,50 @@ public static class PhotonNetwork
 
 	public static void CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 	{
-		if (!onMaster)
-		{
-			return;
-		}
 		TypedLobby inLobby = typedLobby ?? lobby;
-		Send(() =>
-		{
-			if (!onMaster)
-			{
-				return;
-			}
-			Room created = PhotonServer.Create(roomName ?? Guid.NewGuid().ToString(), roomOptions ?? new RoomOptions(), inLobby);
-			if (created == null)
-			{
-				Host.Broadcast("OnPhotonCreateRoomFailed");
-				return;
-			}
-			Enter(created);
-			Host.Broadcast("OnCreatedRoom");
-			Host.Broadcast("OnJoinedRoom");
-		});
+		Join(() => PhotonServer.Create(roomName ?? Guid.NewGuid().ToString(), roomOptions ?? new RoomOptions(), inLobby),
+			"OnPhotonCreateRoomFailed", "OnCreatedRoom", "OnJoinedRoom");
 	}
 
 	public static void JoinRoom(string roomName)
 	{
-		if (!onMaster)
+		Join(() =>
 		{
-			return;
-		}
-		Send(() =>
-		{
-			if (!onMaster)
-			{
-				return;
-			}
 			Room found = PhotonServer.Find(roomName);
-			if (found == null || !found.open || found.isFull)
-			{
-				Host.Broadcast("OnPhotonJoinRoomFailed");
-				return;
-			}
-			Enter(found);
-			Host.Broadcast("OnJoinedRoom");
-		});
+			return found != null && found.open && !found.isFull ? found : null;
+		}, "OnPhotonJoinRoomFailed", "OnJoinedRoom");
 	}
 
 	public static void JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers, MatchmakingMode matchingType, TypedLobby typedLobby, string sqlLobbyFilter)
+	{
+		TypedLobby inLobby = typedLobby ?? lobby;
+		Join(() => PhotonServer.FindRandom(expectedCustomRoomProperties, expectedMaxPlayers, inLobby, sqlLobbyFilter), "OnPhotonRandomJoinFailed", "OnJoinedRoom");
+	}
+
+	// From the master server: the answer enters the room that find gives and sends joined, or sends failed when none.
+	static void Join(Func<Room> find, string failed, params string[] joined)
 	{
 		if (!onMaster)
 		{
 			return;
 		}
-		TypedLobby inLobby = typedLobby ?? lobby;
 		Send(() =>
 		{
 			if (!onMaster)
 			{
 				return;
 			}
-			Room found = PhotonServer.FindRandom(expectedCustomRoomProperties, expectedMaxPlayers, inLobby, sqlLobbyFilter);
+			Room found = find();
 			if (found == null)
 			{
-				Host.Broadcast("OnPhotonRandomJoinFailed");
+				Host.Broadcast(failed);
 				return;
 			}
 			Enter(found);
-			Host.Broadcast("OnJoinedRoom");
+			foreach (string message in joined)
+			{
+				Host.Broadcast(message);
+			}
 		});
 	}
 
@@ -332,7 +307,7 @@ public static class PhotonNetwork
 		autoJoinLobby = true;
 		lobby = new TypedLobby(string.Empty, LobbyType.Default);
 		state = Disconnected;
-		connectedAndReady = insideLobby = leaving = false;
+		insideLobby = leaving = false;
 		player = new PhotonPlayer();
 		room = null;
 		Friends = null;

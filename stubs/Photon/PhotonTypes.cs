@@ -75,7 +75,6 @@ public class RoomOptions
 	public byte maxPlayers;
 }
 
-// The LobbyType enum is the project's own (src/Enumerations.cs), out of this assembly's sight: kept by number.
 public class TypedLobby
 {
 	internal readonly string name;
