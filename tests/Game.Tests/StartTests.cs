@@ -22,7 +22,7 @@ namespace GameTests
 				foreach (T x in All<T>(child)) yield return x;
 		}
 
-		static IEnumerable<T> All<T>() where T : Component { return All<T>(Game.GetActivity().transform.root); }
+		internal static IEnumerable<T> All<T>() where T : Component { return All<T>(Game.GetActivity().transform.root); }
 
 		/// <summary>The button under root showing the translated key.</summary>
 		static Button Labelled(Transform root, string key)
@@ -34,14 +34,14 @@ namespace GameTests
 		static Button DialogButton(string key) { return Labelled(Game.GetActivity().dialogCameraContainer_T, key); }
 
 		/// <summary>A finger lifted on the button, as TouchEvent reports it (ENABLE if enabled, then TAP).</summary>
-		static void Press(Button b)
+		internal static void Press(Button b)
 		{
 			if (b.isEnable) Game.GetActivity().OnButtonEventListener(ButtonEventId.ENABLE, null, b);
 			Game.GetActivity().OnButtonEventListener(ButtonEventId.TAP, null, b);
 		}
 
 		/// <summary>Runs frames; every 20 the player taps the tutorial guide if one is up, else the first visible button offered.</summary>
-		static void Play(Func<bool> done, string what, params Func<Button>[] next)
+		internal static void Play(Func<bool> done, string what, params Func<Button>[] next)
 		{
 			int frame = 0;
 			RunUntil(() =>
@@ -57,13 +57,13 @@ namespace GameTests
 			}, what, 6000);
 		}
 
-		static bool At(ViewIndex view) { return ViewController.currentViewIndex == view; }
+		internal static bool At(ViewIndex view) { return ViewController.currentViewIndex == view; }
 
-		static Landing_View Landing() { return ViewController.currentView as Landing_View; }
+		internal static Landing_View Landing() { return ViewController.currentView as Landing_View; }
 
 		static readonly List<string> exceptions = new List<string>();
 
-		static void Boot(string prefs)
+		internal static void Boot(string prefs)
 		{
 			Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); };
 			Host.PlayerPrefsPath = prefs;
@@ -83,7 +83,7 @@ namespace GameTests
 		}
 
 		/// <summary>From the landing screen: guest, its confirmation, a character, the name; until HOME or the refusal.</summary>
-		static void Register(string name, Func<bool> done)
+		internal static void Register(string name, Func<bool> done)
 		{
 			Play(() => At(ViewIndex.REGISTER_SELECTCHARACTER), "register: select character",
 				() => DialogButton("@dialog.landing.guestlogin.confirm"), () => Landing()?.guestButton);
