@@ -1,0 +1,108 @@
+// J3 (log in with Facebook from the landing screen) and J35 (the tutorial, up to its race's online search).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static GameTests.Harness;
+
+namespace GameTests
+{
+	public class LandingJobsTests
+	{
+		[Fact]
+		public void TheFacebookButtonLogsInThePlayerLinkedToThatFacebookAccount()
+		{
+			string token = "fb-" + Guid.NewGuid().ToString("N"), name, uid;
+			using (new Harness())
+			{
+				name = LogIn().name;
+				uid = new Data.AccountData().uid;
+				bool bound = false;
+				Call(new API.Facebook.Bind(token, () => bound = true, null, null), () => bound, "facebook bind");
+			}
+			using var h = new Harness();
+			FB.TestAccessToken = token;
+			try
+			{
+				StartTests.Boot(null);
+				StartTests.Play(() => StartTests.At(ViewIndex.HOME), "HOME through the Facebook button", () => StartTests.Landing()?.facebookButton);
+				Assert.Equal(name, Game.runtimeData.user.name);
+				Assert.Equal(uid, new Data.AccountData().uid);
+			}
+			finally
+			{
+				FB.TestAccessToken = null;
+				FacebookController.Clear();
+			}
+		}
+
+		[Fact]
+		public void AFacebookLoginThePlayerCancelsGivesTheFailedDialogAndTheLandingButtonsAgain()
+		{
+			using var h = new Harness();
+			StartTests.Boot(null);
+			StartTests.Play(() => Dialog()?.dialogSetting.title == "@error.facebooklogin.title", "the Facebook login failed dialog", () => StartTests.Landing()?.facebookButton);
+			PressDialog("@button.ok");
+			RunUntil(() => Get<Landing_FlowController>(StartTests.Landing(), "flowController").canInteraction, "the landing buttons again");
+			Assert.True(StartTests.Landing().facebookButton.gameObject.activeInHierarchy);
+			Assert.False(new Data.AccountData().haveLoginData);
+		}
+
+		/// <summary>Runs frames; every 20 taps the tutorial guide where it asks: its highlighted button on a button step, else anywhere.</summary>
+		static void Guide(Func<bool> done, string what)
+		{
+			int frame = 0;
+			RunUntil(() =>
+			{
+				if (done()) return true;
+				var guide = StartTests.All<GroundyTemplate>().FirstOrDefault();
+				if (++frame % 20 == 0 && guide != null && guide.currentPointer >= 0 && guide.currentPointer < guide.groundySetting.scripts.Count)
+					StartTests.Press(guide.groundySetting.scripts[guide.currentPointer].isButton ? guide.targetButton : guide.touchDetection);
+				return false;
+			}, what, 6000);
+		}
+
+		[Fact]
+		public void ANewPlayersTutorialGoesFromRegisterThroughHomesExplanationAndTheSlidesToTheLobby()
+		{
+			using var h = new Harness();
+			StartTests.Boot(null);
+			StartTests.Register("Learner", () => StartTests.At(ViewIndex.HOME));
+			Assert.Equal(TutorialCheckPoint.SET_NAME, TutorialControl.GetTutorialCheckPoint());
+			Guide(() => StartTests.At(ViewIndex.GAMEPLAY_TUTORIAL), "HOME's explanation to the gameplay slides");
+			Assert.Equal(TutorialCheckPoint.HOME_EXPLAIN, TutorialControl.GetTutorialCheckPoint());
+			var slides = new List<string>();
+			Guide(() =>
+			{
+				if (ViewController.currentView is Gameplay_Tutorial_View v && !slides.Contains(v.screenSprite.spriteName)) slides.Add(v.screenSprite.spriteName);
+				return StartTests.At(ViewIndex.LOBBY);
+			}, "the slides to the lobby");
+			Assert.Equal(new[] { "GameTutor_00", "GameTutor_01", "GameTutor_02", "GameTutor_03" }, slides);
+			Guide(() => TutorialControl.GetTutorialCheckPoint() == TutorialCheckPoint.GAMEPLAY_LOBBY, "the lobby's explanation");
+			// Its last step, the match button, starts the tutorial race's online search (the race itself needs the match server).
+			Guide(() => PhotonNetwork.inRoom, "the tutorial race's search in a room");
+		}
+
+		[Fact]
+		public void APlayerSkippingTheTutorialAtHomeHasItDoneOnTheServer()
+		{
+			using var h = new Harness();
+			StartToHome(tutorialDone: false);
+			Assert.True(TutorialControl.isTutorialMode);
+			PressDialog("@Tutorial.skip.action.skip");
+			RunUntil(() => !TutorialControl.isTutorialMode, "out of the tutorial");
+			Assert.False(As(new Data.AccountData()).isTutorial);
+		}
+
+		[Fact]
+		public void APlayerStartingTheTutorialAtHomeGetsHomesExplanation()
+		{
+			using var h = new Harness();
+			StartToHome(tutorialDone: false);
+			PressDialog("@Tutorial.skip.action.start");
+			RunUntil(() => StartTests.All<GroundyTemplate>().FirstOrDefault()?.groundySetting.scripts[0].script == Translate.T("Tutorial.22", "@username", Game.runtimeData.user.name), "HOME's explanation");
+			Assert.Equal(TutorialCheckPoint.SET_NAME, TutorialControl.GetTutorialCheckPoint());
+		}
+	}
+}
