@@ -106,15 +106,6 @@ namespace UnityEngine
 				foreach (JsonElement item in json.EnumerateArray()) list.Add(Read(item, type.GetGenericArguments()[0]));
 				return list;
 			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
-			{
-				var dict = (IDictionary)Activator.CreateInstance(type);
-				Type[] kv = type.GetGenericArguments();
-				foreach (JsonProperty p in json.EnumerateObject())
-					dict[kv[0] == typeof(string) ? p.Name : kv[0].IsEnum ? Enum.Parse(kv[0], p.Name, true)
-						: Convert.ChangeType(p.Name, kv[0], System.Globalization.CultureInfo.InvariantCulture)] = Read(p.Value, kv[1]);
-				return dict;
-			}
 			MethodInfo implicitOp = Implicit(type, json);
 			if (implicitOp != null) return implicitOp.Invoke(null, new[] { Read(json, implicitOp.GetParameters()[0].ParameterType) });
 			object obj = Placeholders.New(type);
