@@ -20,7 +20,7 @@ public class FingerMotionDetector : MonoBehaviour
 
 public class FingerEvent
 {
-	public Vector2 Position { get; set; }
+	public Vector2 Position { get; }
 }
 
 public class FingerDownEvent : FingerEvent

@@ -7,7 +7,7 @@ namespace UnityEngine
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public float depth { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float farClipPlane { get; set; } = 1000f;
+		public float farClipPlane { get; } = 1000f;
 
 		float PixelWidth { get { return rect.width * Screen.width; } }
 		float PixelHeight { get { return rect.height * Screen.height; } }
@@ -35,7 +35,7 @@ namespace UnityEngine
 
 	public class Screen
 	{
-		public static int width { get; internal set; } = 1280;
-		public static int height { get; internal set; } = 720;
+		public static int width { get; } = 1280;
+		public static int height { get; } = 720;
 	}
 }

@@ -37,8 +37,8 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>();
 
-		public GUIStyle verticalScrollbar { get; set; } = new GUIStyle();
-		public GUIStyle verticalScrollbarThumb { get; set; } = new GUIStyle();
+		public GUIStyle verticalScrollbar { get; } = new GUIStyle();
+		public GUIStyle verticalScrollbarThumb { get; } = new GUIStyle();
 
 		// A style the skin does not hold yet is made blank and kept under its name.
 		public GUIStyle GetStyle(string styleName)

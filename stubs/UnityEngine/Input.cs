@@ -24,7 +24,7 @@ namespace UnityEngine
 		public string text { get; set; }
 		public bool active { get; set; }
 		public bool done { get; internal set; }
-		public bool wasCanceled { get; internal set; }
+		public bool wasCanceled { get; }
 
 		static TouchScreenKeyboard open;
 

@@ -54,8 +54,8 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Vector3 relativeVelocity { get; internal set; }
-		public Collider collider { get; internal set; }
+		public Vector3 relativeVelocity { get; }
+		public Collider collider { get; }
 	}
 
 	public struct Ray
@@ -64,8 +64,8 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Collider collider { get; internal set; }
-		public Vector3 point { get; set; }
+		public Collider collider { get; }
+		public Vector3 point { get; }
 	}
 
 	public struct LayerMask

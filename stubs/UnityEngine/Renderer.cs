@@ -11,8 +11,8 @@ namespace UnityEngine
 		public int sortingLayerID { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
 		public Bounds bounds { get; }
-		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { mat = value; } }
+		public Material material { get { return mat ?? (mat = new Material()); } }
+		public Material sharedMaterial { get { return material; } }
 	}
 
 	public class MeshRenderer : Renderer

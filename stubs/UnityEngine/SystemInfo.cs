@@ -36,6 +36,6 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		public string text { get; internal set; }
+		public string text { get; }
 	}
 }

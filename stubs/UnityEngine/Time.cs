@@ -11,8 +11,8 @@ namespace UnityEngine
 		internal static int frameCount { get { return frames; } }
 
 		public static float deltaTime { get { return Step; } }
-		public static float fixedDeltaTime { get; set; } = Step;
-		public static float maximumDeltaTime { get; set; } = 1f / 3f;
+		public static float fixedDeltaTime { get; } = Step;
+		public static float maximumDeltaTime { get; } = 1f / 3f;
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 		public static float time { get { return frames * Step; } }
 
