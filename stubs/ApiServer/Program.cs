@@ -33,7 +33,6 @@ public class ApiServer
 	readonly List<Account> accounts = new List<Account>();
 	readonly HashSet<string> claimedTokens = new HashSet<string>();
 	readonly JsonObject db, prod, look;
-	readonly HttpListener listener = new HttpListener();
 	List<KeyValuePair<string, string>> form;
 	Account me;
 
@@ -48,13 +47,12 @@ public class ApiServer
 		db = Load(Path.Combine(AppContext.BaseDirectory, "data.json"));
 		prod = Load(Path.Combine(resourcesFolder, "RunningStrikeProductionData.json"));
 		look = Load(Path.Combine(resourcesFolder, "OutlookData.json"));
+		var listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
 		new Thread(() => { try { while (true) Serve(listener.GetContext()); } catch (HttpListenerException) { } catch (ObjectDisposedException) { } }) { IsBackground = true }.Start();
 		Console.WriteLine("API server stand-in on http://127.0.0.1:" + port);
 	}
-
-	public void Stop() { listener.Close(); }
 
 	static JsonObject Load(string file)
 	{
@@ -104,9 +102,7 @@ public class ApiServer
 
 	string P(string key) { return form.Where(p => p.Key == key).Select(p => p.Value).FirstOrDefault(); }
 
-	/// <summary>
-	/// The client's signature (HTTP.ApiURL.v): MD5 of the first 6 characters of every non-empty value, in the order sent.
-	/// </summary>
+	// The client's signature (HTTP.ApiURL.v): MD5 of the first 6 characters of every non-empty value, in the order sent.
 	string Sign()
 	{
 		var text = string.Concat(form.Where(p => p.Key != "s" && p.Value != "").Select(p => p.Value.Substring(0, Math.Min(6, p.Value.Length))));
@@ -422,10 +418,8 @@ public class ApiServer
 		return a;
 	}
 
-	/// <summary>
-	/// The pending edits that /user/login, /battle/match and /user/character/edit carry: character, its outlooks, talents
-	/// ("id:level,...") and item reforges ("itemId:reforgeId,..."), and the fairy.
-	/// </summary>
+	// The pending edits that /user/login, /battle/match and /user/character/edit carry: character, its outlooks, talents
+	// ("id:level,...") and item reforges ("itemId:reforgeId,..."), and the fairy.
 	void ApplyPending()
 	{
 		var u = me.user;
@@ -456,9 +450,7 @@ public class ApiServer
 
 	JsonObject Item(int id, JsonObject user = null) { return Find(user ?? me.user, "items", "itemId", id, () => new JsonObject { ["itemId"] = id, ["level"] = 1, ["reforgeSelected"] = 0, ["reforgeUnlocked"] = new JsonArray() }); }
 
-	/// <summary>
-	/// The slot the request names; a mineType other than -1 starts it over with that type (0 empties it).
-	/// </summary>
+	// The slot the request names; a mineType other than -1 starts it over with that type (0 empties it).
 	JsonObject MineSlot(int mineType)
 	{
 		int id = N(P("mineSlotId"));
@@ -495,9 +487,7 @@ public class ApiServer
 
 	static JsonObject Obj(JsonObject node, string key) { return node[key] as JsonObject ?? (JsonObject)(node[key] = new JsonObject()); }
 
-	/// <summary>
-	/// Adds to a count, which does not go below 0.
-	/// </summary>
+	// Adds to a count, which does not go below 0.
 	static void Add(JsonObject node, string key, int amount) { node[key] = Math.Max(0, N(node[key]) + amount); }
 
 	static int N(object value) { return int.TryParse(value?.ToString(), out int n) ? n : 0; }
@@ -506,10 +496,8 @@ public class ApiServer
 
 	static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
-	/// <summary>
-	/// A character id as the API sends it (1-4), from a number or a CharacterId name; a value read from the Resources data
-	/// is a CharacterId (name or enum value).
-	/// </summary>
+	// A character id as the API sends it (1-4), from a number or a CharacterId name; a value read from the Resources data
+	// is a CharacterId (name or enum value).
 	static int CharId(object value, bool isEnum = false)
 	{
 		string text = value?.ToString() ?? "";
@@ -522,9 +510,7 @@ public class ApiServer
 
 	static JsonObject Error(ErrorCode code) { return Error((int)code, code.ToString()); }
 
-	/// <summary>
-	/// A code that Common.ErrorCode does not name is the number the client's API class tests.
-	/// </summary>
+	// A code that Common.ErrorCode does not name is the number the client's API class tests.
 	static JsonObject Error(int code, string message) { return new JsonObject { ["errorCode"] = code, ["errorMessage"] = message }; }
 
 	static JsonObject Credentials(Account a) { return new JsonObject { ["uid"] = a.uid, ["secret"] = a.secret }; }
@@ -543,9 +529,7 @@ public class ApiServer
 
 	JsonArray SimpleUsers(List<int> keys) { return new JsonArray(keys.Select(ByKey).Where(a => a != null).Select(a => (JsonNode)SimpleUser(a)).ToArray()); }
 
-	/// <summary>
-	/// ApiJson.GameApi.SimpleUser; the characters, achievements and jewels strings are those BaseUser arrays as JSON text.
-	/// </summary>
+	// ApiJson.GameApi.SimpleUser; the characters, achievements and jewels strings are those BaseUser arrays as JSON text.
 	static JsonArray SimpleUser(Account a)
 	{
 		var u = a.user;
@@ -564,9 +548,7 @@ public class ApiServer
 		}).ToArray());
 	}
 
-	/// <summary>
-	/// The season from data.json; it ends with the day, as the daily update does.
-	/// </summary>
+	// The season from data.json; it ends with the day, as the daily update does.
 	JsonObject League()
 	{
 		var league = db["leagueSetting"]?.DeepClone().AsObject() ?? new JsonObject();
@@ -574,9 +556,7 @@ public class ApiServer
 		return league;
 	}
 
-	/// <summary>
-	/// Every part of OutlookData with the price, availability and event flag it holds there (priceType 1 is coins).
-	/// </summary>
+	// Every part of OutlookData with the price, availability and event flag it holds there (priceType 1 is coins).
 	JsonObject Outlooks()
 	{
 		return new JsonObject
