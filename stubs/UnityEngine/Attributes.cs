@@ -20,14 +20,12 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent) { type = requiredComponent; }
 	}
 
-	public abstract class PropertyAttribute : Attribute { }
-
-	public sealed class HeaderAttribute : PropertyAttribute
+	public sealed class HeaderAttribute : Attribute
 	{
 		public HeaderAttribute(string header) { }
 	}
 
-	public sealed class RangeAttribute : PropertyAttribute
+	public sealed class RangeAttribute : Attribute
 	{
 		public RangeAttribute(float min, float max) { }
 	}

@@ -1,5 +1,5 @@
 // Stand-in for the engine (UnityEngine): input devices. There are none: no key is pressed, the device is at rest,
-// and an on-screen keyboard stays open with the text it was given until a caller sets it or the person types (Host.Type).
+// and an on-screen keyboard stays open with the text it was given until the person types (Host.Type).
 namespace UnityEngine
 {
 	public enum KeyCode
@@ -21,9 +21,9 @@ namespace UnityEngine
 
 	public class TouchScreenKeyboard
 	{
-		public string text { get; set; }
-		public bool active { get; set; }
-		public bool done { get; internal set; }
+		public string text { get; private set; }
+		public bool active { get; private set; }
+		public bool done { get; private set; }
 		public bool wasCanceled { get; }
 
 		static TouchScreenKeyboard open;

@@ -3,10 +3,10 @@ namespace UnityEngine
 {
 	public struct Rect
 	{
-		public float x { get; set; }
-		public float y { get; set; }
-		public float width { get; set; }
-		public float height { get; set; }
+		public float x { get; }
+		public float y { get; }
+		public float width { get; }
+		public float height { get; }
 
 		public Rect(float x, float y, float width, float height)
 		{
@@ -21,10 +21,10 @@ namespace UnityEngine
 
 	public class RectOffset
 	{
-		public int left { get; set; }
-		public int right { get; set; }
-		public int top { get; set; }
-		public int bottom { get; set; }
+		public int left { get; }
+		public int right { get; }
+		public int top { get; }
+		public int bottom { get; }
 
 		public RectOffset(int left, int right, int top, int bottom)
 		{
@@ -39,7 +39,7 @@ namespace UnityEngine
 	public struct Bounds
 	{
 		internal Vector3 center;
-		public Vector3 size { get; set; }
+		public Vector3 size { get; }
 
 		internal Bounds(Vector3 center, Vector3 size)
 		{
