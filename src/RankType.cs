@@ -1,5 +1,4 @@
 public enum RankType : int
 {
-	NONE=0,
 	BRONZE_END
 }

@@ -39,7 +39,7 @@ namespace Data
 		}
 
 		/// <summary>
-		/// RankType holds NONE, BRONZE_END (no points yet, so nothing to show), then the tiers.
+		/// RankType holds BRONZE_END (no points yet, so nothing to show), then the tiers.
 		/// </summary>
 		const int firstTierType = (int)RankType.BRONZE_END + 1;
 
