@@ -159,25 +159,7 @@ public class Login_BounsPanel : UIComponent
 
 		public GameObject GetDialogObject()
 		{
-
-			
-			switch(rewardType)
-			{
-			case RewardType.COINS:
-				return DialogPresetIcon.Create().SetupShopCoinsIcon(rewardValue).gameObject;
-			
-			case RewardType.GEMS:
-				return DialogPresetIcon.Create().SetupShopGemsIcon(rewardValue).gameObject;
-			case RewardType.FAIRY_EGG:
-				return DialogPresetIcon.Create().SetupEggsIcon(false, rewardValue).gameObject;
-
-			case RewardType.QUALITY_EGG:
-				return DialogPresetIcon.Create().SetupEggsIcon(true, rewardValue).gameObject;
-			
-			}
-			
-			// Reward types without a case produce no icon object.
-			return null;
+			return new Data.Reward((int)rewardType, rewardValue).GetDialogObject();
 		}
 
 		public string dialogTitle
