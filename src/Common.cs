@@ -6,7 +6,8 @@ using System.Linq;
 public class Common : MonoBehaviour
 {
 	/// <summary>
-	/// The server's error codes; the numbers match the literal codes other API classes test.
+	/// The server's error codes: those up to 25 keep the numbers other API classes test as literals;
+	/// 31 on lie apart from every literal code.
 	/// </summary>
 	public enum ErrorCode
 	{
