@@ -159,7 +159,25 @@ public class Login_BounsPanel : UIComponent
 
 		public GameObject GetDialogObject()
 		{
-			return new Data.Reward((int)rewardType, rewardValue).GetDialogObject();
+
+			
+			switch(rewardType)
+			{
+			case RewardType.COINS:
+				return DialogPresetIcon.Create().SetupShopCoinsIcon(rewardValue).gameObject;
+			
+			case RewardType.GEMS:
+				return DialogPresetIcon.Create().SetupShopGemsIcon(rewardValue).gameObject;
+			case RewardType.FAIRY_EGG:
+				return DialogPresetIcon.Create().SetupEggsIcon(false, rewardValue).gameObject;
+
+			case RewardType.QUALITY_EGG:
+				return DialogPresetIcon.Create().SetupEggsIcon(true, rewardValue).gameObject;
+			
+			}
+			
+			// Reward types without a case produce no icon object.
+			return null;
 		}
 
 		public string dialogTitle
