@@ -51,7 +51,6 @@ namespace UnityEngine
 		}
 
 		internal static void ScheduleDestroy(Object obj, float t) { pendingDestroy.Add((obj, Time.time + t)); }
-		internal static void DestroyNow(Object obj) { Life.Destroy(obj); }
 
 		internal static void LoadLevel(int index)
 		{
