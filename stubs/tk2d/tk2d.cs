@@ -1,5 +1,5 @@
 // Stand-in for 2D Toolkit (tk2d): sprite, sliced sprite, text mesh and UI mask components that keep what is set on
-// them (sprite name, colour, scale, dimensions, borders, anchor, text); nothing is drawn. The sorting order is the
+// them (sprite name, colour, scale, dimensions, anchor, text); nothing is drawn. The sorting order is the
 // MeshRenderer's, as the callers also read it there.
 using UnityEngine;
 
@@ -28,10 +28,9 @@ public class tk2dSprite : tk2dBaseSprite
 public class tk2dSlicedSprite : tk2dBaseSprite
 {
 	public Vector2 dimensions { get; set; }
-	public (float left, float bottom, float right, float top) border { get; private set; }
 	public bool BorderOnly { get; set; }
 
-	public void SetBorder(float left, float bottom, float right, float top) { border = (left, bottom, right, top); }
+	public void SetBorder(float left, float bottom, float right, float top) { }
 }
 
 [RequireComponent(typeof(MeshRenderer))]
