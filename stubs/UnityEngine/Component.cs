@@ -16,11 +16,7 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			if (!gameObject.Broadcast(methodName) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.Broadcast(methodName); }
 	}
 
 	public class Behaviour : Component

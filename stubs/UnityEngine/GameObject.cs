@@ -85,18 +85,16 @@ namespace UnityEngine
 			return null;
 		}
 
-		// Calls methodName on the active object's MonoBehaviours and its active children's; true if any has it.
-		internal bool Broadcast(string methodName)
+		// Calls methodName on the active object's MonoBehaviours and its active children's.
+		internal void Broadcast(string methodName)
 		{
-			if (!activeInHierarchy) return false;
-			bool any = false;
+			if (!activeInHierarchy) return;
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed) any |= Life.Call(c, methodName);
+				if (c is MonoBehaviour && !c.destroyed) Life.Call(c, methodName);
 			foreach (Transform child in transform.children.ToArray())
-				any |= child.gameObject.Broadcast(methodName);
-			return any;
+				child.gameObject.Broadcast(methodName);
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 }
