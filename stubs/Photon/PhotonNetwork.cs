@@ -172,7 +172,7 @@ public static class PhotonNetwork
 	public static void JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers, MatchmakingMode matchingType, TypedLobby typedLobby, string sqlLobbyFilter)
 	{
 		TypedLobby inLobby = typedLobby ?? lobby;
-		Join(() => PhotonServer.FindRandom(expectedCustomRoomProperties, expectedMaxPlayers, inLobby, sqlLobbyFilter), "OnPhotonRandomJoinFailed", "OnJoinedRoom");
+		Join(() => PhotonServer.FindRandom(expectedMaxPlayers, inLobby, sqlLobbyFilter), "OnPhotonRandomJoinFailed", "OnJoinedRoom");
 	}
 
 	// From the master server: the answer enters the room that find gives and sends joined, or sends failed when none.

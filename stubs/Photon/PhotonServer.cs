@@ -99,18 +99,12 @@ internal static class PhotonServer
 	}
 
 	// FillRoom: the oldest room that fits. A malformed SQL filter fails the join, as the server's error does.
-	internal static Room FindRandom(Hashtable expected, byte maxPlayers, TypedLobby lobby, string sqlFilter)
+	internal static Room FindRandom(byte maxPlayers, TypedLobby lobby, string sqlFilter)
 	{
 		try
 		{
-			return rooms.FirstOrDefault(r =>
-			{
-				Hashtable listed = LobbyProperties(r);
-				object value;
-				return Listed(r, lobby) && (maxPlayers == 0 || r.maxPlayers == maxPlayers)
-					&& (expected == null || expected.All(e => listed.TryGetValue(e.Key, out value) && Equals(value, e.Value)))
-					&& (!lobby.isSql || string.IsNullOrEmpty(sqlFilter) || SqlFilter.Matches(sqlFilter, listed));
-			});
+			return rooms.FirstOrDefault(r => Listed(r, lobby) && r.maxPlayers == maxPlayers
+				&& (!lobby.isSql || string.IsNullOrEmpty(sqlFilter) || SqlFilter.Matches(sqlFilter, LobbyProperties(r))));
 		}
 		catch (FormatException)
 		{
