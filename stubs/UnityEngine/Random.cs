@@ -10,7 +10,7 @@ namespace UnityEngine
 		// The upper bound is excluded; an empty range gives min.
 		public static int Range(int min, int max) { return max > min ? source.Next(min, max) : min; }
 
-		// Both bounds are included.
+		// Uniform from min to max.
 		public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
 
 		public static Vector2 insideUnitCircle
