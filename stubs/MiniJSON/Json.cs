@@ -75,9 +75,7 @@ namespace MiniJSON
 				break;
 			case float f: w.WriteNumberValue(f); break;
 			case double d: w.WriteNumberValue(d); break;
-			case decimal m: w.WriteNumberValue(m); break;
-			case sbyte or byte or short or ushort or int or uint or long: w.WriteNumberValue(System.Convert.ToInt64(value)); break;
-			case ulong u: w.WriteNumberValue(u); break;
+			case byte or short or int or long: w.WriteNumberValue(System.Convert.ToInt64(value)); break;
 			default: w.WriteStringValue(value.ToString()); break;
 			}
 		}

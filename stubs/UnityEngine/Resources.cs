@@ -85,7 +85,7 @@ namespace UnityEngine
 			if (json.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
 			if (type == typeof(string)) return json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText();
 			if (type.IsEnum) return json.ValueKind == JsonValueKind.Number ? Enum.ToObject(type, json.GetInt64()) : Enum.Parse(type, json.GetString(), true);
-			if (type.IsPrimitive || type == typeof(decimal))
+			if (type.IsPrimitive)
 				return json.ValueKind == JsonValueKind.True || json.ValueKind == JsonValueKind.False ? json.GetBoolean()
 					: Convert.ChangeType(json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText(), type, System.Globalization.CultureInfo.InvariantCulture);
 			if (prefab != null && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && !json.GetString().Contains('/'))
