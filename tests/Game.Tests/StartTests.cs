@@ -1,5 +1,6 @@
 // Issue 9, the start: the guest button, the register screens (first character, name, empty invitation code) and the
-// login to HOME, driven as a player taps and types; a refused name; a second start with the same prefs file.
+// login to HOME, driven as a player taps and types; a refused name; a second start with the same prefs file, which
+// also connects to Photon.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -117,6 +118,7 @@ namespace GameTests
 					Boot(prefs);
 					RunUntil(() => At(ViewIndex.HOME), "HOME on the second start", 6000);
 					Assert.Equal("Runner", Game.runtimeData.user.name);
+					RunUntil(() => PhotonNetwork.connectedAndReady, "the Photon connection of a logged-in player");
 					Frames(300);
 				}
 				Assert.Empty(exceptions);
