@@ -45,7 +45,7 @@ public class ApiServer
 	public ApiServer(int port, string resourcesFolder)
 	{
 		db = Load(Path.Combine(AppContext.BaseDirectory, "data.json"));
-		prod = Load(Path.Combine(resourcesFolder, "RunningStrikeProductionData.json"));
+		prod = Directory.GetFiles(resourcesFolder, "*.json").Select(Load).First(d => (string)d["$type"] == "RSProductionData");
 		look = Load(Path.Combine(resourcesFolder, "OutlookData.json"));
 		var listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
