@@ -44,16 +44,9 @@ namespace GameTests
 			using var h = new Harness();
 			int before = StartToHome().diamonds;
 			GoogleIAB.TestPurchaseToken = "paid-" + System.Guid.NewGuid();
-			try
-			{
-				var pack = BuyFirstDiamondPack();
-				RunUntil(() => Game.runtimeData.user.diamonds == before + pack.diamonds, "the pack's diamonds");
-				RunUntil(() => Dialog()?.dialogSetting.title == "@shop.dialog.purchase.diamond.complete.title", "the purchase complete dialog");
-			}
-			finally
-			{
-				GoogleIAB.TestPurchaseToken = null;
-			}
+			var pack = BuyFirstDiamondPack();
+			RunUntil(() => Game.runtimeData.user.diamonds == before + pack.diamonds, "the pack's diamonds");
+			RunUntil(() => Dialog()?.dialogSetting.title == "@shop.dialog.purchase.diamond.complete.title", "the purchase complete dialog");
 		}
 
 		[Fact]
@@ -62,20 +55,13 @@ namespace GameTests
 			using var h = new Harness();
 			int before = StartToHome().diamonds;
 			GoogleIAB.TestPurchaseToken = "pending-" + System.Guid.NewGuid();
-			try
-			{
-				GoogleIAB.purchaseProduct("diamonds_7");
-				var home = View<Home_View>();
-				RunUntil(() => !Get<bool>(home, "isBusy"), "home ready");
-				Tap(Get<Button>(Get<Home_HeaderPanel>(home, "headerPanel"), "buyDiamondButton"));
-				PressDialog("@button.ok");
-				RunUntil(() => Shop() != null && Get<ShopPanel>(Shop(), "shopPanel") != null, "the diamond shop after the restore");
-				Assert.Equal(before + Game.runtimeData.productDiamonds.Single(d => d.thirdPartyProductId == "diamonds_7").diamonds, Game.runtimeData.user.diamonds);
-			}
-			finally
-			{
-				GoogleIAB.TestPurchaseToken = null;
-			}
+			GoogleIAB.purchaseProduct("diamonds_7");
+			var home = View<Home_View>();
+			RunUntil(() => !Get<bool>(home, "isBusy"), "home ready");
+			Tap(Get<Button>(Get<Home_HeaderPanel>(home, "headerPanel"), "buyDiamondButton"));
+			PressDialog("@button.ok");
+			RunUntil(() => Shop() != null && Get<ShopPanel>(Shop(), "shopPanel") != null, "the diamond shop after the restore");
+			Assert.Equal(before + Game.runtimeData.productDiamonds.Single(d => d.thirdPartyProductId == "diamonds_7").diamonds, Game.runtimeData.user.diamonds);
 		}
 	}
 }

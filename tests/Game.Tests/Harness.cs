@@ -51,7 +51,14 @@ namespace GameTests
 			RSProductionData.Get().apiServerAddress = "http://127.0.0.1:" + Port;
 		}
 
-		public void Dispose() { Host.Reset(); }
+		/// <summary>Resets the engine and signs out of the Facebook and billing stand-ins that a test may have signed in.</summary>
+		public void Dispose()
+		{
+			FB.TestAccessToken = null;
+			GoogleIAB.TestPurchaseToken = null;
+			FacebookController.Clear();
+			Host.Reset();
+		}
 
 		/// <summary>Runs frames until the condition holds; fails naming what was awaited after maxFrames.</summary>
 		public static void RunUntil(Func<bool> done, string what, int maxFrames = 3000)

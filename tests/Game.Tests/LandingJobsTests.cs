@@ -23,18 +23,10 @@ namespace GameTests
 			}
 			using var h = new Harness();
 			FB.TestAccessToken = token;
-			try
-			{
-				StartTests.Boot(null);
-				StartTests.Play(() => StartTests.At(ViewIndex.HOME), "HOME through the Facebook button", () => StartTests.Landing()?.facebookButton);
-				Assert.Equal(name, Game.runtimeData.user.name);
-				Assert.Equal(uid, new Data.AccountData().uid);
-			}
-			finally
-			{
-				FB.TestAccessToken = null;
-				FacebookController.Clear();
-			}
+			StartTests.Boot(null);
+			StartTests.Play(() => StartTests.At(ViewIndex.HOME), "HOME through the Facebook button", () => StartTests.Landing()?.facebookButton);
+			Assert.Equal(name, Game.runtimeData.user.name);
+			Assert.Equal(uid, new Data.AccountData().uid);
 		}
 
 		[Fact]

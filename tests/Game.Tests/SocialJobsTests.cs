@@ -203,18 +203,10 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			StartToHome();
-			try
-			{
-				var view = TapFacebookLink("fb-linked");
-				RunUntil(() => Game.runtimeData.lastFacebookFriendUpdateTime != null, "the facebook friend list loaded");
-				Assert.Equal("fb-linked", Game.runtimeData.user.facebook.facebookUid);
-				Assert.NotNull(Get<Social_FacebookPanel>(view, "facebookPanel"));
-			}
-			finally
-			{
-				FB.TestAccessToken = null;
-				FacebookController.Clear();
-			}
+			var view = TapFacebookLink("fb-linked");
+			RunUntil(() => Game.runtimeData.lastFacebookFriendUpdateTime != null, "the facebook friend list loaded");
+			Assert.Equal("fb-linked", Game.runtimeData.user.facebook.facebookUid);
+			Assert.NotNull(Get<Social_FacebookPanel>(view, "facebookPanel"));
 		}
 
 		[Fact]
@@ -228,18 +220,10 @@ namespace GameTests
 			As(other.account);
 			Call(new API.Facebook.Bind("fb-taken", () => bound = true, null, null), () => bound, "facebook bind");
 			As(me);
-			try
-			{
-				TapFacebookLink("fb-taken");
-				RunUntil(() => Dialog()?.dialogSetting.subTitle == "@error.social.facebook.bind.description", "the already linked dialog");
-				Assert.False(Game.runtimeData.user.facebook.isFacebookConnected);
-				Assert.False(FB.IsLoggedIn);
-			}
-			finally
-			{
-				FB.TestAccessToken = null;
-				FacebookController.Clear();
-			}
+			TapFacebookLink("fb-taken");
+			RunUntil(() => Dialog()?.dialogSetting.subTitle == "@error.social.facebook.bind.description", "the already linked dialog");
+			Assert.False(Game.runtimeData.user.facebook.isFacebookConnected);
+			Assert.False(FB.IsLoggedIn);
 		}
 
 		[Fact]
