@@ -71,7 +71,15 @@ public class ApiServer
 			form = new StreamReader(c.Request.InputStream).ReadToEnd().Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
 				.Select(p => new KeyValuePair<string, string>(WebUtility.UrlDecode(p[0]), p.Length > 1 ? WebUtility.UrlDecode(p[1]) : "")).ToList();
 			me = accounts.Find(a => a.session != "" && a.uid == P("uid") && a.session == P("session"));
-			if (c.Request.HttpMethod != "POST" || !path.StartsWith("/api/"))
+			if (c.Request.HttpMethod != "POST")
+				data = null;
+			else if (path == "/match/result")
+			{
+				// Only the match server (stubs/Photon) calls it: the coins a player took in a race go to its stored user.
+				me = ByKey(N(P("searchKey")));
+				data = me == null ? Error(ErrorCode.INVALID_REQUEST) : Gain("coins", N(P("coins")));
+			}
+			else if (!path.StartsWith("/api/"))
 				data = null;
 			else if (P("s") != Sign())
 			{

@@ -232,29 +232,27 @@ public static class PhotonNetwork
 		Send(() => PhotonServer.Leave(from, kickPlayer));
 	}
 
-	// Without TargetActors the receivers are the group (Others by default); with ReceiverGroup.All the sender gets its
-	// own event back from the server.
+	// The server hears the event and sends it to its receivers (see PhotonServer.Raise).
 	public static bool RaiseEvent(byte eventCode, object eventContent, bool sendReliable, RaiseEventOptions options)
 	{
 		if (!inRoom)
 		{
 			return false;
 		}
-		options = options ?? new RaiseEventOptions();
-		Room from = room;
-		int senderId = player.ID;
-		bool toMe = options.TargetActors != null ? options.TargetActors.Contains(senderId) : options.Receivers == ReceiverGroup.All;
-		if (toMe)
-		{
-			Send(() =>
-			{
-				if (room == from && OnEventCall != null)
-				{
-					OnEventCall(eventCode, eventContent, senderId);
-				}
-			});
-		}
+		PhotonServer.Raise(room, player, eventCode, eventContent, options ?? new RaiseEventOptions());
 		return true;
+	}
+
+	// An event from the server for this client, answered on the next frame while the client is still in that room.
+	internal static void Receive(Room from, byte eventCode, object eventContent, int senderId)
+	{
+		Send(() =>
+		{
+			if (room == from && OnEventCall != null)
+			{
+				OnEventCall(eventCode, eventContent, senderId);
+			}
+		});
 	}
 
 	static void Enter(Room joined)
@@ -295,6 +293,7 @@ public static class PhotonNetwork
 		{
 			answers.Dequeue()();
 		}
+		MatchServer.Run(clock);
 	}
 
 	// The engine's teardown (Host.Reset) ends the process's network too: client and server start afresh.
@@ -324,6 +323,7 @@ public static class PhotonNetwork
 		{
 			Clear();
 			PhotonServer.rooms.Clear();
+			MatchServer.Clear();
 		}
 	}
 }

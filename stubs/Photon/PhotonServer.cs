@@ -152,6 +152,24 @@ internal static class PhotonServer
 		}
 	}
 
+	// An event that a client raises: the match server hears it, and it goes to its receivers.
+	internal static void Raise(Room room, PhotonPlayer sender, byte code, object content, RaiseEventOptions options)
+	{
+		MatchServer.Heard(room, sender, code, content);
+		Send(room, sender, code, content, options);
+	}
+
+	// Without TargetActors the receivers are the group (Others by default); with ReceiverGroup.All the sender gets its
+	// own event back. Of the receivers, only this process's one client is here: the other actors' clients are elsewhere.
+	internal static void Send(Room room, PhotonPlayer sender, byte code, object content, RaiseEventOptions options)
+	{
+		PhotonPlayer me = PhotonNetwork.player;
+		if (PhotonNetwork.room == room && (options.TargetActors != null ? options.TargetActors.Contains(me.ID) : options.Receivers == ReceiverGroup.All || sender != me))
+		{
+			PhotonNetwork.Receive(room, code, content, sender.ID);
+		}
+	}
+
 	// The players the server knows: the connected local client and every room's actors.
 	internal static FriendInfo Friend(string name)
 	{
