@@ -71,7 +71,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponentInChildren<T>() { return (T)(object)FindInChildren(typeof(T)); }
+		// A blank with none takes the engine or plug-in component asked for, as GetComponent does.
+		public T GetComponentInChildren<T>()
+		{
+			return (T)(object)(FindInChildren(typeof(T)) ?? (isPlaceholder && typeof(T).Assembly == typeof(Object).Assembly ? GetComponent(typeof(T)) : null));
+		}
 		Component FindInChildren(Type type)
 		{
 			if (!activeInHierarchy) return null;

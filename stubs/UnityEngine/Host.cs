@@ -37,6 +37,7 @@ namespace UnityEngine
 					Life.Call(mb, "Start");
 				}
 			Each("FixedUpdate");
+			Physics.Step(Time.deltaTime);
 			Each("Update");
 			Invoker.Run();
 			Coroutine.RunAll();
@@ -87,6 +88,7 @@ namespace UnityEngine
 			Invoker.Cancel(null);
 			Time.Reset();
 			Resources.Clear();
+			Physics.Clear();
 			PlayerPrefs.Clear();
 			Application.ClearListeners();
 		}

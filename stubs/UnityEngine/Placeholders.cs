@@ -40,23 +40,40 @@ namespace UnityEngine
 		internal static GameObject Prefab(string name, Type main, Func<Component, ICollection<FieldInfo>> set)
 		{
 			var go = new GameObject(name, true);
-			Component c = go.AddComponent(main);
-			ICollection<FieldInfo> given = set(c);
-			go.isPlaceholder = true;
-			Fill(c, given);
+			Build(go, main, set);
 			return go;
 		}
 
-		// A named part of a prefab: a blank child of owner, carrying type.
-		internal static Object Part(Component owner, string name, Type type)
+		// A named part of a prefab: a blank child of owner, carrying type; with set, a part that the file describes.
+		internal static Object Part(Component owner, string name, Type type, Func<Component, ICollection<FieldInfo>> set = null)
 		{
+			if (set != null)
+			{
+				var part = new GameObject(name, owner.gameObject.isAsset);
+				part.transform.Link(owner.transform);
+				return Build(part, type, set);
+			}
 			GameObject go = Child(owner, name);
 			return type == typeof(GameObject) ? go : go.GetComponent(type);
 		}
 
+		// Adds type to go, sets it as set does (its own parts within this path), then blanks the rest.
+		static Component Build(GameObject go, Type type, Func<Component, ICollection<FieldInfo>> set)
+		{
+			Component c = go.AddComponent(type);
+			ICollection<FieldInfo> given;
+			path.Add(c);
+			try { given = set(c); }
+			finally { path.RemoveAt(path.Count - 1); }
+			go.isPlaceholder = true;
+			Fill(c, given);
+			return c;
+		}
+
 		// Gives a component added to a placeholder blank children for its null GameObject, Transform and component
-		// fields, and empty arrays and lists. A field of a component type already on this path gets that component
-		// (as a prefab links back to its owner) instead of a new child. A [HideInInspector] field is set only at run time.
+		// fields, and empty arrays and lists. A field of an engine component type that the object itself carries gets
+		// that one, and a field of a component type already on this path gets that component (as a prefab links back
+		// to its owner), instead of a new child. A [HideInInspector] field is set only at run time.
 		internal static void Fill(Component c, ICollection<FieldInfo> given = null)
 		{
 			path.Add(c);
@@ -71,6 +88,7 @@ namespace UnityEngine
 					else if (t == typeof(GameObject)) f.SetValue(c, Child(c, f.Name));
 					else if (t == typeof(Transform)) f.SetValue(c, Child(c, f.Name).transform);
 					else if (!typeof(Component).IsAssignableFrom(t) || typeof(Transform).IsAssignableFrom(t)) continue;
+					else if (t.Assembly == typeof(Object).Assembly && c.gameObject.components.Find(t.IsInstanceOfType) is Component own) f.SetValue(c, own);
 					else if (path.FindLast(t.IsInstanceOfType) is Component owner) f.SetValue(c, owner);
 					else if (!t.IsAbstract && !Holds(t, c.GetType())) f.SetValue(c, Child(c, f.Name).GetComponent(t));
 				}

@@ -1,7 +1,9 @@
 // Stand-in for the engine (UnityEngine): Resources. Resources/<path>.json under Host.ResourcesRoot is read into the
 // ScriptableObject class its "$type" names, or, where it names a component class, is a prefab: a placeholder carrying
 // that component with the fields the file sets (a name in a component or GameObject field is a blank part of the
-// prefab, a path with a '/' another resource, and a null stays null). Any other path gives a blank placeholder (see Placeholders).
+// prefab, an object a part described the same way, a path with a '/' another resource, and a null stays null; in a
+// prefab or part, "layer" names its layer and a key naming an engine or plug-in component gives its object that
+// component with the fields set). Any other path gives a blank placeholder (see Placeholders).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,13 +44,7 @@ namespace UnityEngine
 				if (type == null && Types.Find(typeName, typeof(Component)) is Type main)
 				{
 					JsonElement root = doc.RootElement;
-					Component outer = prefab;
-					return Placeholders.Prefab(Path.GetFileNameWithoutExtension(file), main, c =>
-					{
-						prefab = c;
-						try { return Fill(c, root); }
-						finally { prefab = outer; }
-					});
+					return Placeholders.Prefab(Path.GetFileNameWithoutExtension(file), main, c => FillPart(c, root));
 				}
 				if (type == null) throw new InvalidDataException(file + ": no ScriptableObject class " + typeName);
 				var asset = (ScriptableObject)Activator.CreateInstance(type, true);
@@ -74,15 +70,34 @@ namespace UnityEngine
 			foreach (FieldInfo f in SerializedFields(target.GetType()))
 				if (json.TryGetProperty(f.Name, out JsonElement value))
 				{
-					f.SetValue(target, Read(value, f.FieldType));
+					f.SetValue(target, Read(value, f.FieldType, f.Name));
 					given.Add(f);
 				}
 			return given;
 		}
 
-		static object Read(JsonElement json, Type type)
+		// A prefab's component, or a part of it, as the file describes it: its fields, and of its GameObject the
+		// "layer" by name and the engine components a key names (with their fields).
+		static List<FieldInfo> FillPart(Component c, JsonElement json)
+		{
+			Component outer = prefab;
+			prefab = c;
+			try
+			{
+				foreach (JsonProperty p in json.EnumerateObject())
+					if (p.Name == "layer") c.gameObject.layer = LayerMask.NameToLayer(p.Value.GetString());
+					else if (Types.Find(p.Name, typeof(Component)) is Type t && t.Assembly == typeof(Object).Assembly)
+						Fill(c.gameObject.GetComponent(t) ?? c.gameObject.AddComponent(t), p.Value);
+				return Fill(c, json);
+			}
+			finally { prefab = outer; }
+		}
+
+		static object Read(JsonElement json, Type type, string name = null)
 		{
 			if (json.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
+			if (prefab != null && typeof(Component).IsAssignableFrom(type) && json.ValueKind == JsonValueKind.Object)
+				return Placeholders.Part(prefab, name, type, c => FillPart(c, json));
 			if (type == typeof(string)) return json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText();
 			if (type.IsEnum) return json.ValueKind == JsonValueKind.Number ? Enum.ToObject(type, json.GetInt64()) : Enum.Parse(type, json.GetString(), true);
 			if (type.IsPrimitive)
