@@ -511,7 +511,7 @@ public class BuyAssetController : UIComponent {
 		else {
 			DialogSetting dialogSetting = new DialogSetting();
 			dialogSetting.SetTitle("@error.diamond.insufficient.title");
-			dialogSetting.SetSubTitle("@error.diamond.insufficient.message#@diamondNeed#" + coinProduct.diamondPrice + "#");
+			dialogSetting.SetSubTitle("@error.diamond.insufficient.message#@diamondNeed#" + coinProduct.diamondPrice.diamondString + "#");
 			dialogSetting.SetCancelButton();
 			dialogSetting.AddButton("@error.diamond.insufficient.action", delegate
 			{

@@ -168,9 +168,10 @@ namespace GameTests
 			using var h = new Harness();
 			var user = StartToHome();
 			Assert.Equal(0, user.diamonds);
-			TapFirstCoinPack();
+			var pack = TapFirstCoinPack();
 			RunUntil(() => Dialog() != null, "a dialog");
 			Assert.Equal("@error.diamond.insufficient.title", Dialog().dialogSetting.title);
+			Assert.Equal("@error.diamond.insufficient.message#@diamondNeed#" + pack.diamondPrice.diamondString + "#", Dialog().dialogSetting.subTitle);
 			Frames(30);
 			Assert.Equal(0, Game.runtimeData.user.coins);
 		}
