@@ -135,11 +135,16 @@ namespace GameTests
 
 		public static T View<T>() where T : View { return Assert.IsAssignableFrom<T>(ViewController.currentView); }
 
-		/// <summary>Taps a button of the current view as the touch handler reports it.</summary>
+		/// <summary>
+		/// A finger lifted on the button, as the touch handler reports it to the views, dialogs and shop (ENABLE, then
+		/// TAP); as the engine's ray, it misses a disabled button (its collider is off) and one not active in the scene.
+		/// </summary>
 		public static void Tap(Button button)
 		{
 			Assert.NotNull(button);
-			ViewController.OnButtonEventListener(ButtonEventId.TAP, null, button);
+			if (!button.isEnable || !button.gameObject.activeInHierarchy) return;
+			Game.GetActivity().OnButtonEventListener(ButtonEventId.ENABLE, null, button);
+			Game.GetActivity().OnButtonEventListener(ButtonEventId.TAP, null, button);
 		}
 
 		/// <summary>The dialog on screen, or null.</summary>
@@ -150,7 +155,7 @@ namespace GameTests
 			return d == null ? null : d;  // a destroyed dialog counts as none (the engine's ==), also for ?.
 		}
 
-		/// <summary>Waits for a dialog with a button of that title and taps the button as the dialog's touch handler reports it.</summary>
+		/// <summary>Waits for a dialog with a button of that title and taps the button.</summary>
 		public static void PressDialog(string title)
 		{
 			Func<GrowButton> find = () =>
@@ -162,7 +167,7 @@ namespace GameTests
 				return i < 0 || i >= buttons.Count ? null : System.Linq.Enumerable.ElementAt(buttons.Keys, i);
 			};
 			RunUntil(() => find() != null, "a dialog with the button " + title);
-			DialogController.OnButtonEventListener(ButtonEventId.ENABLE, null, find());
+			Tap(find());
 		}
 
 		/// <summary>Logs in again as a stored account (new Data.AccountData() taken after its LogIn): Game.runtimeData becomes that user.</summary>
@@ -184,11 +189,11 @@ namespace GameTests
 			return (other, key);
 		}
 
-		/// <summary>Waits for a dialog with a cancel button and taps it as the dialog's touch handler reports it.</summary>
+		/// <summary>Waits for a dialog with a cancel button and taps it.</summary>
 		public static void PressDialogCancel()
 		{
 			RunUntil(() => Dialog() is DialogTemplate d && d.dialogSetting.cancelAction != null && !Get<bool>(d, "isBusy"), "a dialog with a cancel button");
-			DialogController.OnButtonEventListener(ButtonEventId.ENABLE, null, Dialog().cancelButton);
+			Tap(Dialog().cancelButton);
 		}
 
 		public static API.User.Login Login(Action<bool> onSuccess)

@@ -76,7 +76,7 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void ClaimFromTheAchievementListMarksTheAchievementClaimed()
+		public void TheClaimButtonOfAnAchievementNotReachedClaimsNothing()
 		{
 			using var h = new Harness();
 			StartToHome();
@@ -84,9 +84,11 @@ namespace GameTests
 			var view = View<Achievement_View>();
 			Nav(view, 1);
 			var row = Get<List<Achievement_BasicAchv_ListData>>(Get<Achievement_BasicAchv_ListPanel>(view, "basicListPanel"), "achievementListDatas")[0];
+			Assert.False(Game.runtimeData.user.achievementDict[row.achievementId].isCompleted);
+			Tap(Get<GrowButton>(row.listObject, "claimButton"));
+			int frames = 0;
+			RunUntil(() => ++frames > 200, "time for a claim to come back");
 			Assert.False(Game.runtimeData.user.achievementDict[row.achievementId].isClaimed);
-			row.onClaim(row.achievementId);
-			RunUntil(() => Game.runtimeData.user.achievementDict[row.achievementId].isClaimed, "the achievement claimed");
 		}
 
 		[Fact]

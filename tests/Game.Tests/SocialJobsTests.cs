@@ -39,11 +39,11 @@ namespace GameTests
 			return Profile().navButtonDict.Keys.FirstOrDefault(b => b.iconSprite.spriteName == icon);
 		}
 
-		/// <summary>Taps the profile's navigation button with that icon as the dialog's touch handler reports it.</summary>
+		/// <summary>Taps the profile's navigation button with that icon.</summary>
 		static void TapProfile(string icon)
 		{
 			RunUntil(() => ProfileButton(icon) != null, "the profile button " + icon);
-			DialogController.OnButtonEventListener(ButtonEventId.TAP, null, ProfileButton(icon));
+			Tap(ProfileButton(icon));
 		}
 
 		/// <summary>As that account: the player with the key found through the API and sent a friend request; then back.</summary>

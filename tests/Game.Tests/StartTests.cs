@@ -34,12 +34,8 @@ namespace GameTests
 
 		static Button DialogButton(string key) { return Labelled(Game.GetActivity().dialogCameraContainer_T, key); }
 
-		/// <summary>A finger lifted on the button, as TouchEvent reports it (ENABLE if enabled, then TAP).</summary>
-		internal static void Press(Button b)
-		{
-			if (b.isEnable) Game.GetActivity().OnButtonEventListener(ButtonEventId.ENABLE, null, b);
-			Game.GetActivity().OnButtonEventListener(ButtonEventId.TAP, null, b);
-		}
+		/// <summary>A finger lifted on the button (Harness.Tap).</summary>
+		internal static void Press(Button b) { Tap(b); }
 
 		/// <summary>Runs frames; every 20 the player taps the tutorial guide if one is up, else the first visible button offered.</summary>
 		internal static void Play(Func<bool> done, string what, params Func<Button>[] next)
