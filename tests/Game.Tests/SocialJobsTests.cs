@@ -140,6 +140,27 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void RejectOnARequestRowDropsTheRequest()
+		{
+			using var h = new Harness();
+			int me = StartToHome().searchKey;
+			var other = Other();
+			RequestFrom(other.account, me);
+			Open(ViewIndex.SOCIAL);
+			var view = View<Social_View>();
+			RunUntil(() => !Get<bool>(view, "isBusy"), "social view ready");
+			Tap(Get<NavigationButton[]>(Get<NavigationPanel>(view, "navigationPanel"), "navButtons")[2]);
+			RunUntil(() => !Get<bool>(view, "isBusy"), "friend requests mode");
+			var list = Get<Social_FriendRequests_ListPanel>(Get<Social_FriendRequestsPanel>(view, "friendRequestsPanel"), "listPanel");
+			Tap(Get<ListArea>(list, "listArea").GetCurrentListObjects<Social_FriendRequests_ListObject>().Single().rejectButton);
+			RunUntil(() => !Game.runtimeData.friendRequests.ContainsKey(other.key), "request dropped");
+			bool listed = false;
+			Call(new API.Friend.List(() => listed = true, true), () => listed, "friend list");
+			Assert.Empty(Game.runtimeData.friendRequests);
+			Assert.Empty(Game.runtimeData.ownedFriends);
+		}
+
+		[Fact]
 		public void UnfriendOnTheProfileRemovesTheFriendOnBothSides()
 		{
 			using var h = new Harness();
