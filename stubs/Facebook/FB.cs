@@ -1,6 +1,7 @@
 // Stand-in for the Facebook Unity SDK (6.x API: FB, FBResult, FacebookDelegate, Facebook.HttpMethod): Init succeeds;
 // nobody is signed in, so Login, API, AppRequest and Feed answer with a cancelled error, unless a test has set
-// FB.TestAccessToken (the account that a login then signs in). Nothing reaches Facebook.
+// FB.TestAccessToken (the account that a login then signs in); the graph lists the friends a test has put in
+// FB.TestFriends. Nothing reaches Facebook.
 using System;
 using System.Collections.Generic;
 using Facebook;
@@ -23,6 +24,8 @@ public static class FB
 {
 	// Test-only: the access token of the account that signs in when Login is called; null: the player cancels.
 	public static string TestAccessToken;
+	// Test-only: the signed-in account's Facebook friends, id to name; none unless a test adds them.
+	public static readonly Dictionary<string, string> TestFriends = new Dictionary<string, string>();
 
 	public static bool IsLoggedIn { get; private set; }
 	public static string AccessToken { get; private set; } = "";
@@ -46,10 +49,13 @@ public static class FB
 		Answer(callback, "{}");
 	}
 
-	// Signed in, the graph is an empty one: a query gives no data.
+	// Signed in, the graph holds only the account's friends: a query gives them as its data.
 	public static void API(string query, HttpMethod method, FacebookDelegate callback, Dictionary<string, string> formData)
 	{
-		Answer(callback, "{\"data\":[]}");
+		var data = new List<object>();
+		foreach (var friend in TestFriends)
+			data.Add(new Dictionary<string, object> { { "id", friend.Key }, { "name", friend.Value } });
+		Answer(callback, MiniJSON.Json.Serialize(new Dictionary<string, object> { { "data", data } }));
 	}
 
 	public static void AppRequest(string message, string data, string title, FacebookDelegate callback) { Answer(callback, "{}"); }

@@ -55,6 +55,7 @@ namespace GameTests
 		public void Dispose()
 		{
 			FB.TestAccessToken = null;
+			FB.TestFriends.Clear();
 			GoogleIAB.TestPurchaseToken = null;
 			FacebookController.Clear();
 			Host.Reset();

@@ -258,10 +258,15 @@ namespace GameTests
 			As(other.account);
 			Call(new API.Facebook.Bind("fb-other", () => bound = true, null, null), () => bound, "facebook bind");
 			As(me);
-			Data.Friend added = null;
-			Call(new API.Facebook.Friend.Add(new Data.FacebookUser("fb-other", "Other"), (u, f) => added = f, null, null, null, null), () => added != null, "facebook friend add");
-			Assert.Equal(other.key, added.searchKey);
-			Assert.Contains(other.key, Game.runtimeData.ownedFriends.Keys);
+			FB.TestFriends["fb-other"] = "Other";
+			var view = TapFacebookLink("fb-me");
+			RunUntil(() => Get<Social_FacebookPanel>(view, "facebookPanel") != null && !Get<bool>(view, "isBusy"), "the facebook friends");
+			var list = Get<Social_Facebook_ListPanel>(Get<Social_FacebookPanel>(view, "facebookPanel"), "listPanel");
+			var row = Get<ListArea>(list, "listArea").GetCurrentListObjects<Social_Facebook_ListObject>().Single();
+			Assert.Equal("fb-other", ((Social_Facebook_ListData)row.listData).facebookUser.facebookUid);
+			Tap(row.addFriendButton);
+			PressDialog("@dialog.social.facebook.add.confirm");
+			RunUntil(() => Game.runtimeData.ownedFriends.ContainsKey(other.key), "the facebook friend added");
 			As(other.account);
 			Assert.Contains(myKey, Game.runtimeData.ownedFriends.Keys);
 		}
