@@ -1,5 +1,5 @@
-// Stand-in for the engine (UnityEngine): the immediate-mode GUI. Nothing is drawn and no button is ever pressed;
-// styles and skins keep their values.
+// Stand-in for the engine (UnityEngine): the immediate-mode GUI. Nothing is drawn; a button is pressed only when a
+// test presses it for a frame (Host.PressGUIButton); styles and skins keep their values.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,6 +13,7 @@ namespace UnityEngine
 
 	public class GUIStyle
 	{
+		internal string name;
 		public int fontSize { get; set; }
 		public float fixedWidth { get; set; }
 		public float fixedHeight { get; set; }
@@ -45,7 +46,7 @@ namespace UnityEngine
 		{
 			GUIStyle s;
 			if (!styles.TryGetValue(styleName, out s))
-				styles[styleName] = s = new GUIStyle();
+				styles[styleName] = s = new GUIStyle { name = styleName };
 			return s;
 		}
 	}
@@ -57,19 +58,30 @@ namespace UnityEngine
 
 	public class GUI
 	{
+		// The button the person presses in this frame's OnGUI: its text, or for a button without text, its style's name.
+		internal static string pressed;
+
 		public static GUISkin skin { get; set; }
 
 		public static void Box(Rect position, string text, GUIStyle style) { }
 		public static void Box(Rect position, GUIContent content, GUIStyle style) { }
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Press(text, style); }
+
+		// Whether this is the pressed button; a press acts on the first button that matches it.
+		internal static bool Press(string text, GUIStyle style)
+		{
+			if (pressed == null || pressed != (string.IsNullOrEmpty(text) && style != null ? style.name : text)) return false;
+			pressed = null;
+			return true;
+		}
 	}
 
 	public class GUILayout
 	{
 		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Press(text, null); }
+		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Press(text, style); }
 		public static void BeginArea(Rect screenRect) { }
 		public static void BeginArea(Rect screenRect, GUIStyle style) { }
 		public static void EndArea() { }

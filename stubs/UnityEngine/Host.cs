@@ -25,6 +25,15 @@ namespace UnityEngine
 		// The person types text into the open on-screen keyboard, and with done presses Done; false if none is open.
 		public static bool Type(string text, bool done) { return TouchScreenKeyboard.Type(text, done); }
 
+		// The person presses a key: it is down in the next frame (Input.GetKeyDown).
+		public static void PressKey(KeyCode key) { Input.keyDown = key; }
+
+		// The person shakes the device: the next frame reads that acceleration (Input.acceleration), then it is at rest.
+		public static void Shake(Vector3 acceleration) { Input.shake = acceleration; }
+
+		// The person presses the GUI button with that text (for one without text, that style's name) in the next frame's OnGUI.
+		public static void PressGUIButton(string text) { GUI.pressed = text; }
+
 		public static void RegisterScene(int index, Action build) { scenes[index] = build; }
 
 		public static void RunFrame()
@@ -41,6 +50,9 @@ namespace UnityEngine
 			Invoker.Run();
 			Coroutine.RunAll();
 			Each("LateUpdate");
+			Each("OnGUI");
+			Input.EndFrame();
+			GUI.pressed = null;
 			EndOfFrame();
 		}
 
@@ -83,6 +95,8 @@ namespace UnityEngine
 			pendingDestroy.Clear();
 			pendingLevel = -1;
 			QuitRequested = false;
+			Input.EndFrame();
+			GUI.pressed = null;
 			Coroutine.StopAll(null);
 			Invoker.Cancel(null);
 			Time.Reset();

@@ -1,5 +1,6 @@
-// Stand-in for the engine (UnityEngine): input devices. There are none: no key is pressed, the device is at rest,
-// and an on-screen keyboard stays open with the text it was given until the person types (Host.Type).
+// Stand-in for the engine (UnityEngine): input devices. There are none: no key is pressed and the device is at rest
+// unless a test presses a key or shakes it for a frame (Host.PressKey, Host.Shake), and an on-screen keyboard stays
+// open with the text it was given until the person types (Host.Type).
 namespace UnityEngine
 {
 	public enum KeyCode
@@ -14,9 +15,19 @@ namespace UnityEngine
 
 	public class Input
 	{
-		public static Vector3 acceleration { get { return Vector3.zero; } }
+		internal static KeyCode? keyDown;
+		internal static Vector3 shake;
 
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static Vector3 acceleration { get { return shake; } }
+
+		public static bool GetKeyDown(KeyCode key) { return keyDown == key; }
+
+		// At the end of a frame the key is up again and the device at rest.
+		internal static void EndFrame()
+		{
+			keyDown = null;
+			shake = Vector3.zero;
+		}
 	}
 
 	public class TouchScreenKeyboard

@@ -43,20 +43,24 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			Header();
-			View<Home_View>().OnNativeBack();  // as TouchManager.Update does on the back key
+			Host.PressKey(KeyCode.Escape);
 			PressDialog("@dialog.home.quit.action");
 			RunUntil(() => Host.QuitRequested, "Application.Quit");
 		}
 
+		static readonly Vector3 shake = new Vector3(3f, 0f, 0f);
+
 		[Fact]
-		public void TheDebuggerConsoleOpensAndClosesWithTheSameTrigger()
+		public void AShakeOpensTheDebuggerConsoleAndItsCloseButtonClosesIt()
 		{
 			using var h = new Harness();
-			var debugger = Debugger._instance;
-			debugger.TriggerConsole(true);
+			StartTests.Boot(null);
+			RunUntil(() => StartTests.Landing() != null, "the landing screen");
+			Host.Shake(shake);
+			Frames(1);
 			Assert.True(Debugger.isUsing);
-			Assert.NotNull(debugger.gameObject.GetComponentInChildren<DebuggerHome>());
-			debugger.TriggerConsole(true);
+			Assert.NotNull(Debugger._instance.gameObject.GetComponentInChildren<DebuggerHome>());
+			Host.PressGUIButton("headerCloseButton");
 			Frames(1);
 			Assert.False(Debugger.isUsing);
 		}
@@ -66,11 +70,12 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			StartToHome();
-			// The commands screen's buttons (the engine stand-in's GUI presses none): each runs its action as a press does.
-			var commands = DebuggerCommands.Create(Debugger._instance);
-			var list = Get<DebuggerCommandList>(commands, "commandList").buttons;
-			list.Find(b => b.name == "Delete PP").action();
-			list.Find(b => b.name == "Restart Game").action();
+			Host.Shake(shake);
+			foreach (string button in new[] { "headerCommandsButton", "Delete PP", "headerCommandsButton", "Restart Game" })
+			{
+				Frames(1);
+				Host.PressGUIButton(button);
+			}
 			RunUntil(() => StartTests.Landing()?.guestButton.gameObject.activeInHierarchy == true, "the landing's guest button");
 			Assert.False(new Data.AccountData().haveLoginData);
 		}
