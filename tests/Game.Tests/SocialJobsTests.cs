@@ -39,11 +39,11 @@ namespace GameTests
 			return Profile().navButtonDict.Keys.FirstOrDefault(b => b.iconSprite.spriteName == icon);
 		}
 
-		/// <summary>Taps the profile's navigation button with that icon as the dialog's touch handler reports it.</summary>
+		/// <summary>Taps the profile's navigation button with that icon.</summary>
 		static void TapProfile(string icon)
 		{
 			RunUntil(() => ProfileButton(icon) != null, "the profile button " + icon);
-			DialogController.OnButtonEventListener(ButtonEventId.TAP, null, ProfileButton(icon));
+			Tap(ProfileButton(icon));
 		}
 
 		/// <summary>As that account: the player with the key found through the API and sent a friend request; then back.</summary>
@@ -132,6 +132,27 @@ namespace GameTests
 			RequestFrom(other.account, me);
 			OpenProfile(other.key);
 			TapProfile("UI_Icon_FriendRequest_Reject");
+			RunUntil(() => !Game.runtimeData.friendRequests.ContainsKey(other.key), "request dropped");
+			bool listed = false;
+			Call(new API.Friend.List(() => listed = true, true), () => listed, "friend list");
+			Assert.Empty(Game.runtimeData.friendRequests);
+			Assert.Empty(Game.runtimeData.ownedFriends);
+		}
+
+		[Fact]
+		public void RejectOnARequestRowDropsTheRequest()
+		{
+			using var h = new Harness();
+			int me = StartToHome().searchKey;
+			var other = Other();
+			RequestFrom(other.account, me);
+			Open(ViewIndex.SOCIAL);
+			var view = View<Social_View>();
+			RunUntil(() => !Get<bool>(view, "isBusy"), "social view ready");
+			Tap(Get<NavigationButton[]>(Get<NavigationPanel>(view, "navigationPanel"), "navButtons")[2]);
+			RunUntil(() => !Get<bool>(view, "isBusy"), "friend requests mode");
+			var list = Get<Social_FriendRequests_ListPanel>(Get<Social_FriendRequestsPanel>(view, "friendRequestsPanel"), "listPanel");
+			Tap(Get<ListArea>(list, "listArea").GetCurrentListObjects<Social_FriendRequests_ListObject>().Single().rejectButton);
 			RunUntil(() => !Game.runtimeData.friendRequests.ContainsKey(other.key), "request dropped");
 			bool listed = false;
 			Call(new API.Friend.List(() => listed = true, true), () => listed, "friend list");
@@ -237,10 +258,15 @@ namespace GameTests
 			As(other.account);
 			Call(new API.Facebook.Bind("fb-other", () => bound = true, null, null), () => bound, "facebook bind");
 			As(me);
-			Data.Friend added = null;
-			Call(new API.Facebook.Friend.Add(new Data.FacebookUser("fb-other", "Other"), (u, f) => added = f, null, null, null, null), () => added != null, "facebook friend add");
-			Assert.Equal(other.key, added.searchKey);
-			Assert.Contains(other.key, Game.runtimeData.ownedFriends.Keys);
+			FB.TestFriends["fb-other"] = "Other";
+			var view = TapFacebookLink("fb-me");
+			RunUntil(() => Get<Social_FacebookPanel>(view, "facebookPanel") != null && !Get<bool>(view, "isBusy"), "the facebook friends");
+			var list = Get<Social_Facebook_ListPanel>(Get<Social_FacebookPanel>(view, "facebookPanel"), "listPanel");
+			var row = Get<ListArea>(list, "listArea").GetCurrentListObjects<Social_Facebook_ListObject>().Single();
+			Assert.Equal("fb-other", ((Social_Facebook_ListData)row.listData).facebookUser.facebookUid);
+			Tap(row.addFriendButton);
+			PressDialog("@dialog.social.facebook.add.confirm");
+			RunUntil(() => Game.runtimeData.ownedFriends.ContainsKey(other.key), "the facebook friend added");
 			As(other.account);
 			Assert.Contains(myKey, Game.runtimeData.ownedFriends.Keys);
 		}
