@@ -19,6 +19,7 @@ static class Program
 		double seconds = args.Length > 0 ? double.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture) : double.MaxValue;
 		Host.ResourcesRoot = Path.Combine(repo, "Resources");
 		Host.PlayerPrefsPath = args.Length > 1 ? Path.GetFullPath(args[1]) : Path.Combine(repo, "example", "player.prefs.json");
+		MatchServer.ApiServerAddress = RSProductionData.Get().apiServerAddress;
 		// Frames run in scene 1 since it was built; BootLoader starts in the first and makes the game's views.
 		int bootFrames = -1;
 		Host.RegisterScene(0, () =>

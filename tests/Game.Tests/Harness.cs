@@ -48,7 +48,7 @@ namespace GameTests
 			foreach (string name in new[] { "_userData", "_baseData", "_completedTransactions" })
 				typeof(PPs).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			RSProductionData._pData = null;
-			RSProductionData.Get().apiServerAddress = "http://127.0.0.1:" + Port;
+			RSProductionData.Get().apiServerAddress = MatchServer.ApiServerAddress = "http://127.0.0.1:" + Port;
 		}
 
 		/// <summary>Resets the engine and signs out of the Facebook and billing stand-ins that a test may have signed in.</summary>
@@ -142,10 +142,21 @@ namespace GameTests
 		/// </summary>
 		public static void Tap(Button button)
 		{
-			Assert.NotNull(button);
-			if (!button.isEnable || !button.gameObject.activeInHierarchy) return;
+			if (!Hit(button)) return;
 			Game.GetActivity().OnButtonEventListener(ButtonEventId.ENABLE, null, button);
 			Game.GetActivity().OnButtonEventListener(ButtonEventId.TAP, null, button);
+		}
+
+		/// <summary>A finger put down on the button (DOWN), as the touch handler reports it; the race's buttons act on it.</summary>
+		public static void Down(Button button)
+		{
+			if (Hit(button)) Game.GetActivity().OnButtonEventListener(ButtonEventId.DOWN, null, button);
+		}
+
+		static bool Hit(Button button)
+		{
+			Assert.NotNull(button);
+			return button.isEnable && button.gameObject.activeInHierarchy;
 		}
 
 		/// <summary>The dialog on screen, or null.</summary>

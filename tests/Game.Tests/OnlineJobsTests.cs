@@ -1,9 +1,13 @@
-// J30 (public match: Photon connection, random join or a room of its own), J31 (friend match: a private room with
-// invitations that the invited friend sees and accepts). One process has one Photon client: another player's client is
-// an actor made on the in-process server.
+// J30 (public match: Photon connection, random join or a room of its own, the race to the results), J31 (friend match:
+// a private room with invitations that the invited friend sees and accepts, its race and the next room), J33 (the
+// race), J34 (the results' buttons). One process has one Photon client: another player's client is an actor made on
+// the in-process server, and what that client would publish or raise is done for it.
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using ExitGames.Client.Photon;
+using UnityEngine;
 using Xunit;
 using static GameTests.Harness;
 
@@ -55,6 +59,86 @@ namespace GameTests
 		}
 
 		static object Property(string key) { return PhotonNetwork.room.customProperties[key]; }
+
+		/// <summary>The exceptions the game logs from now on.</summary>
+		static List<string> Exceptions()
+		{
+			var exceptions = new List<string>();
+			Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text + " " + stack); };
+			return exceptions;
+		}
+
+		/// <summary>Frames until the results screen is ready after the race, each frame's check run before it.</summary>
+		static Result_View RaceToResult(Action eachFrame = null)
+		{
+			RunUntil(() =>
+			{
+				eachFrame?.Invoke();
+				return ViewController.currentViewIndex == ViewIndex.RESULT;
+			}, "RESULT after the race", 6000);
+			var result = View<Result_View>();
+			RunUntil(() => !Get<bool>(result, "isBusy"), "the results ready");
+			return result;
+		}
+
+		[Fact]
+		public void APublicMatchFromHomesGoRacesToTheResultsAndPlaysAgain()
+		{
+			using var h = new Harness();
+			var exceptions = Exceptions();
+			int coins = StartToHome().coins;
+			var account = new Data.AccountData();
+			var home = View<Home_View>();
+			RunUntil(() => !Get<bool>(home, "isBusy"), "HOME ready");
+			Tap(Get<Button>(home, "goButton"));
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.LOBBY, "LOBBY");
+			Match();
+
+			// The match server's MATCH_DATA: this player and AI racers in the other seats.
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.GAMEPLAY, "GAMEPLAY", 1200);
+			var match = Data.Match.GetCurrentMatch();
+			Assert.Equal(PhotonNetwork.room.name, match.roomId);
+			Assert.Equal(new[] { false, true, true, true }, match.players.OrderBy(p => p.order).Select(p => p.isAI));
+			Assert.True(match.me.order == 0 && match.players.Select(p => p.searchKey).Distinct().Count() == 4);
+			RunUntil(() => match.isRaceStarted, "the countdown's end", 3000);
+			Assert.Equal(100, PhotonNetwork.player.customProperties[PlayerPropertyType.LOADING_PROGRESS.ToString()]);
+
+			// The jump button jumps and lands; the item box's item fires from the item button.
+			var ui = Get<Gameplay_Interface>(View<Gameplay_View>(), "gameInterface");
+			var body = match.me.playerControl.physicsControl;
+			Frames(30);
+			Down(ui.jumpButton);
+			RunUntil(() => body.localY > 1f, "the jump");
+			RunUntil(() => body.isGrouded && match.me.playerControl.currentActionManagerType == ActionManager.Type.RUNNING, "the landing");
+			RunUntil(() => match.me.characterData.haveItem && match.me.characterData.canFireItem, "an item from the item box", 1200);
+			var item = match.me.characterData.currentItem;
+			Down(ui.itemSkillPanel.itemButton);
+			RunUntil(() => match.me.characterData.currentItem != item, "the item fired");
+
+			// Every racer runs on the ground to the finish, once.
+			var finishes = new List<string>();
+			PhotonNetwork.OnEventCall += (code, content, sender) => { if (code == (byte)PhotonBase.PackageType.RACE_COMPLETE) finishes.Add(((string)content).Split('|')[0]); };
+			float lowest = 0f, deep = Game.GetActivity().playgroundControl.stage.deepPoint;
+			var result = RaceToResult(() => lowest = Math.Min(lowest, match.players.Min(p => p.playerControl.physicsControl.localY)));
+			Assert.True(lowest >= deep);
+			Assert.Equal(match.players.Select(p => p.searchKey.ToString()).OrderBy(k => k), finishes.OrderBy(k => k));
+			Assert.Empty(exceptions);
+
+			// The places in finish order, this player's from the server; the coins it collected, also on the server.
+			var byTime = match.players.OrderBy(p => p.goalResult.timeSpan).ToList();
+			foreach (var row in Get<Result_Option[]>(Get<Result_RightPanel>(result, "rightPanel"), "resultOptions"))
+				Assert.Equal(byTime.IndexOf(row.player), row.goalPosition);
+			var overview = Get<ResultOverViewPanel.Setting>(Get<ResultOverViewPanel>(result, "resultOverviewPanel"), "setting");
+			Assert.Equal(byTime.IndexOf(match.me) + 1, overview.place);
+			int collected = match.me.characterData.collectedCoins;
+			Assert.True(collected > 0);
+			Assert.Equal(collected, overview.coinGain);
+			Assert.Equal(coins + collected, Game.runtimeData.user.coins);
+
+			Tap(Get<Button>(Get<Result_NavigationPanel>(result, "navigationPanel"), "playAgainButton"));
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.LOBBY, "LOBBY to play again");
+			Assert.Equal(coins + collected, As(account).coins);
+		}
 
 		[Fact]
 		public void MatchButtonConnectsAndWaitsInAPublicRoomOfItsOwn()
