@@ -28,6 +28,20 @@ public class ApiServer
 		public JsonArray redeems = new JsonArray();
 	}
 
+	// Thrown to answer with this result and data: the transport's not-sync result where the stored user can't pay what the
+	// request asks.
+	class Refusal : Exception
+	{
+		public readonly string result;
+		public readonly JsonNode data;
+
+		public Refusal(string result, JsonNode data)
+		{
+			this.result = result;
+			this.data = data;
+		}
+	}
+
 	static readonly string[] open = { "/data/get/all", "/data/get/outlook", "/data/get/purchase", "/data/get/translation", "/user/newAccount", "/user/login", "/user/acc/validate", "/facebook/login" };
 	static readonly string[] hidden = { "uid", "coins", "diamonds", "fairyEggs", "qualityEggs", "isTutorial", "starterPackAvailable", "fairies", "mineSlots" };
 	readonly List<Account> accounts = new List<Account>();
@@ -86,6 +100,11 @@ public class ApiServer
 			else
 				data = Handle(path.Substring(4));
 		}
+		catch (Refusal e)
+		{
+			result = e.result;
+			data = e.data;
+		}
 		catch (Exception e)
 		{
 			Console.WriteLine(e);
@@ -119,7 +138,7 @@ public class ApiServer
 				var all = (JsonObject)db["all"].DeepClone();
 				all["characterList"] = new JsonArray(Arr(prod, "characterSettingPresets").Select(p =>
 				{
-					var d = Arr(look, "defaultOutlooks").FirstOrDefault(o => CharId(o["characterId"], true) == CharId(p["characterId"], true));
+					var d = DefaultOutlook(CharId(p["characterId"], true));
 					return (JsonNode)new JsonObject { ["characterId"] = CharId(p["characterId"], true), ["price"] = N(d?["price"]), ["defaultUpperId"] = N(d?["defaultUpperPart"]), ["defaultLowerId"] = N(d?["defaultLowerPart"]), ["isAvailable"] = true };
 				}).ToArray());
 				all["outlook"] = Outlooks();
@@ -191,6 +210,9 @@ public class ApiServer
 			case "/user/rename":
 				if (!NameFree(P("newName")))
 					return Error(ErrorCode.INVALID_NAME);
+				// Free only where the name is being fixed: the stored one is not valid by the game's own rule.
+				if (new GameName(S(u["name"])).isValid)
+					Pay("diamonds", N(db["all"]?["config"]?["renameGems"]));
 				u["name"] = P("newName");
 				return UserReply();
 			case "/user/tutorial/done":
@@ -201,11 +223,21 @@ public class ApiServer
 				ApplyPending();
 				return UserReply();
 			case "/user/character/unlock":
-				Character(CharId(P("characterId")))["unlocked"] = true;
+			{
+				var character = Character(CharId(P("characterId")));
+				if (!(bool)character["unlocked"])
+					Pay("coins", N(DefaultOutlook(CharId(P("characterId")))?["price"]));
+				character["unlocked"] = true;
 				return UserReply();
+			}
 			case "/user/character/upgrade":
-				Add(Character(CharId(P("characterId"))), "level", 1);
+			{
+				var character = Character(CharId(P("characterId")));
+				var preset = Arr(prod, "characterSettingPresets").FirstOrDefault(p => CharId(p["characterId"], true) == CharId(P("characterId")));
+				PayLevel(At(Arr(preset, "levelSettings"), N(character["level"]))?["upgradePrice"]);
+				Add(character, "level", 1);
 				return UserReply();
+			}
 			case "/user/fairy/draw":
 			{
 				Add(u, P("eggType") == "1" ? "qualityEggs" : "fairyEggs", -1);
@@ -216,24 +248,42 @@ public class ApiServer
 				return r;
 			}
 			case "/user/fairy/purchase":
-				Add(u, P("eggType") == "1" ? "qualityEggs" : "fairyEggs", P("isPackage") == "True" ? N(db["eggPackage"]) : 1);
+			{
+				var egg = Arr(db, "eggs").ElementAtOrDefault(N(P("eggType")));
+				if (egg == null)
+					return Error(ErrorCode.INVALID_REQUEST);
+				bool package = P("isPackage") == "True";
+				Pay(S(egg["currency"]), N(egg[package ? "packagePrice" : "price"]));
+				Add(u, S(egg["eggs"]), package ? N(egg["package"]) : 1);
 				return UserReply();
+			}
 			case "/user/item/upgrade":
-				Add(Item(N(P("itemId"))), "level", 1);
+			{
+				var item = Item(N(P("itemId")));
+				PayLevel(At(Arr(ItemPreset(N(P("itemId"))), "levelSettings"), N(item["level"]))?["price"]);
+				Add(item, "level", 1);
 				return UserReply();
+			}
 			case "/user/item/reforge":
 			{
 				var item = Item(N(P("itemId")));
 				int reforge = N(P("reforgeId"));
 				if (!item["reforgeUnlocked"].AsArray().Any(x => N(x) == reforge))
+				{
+					Pay("coins", N(Arr(ItemPreset(N(P("itemId"))), "reforgeSettings").ElementAtOrDefault(reforge - 1)?["price"]));
 					item["reforgeUnlocked"].AsArray().Add(reforge);
+				}
 				item["reforgeSelected"] = reforge;
 				return UserReply();
 			}
 			case "/user/outlook/unlock":
 			{
 				if (!me.outlooks.Contains(N(P("outlookId"))))
+				{
+					var part = Arr(look, "partsDatas").FirstOrDefault(p => N(p["id"]) == N(P("outlookId")));
+					Pay(Currency(part), N(part?["cost"]));
 					me.outlooks.Add(N(P("outlookId")));
+				}
 				var r = UserReply();
 				r["ownedOutlooks"] = Ints(me.outlooks);
 				return r;
@@ -354,7 +404,7 @@ public class ApiServer
 				var product = Arr(db["all"]?["purchase"], "coinList").FirstOrDefault(p => N(p["coinId"]) == N(P("coinId")));
 				if (product == null)
 					return Error(ErrorCode.INVALID_REQUEST);
-				Add(u, "diamonds", -N(product["price"]));
+				Pay("diamonds", N(product["price"]));
 				Add(u, "coins", N(product["coins"]));
 				var r = UserReply();
 				r["coins"] = N(product["coins"]);
@@ -377,13 +427,7 @@ public class ApiServer
 				if (redeem == null || me.redeems.Any(x => S(x["code"]) == code))
 					return Error(ErrorCode.INVALID_REDEEM_CODE);
 				var reward = redeem["reward"];
-				int type = N(reward["rewardType"]), value = N(reward["rewardValue"]);
-				if (type == 2 && !me.outlooks.Contains(value))
-					me.outlooks.Add(value);
-				else if (type == 3)
-					Add(Obj(u, "fairies"), value.ToString(), Math.Max(1, N(reward["rewardValue2"])));
-				else if (type >= 0 && type != 2)
-					Add(u, new[] { "diamonds", "coins", "", "", "qualityEggs", "fairyEggs" }[type], value);
+				Credit(N(reward["rewardType"]), N(reward["rewardValue"]), N(reward["rewardValue2"]));
 				var record = new JsonObject { ["code"] = code, ["claimTime"] = Now(), ["reward"] = reward.DeepClone() };
 				me.redeems.Add(record);
 				var r = UserReply();
@@ -407,7 +451,7 @@ public class ApiServer
 		accounts.Add(a);
 		foreach (var preset in Arr(prod, "characterSettingPresets"))
 		{
-			var d = Arr(look, "defaultOutlooks").FirstOrDefault(o => CharId(o["characterId"], true) == CharId(preset["characterId"], true));
+			var d = DefaultOutlook(CharId(preset["characterId"], true));
 			var parts = new[] { "defaultUpperPart", "defaultLowerPart", "defaultHeadpeice", "defaultDecoration", "defaultEffect" }.Select(k => N(d?[k])).Where(id => id > 0).ToList();
 			a.outlooks.AddRange(parts.Except(a.outlooks).ToList());
 			a.user["characters"].AsArray().Add(new JsonObject { ["characterId"] = CharId(preset["characterId"], true), ["level"] = 1, ["unlocked"] = false, ["outlook"] = string.Join(",", parts) });
@@ -465,6 +509,36 @@ public class ApiServer
 	}
 
 	JsonArray Jewel() { return Arr(me.user, "jewels", true).First(j => N(j[0]) == N(P("jewelUid"))).AsArray(); }
+
+	JsonNode DefaultOutlook(int characterId) { return Arr(look, "defaultOutlooks").FirstOrDefault(o => CharId(o["characterId"], true) == characterId); }
+
+	JsonNode ItemPreset(int id) { return Arr(prod, "itemPresets").FirstOrDefault(p => N(p["id"]) == id); }
+
+	// A preset's level setting for a level (from 1), the last one past the end, as the client reads them.
+	static JsonNode At(JsonArray levelSettings, int level) { return levelSettings.ElementAtOrDefault(Math.Min(level, levelSettings.Count) - 1); }
+
+	// Takes a price from the stored user; too few answers the transport's not-sync result.
+	void Pay(string currency, int price)
+	{
+		if (N(me.user[currency]) < price)
+			throw new Refusal("3", "too few " + currency);
+		Add(me.user, currency, -price);
+	}
+
+	// A level's price: as the client pays it, 1000 or more in coins, less in diamonds.
+	void PayLevel(JsonNode price) { Pay(N(price) >= 1000 ? "coins" : "diamonds", N(price)); }
+
+	// Gives the stored user a reward of a Data.Reward type: 0 diamonds, 1 coins, 2 an outlook, 3 a fairy (count times), 4 quality
+	// eggs, 5 fairy eggs.
+	void Credit(int type, int value, int count = 0)
+	{
+		if (type == 2 && !me.outlooks.Contains(value))
+			me.outlooks.Add(value);
+		else if (type == 3)
+			Add(Obj(me.user, "fairies"), value.ToString(), Math.Max(1, count));
+		else if (type >= 0 && type != 2)
+			Add(me.user, new[] { "diamonds", "coins", "", "", "qualityEggs", "fairyEggs" }[type], value);
+	}
 
 	static JsonObject Find(JsonObject user, string list, string idKey, int id, Func<JsonObject> create)
 	{
@@ -556,6 +630,9 @@ public class ApiServer
 		return league;
 	}
 
+	// The currency of an OutlookData part's cost.
+	static string Currency(JsonNode part) { return S(part?["buyType"]) is "" or "COIN" or "1" ? "coins" : "diamonds"; }
+
 	// Every part of OutlookData with the price, availability and event flag it holds there (priceType 1 is coins).
 	JsonObject Outlooks()
 	{
@@ -564,7 +641,7 @@ public class ApiServer
 			["expireTime"] = Now() + 3600,
 			["outlookList"] = new JsonArray(Arr(look, "partsDatas").Select(p => (JsonNode)new JsonObject
 			{
-				["outlookId"] = N(p["id"]), ["priceType"] = S(p["buyType"]) is "" or "COIN" or "1" ? 1 : 2, ["price"] = N(p["cost"]),
+				["outlookId"] = N(p["id"]), ["priceType"] = Currency(p) == "coins" ? 1 : 2, ["price"] = N(p["cost"]),
 				["isAvailable"] = p["isAvailable"]?.DeepClone() ?? false, ["isEventOutlook"] = p["isEventOutlook"]?.DeepClone() ?? false
 			}).ToArray())
 		};

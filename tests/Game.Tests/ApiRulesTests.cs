@@ -1,4 +1,5 @@
-// Rules every API call of J6-J29 rests on: the request signature the server checks, and a refused session.
+// Rules every API call of J6-J29 rests on: the request signature the server checks, a refused session, and a price the
+// server can't take.
 using UnityEngine;
 using Xunit;
 using static GameTests.Harness;
@@ -12,6 +13,7 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			StartToHome();
+			Fund();
 			string name = "Zoë Q+&=名" + System.Guid.NewGuid().ToString("N").Substring(0, 3);
 			bool renamed = false;
 			Call(new API.User.Rename(name, () => renamed = true, null, null), () => renamed, "rename");
@@ -32,6 +34,19 @@ namespace GameTests
 			Assert.Equal(level, Game.runtimeData.user.characters[CharacterId.PAGO].currentLevel);
 			PressDialog("@button.restart");
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME && new Data.AccountData().session != "", "HOME after the restart", 6000);
+		}
+
+		[Fact]
+		public void APurchaseTheServerCannotCoverGivesTheNotSyncDialogAndChangesNothing()
+		{
+			using var h = new Harness();
+			int coins = StartToHome().coins;
+			Assert.True(coins < Game.runtimeData.user.characters[CharacterId.KAPU].price);
+			new API.User.CharacterUnlock(CharacterId.KAPU, () => { }).Request(false);
+			RunUntil(() => Dialog()?.dialogSetting.title == "@error.notsync.title", "the not-sync dialog");
+			var user = As(new Data.AccountData());
+			Assert.False(user.characters[CharacterId.KAPU].isUnlocked);
+			Assert.Equal(coins, user.coins);
 		}
 	}
 }

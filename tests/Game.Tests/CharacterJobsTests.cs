@@ -19,12 +19,13 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void PowerUpButtonRaisesTheCharacterLevel()
+		public void PowerUpButtonRaisesTheCharacterLevelForTheLevelsPrice()
 		{
 			using var h = new Harness();
-			var user = StartToHome(first: CharacterId.PAGO);
-			int before = user.characters[CharacterId.PAGO].currentLevel;
-			user.coins = user.diamonds = 1000000;
+			StartToHome(first: CharacterId.PAGO);
+			var user = Fund();
+			int before = user.characters[CharacterId.PAGO].currentLevel, price = user.characters[CharacterId.PAGO].levelSetting.upgradePrice;
+			int coins = user.coins, diamonds = user.diamonds;
 			Open(ViewIndex.CHARACTER);
 			var powerUp = Info().powerUpPanel;
 			// Tapped on its own panel: through the view, the selection row's GetComponent<its button>() check adds that
@@ -32,14 +33,16 @@ namespace GameTests
 			powerUp.OnButtonTap(Get<GrowButton>(powerUp, "powerUpButton"));
 			PressDialog("@button.ok");
 			Assert.Equal(before + 1, Game.runtimeData.user.characters[CharacterId.PAGO].currentLevel);
+			AssertAssets(coins - price, diamonds);
 		}
 
 		[Fact]
-		public void UnlockButtonUnlocksTheSelectedCharacterAfterTheConfirm()
+		public void UnlockButtonUnlocksTheSelectedCharacterForItsPriceAfterTheConfirm()
 		{
 			using var h = new Harness();
-			var user = StartToHome(first: CharacterId.PAGO);
-			user.coins = 1000000;
+			StartToHome(first: CharacterId.PAGO);
+			var user = Fund();
+			int coins = user.coins, diamonds = user.diamonds;
 			Open(ViewIndex.CHARACTER);
 			Select(CharacterId.KAPU);
 			Assert.False(Game.runtimeData.user.characters[CharacterId.KAPU].isUnlocked);
@@ -48,6 +51,7 @@ namespace GameTests
 			PressDialog("@dialog.character.unlock.action");
 			PressDialog("@button.ok");
 			Assert.True(Game.runtimeData.user.characters[CharacterId.KAPU].isUnlocked);
+			AssertAssets(coins - user.characters[CharacterId.KAPU].price, diamonds);
 		}
 
 		[Fact]
@@ -72,6 +76,7 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			StartToHome(first: CharacterId.PAGO);
+			Fund();
 			bool unlocked = false;
 			Call(new API.User.CharacterUnlock(CharacterId.KAPU, () => unlocked = true), () => unlocked, "unlock");
 			Open(ViewIndex.CHARACTER);

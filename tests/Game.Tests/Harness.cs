@@ -114,6 +114,26 @@ namespace GameTests
 			return Game.runtimeData.user;
 		}
 
+		/// <summary>Diamonds and coins for purchases, bought as the shop does: a paid diamond pack, then a coin pack with some of them.</summary>
+		public static Data.User Fund()
+		{
+			int diamonds = 0, coins = 0;
+			Call(new API.Purchase.DiamondAndroid("diamonds_7", "token-" + Guid.NewGuid(), n => diamonds = n, null, null), () => diamonds > 0, "a diamond pack");
+			Call(new API.Purchase.Coin(Game.runtimeData.productCoins[0], n => coins = n), () => coins > 0, "a coin pack");
+			return Game.runtimeData.user;
+		}
+
+		/// <summary>The coins and diamonds in HOME's header, and on the server (the user a fresh login gives).</summary>
+		public static void AssertAssets(int coins, int diamonds)
+		{
+			Open(ViewIndex.HOME);
+			var header = Get<Home_HeaderPanel>(View<Home_View>(), "headerPanel");
+			Assert.Equal(new GameCoin(coins).coinString, Get<Label>(header, "coin_Label").text);
+			Assert.Equal(new GameDiamond(diamonds).diamondString, Get<Label>(header, "diamond_Label").text);
+			var user = As(new Data.AccountData());
+			Assert.Equal((coins, diamonds), (user.coins, user.diamonds));
+		}
+
 		/// <summary>Switches views as the game does, runs frames until the view has walked in, then a few for its delayed setup.</summary>
 		public static void Open(ViewIndex view)
 		{

@@ -27,12 +27,12 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void RenameInTheSocialViewChangesTheName()
+		public void RenameInTheSocialViewChangesTheNameForTheRenamePrice()
 		{
 			using var h = new Harness();
 			StartToHome();
-			int gained = 0;
-			Call(new API.Purchase.DiamondAndroid("diamonds_7", "token-" + System.Guid.NewGuid(), n => gained = n, null, null), () => gained > 0, "diamonds for the rename");
+			var user = Fund();
+			int coins = user.coins, diamonds = user.diamonds;
 			Open(ViewIndex.SOCIAL);
 			var view = View<Social_View>();
 			Nav(view, 3);
@@ -42,6 +42,7 @@ namespace GameTests
 			PressDialog("@button.ok");
 			PressDialog("@button.ok");
 			Assert.Equal(name, Game.runtimeData.user.name);
+			AssertAssets(coins, diamonds - Game.runtimeData.config.renameGems);
 		}
 
 		[Fact]

@@ -10,11 +10,12 @@ namespace GameTests
 	public class ShopJobsTests
 	{
 		[Fact]
-		public void OutlookBoughtInThePreviewIsOwnedWornAndSentWithTheNextLogin()
+		public void OutlookBoughtInThePreviewForItsPriceIsOwnedWornAndSentWithTheNextLogin()
 		{
 			using var h = new Harness();
-			var user = StartToHome(first: CharacterId.PAGO);
-			user.coins = 1000000;
+			StartToHome(first: CharacterId.PAGO);
+			var user = Fund();
+			int coins = user.coins, diamonds = user.diamonds;
 			ViewController.SwitchView(ViewIndex.OUTLOOK_PREVIEW, Outlook_Preview_View.DATA_KEY, new Outlook_Preview_View.InitData { outlookPosition = OutlookPosition.UPPER });
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.OUTLOOK_PREVIEW, "outlook preview");
 			Frames(10);
@@ -34,30 +35,34 @@ namespace GameTests
 			Call(Login(ok => loggedIn = ok), () => loggedIn, "login");
 			Assert.True(Game.runtimeData.user.currentCharacter.IsUsingOutlook(403));
 			Assert.True(Game.runtimeData.user.isOutlookSyncWithServer);
+			AssertAssets(coins - Game.runtimeData.outlookDb[403].finalCost, diamonds);
 		}
 
 		static Item_InfoPanel ItemInfo() { return Get<Item_InfoPanel>(View<Item_View>(), "infoPanel"); }
 
 		[Fact]
-		public void PowerUpInTheItemViewRaisesTheItemLevel()
+		public void PowerUpInTheItemViewRaisesTheItemLevelForTheLevelsPrice()
 		{
 			using var h = new Harness();
-			var user = StartToHome();
-			user.coins = user.diamonds = 1000000;
+			StartToHome();
+			var user = Fund();
 			Open(ViewIndex.ITEM);
-			int id = RSProductionData.Get().itemPresets[0].id, before = user.itemDataDict[id].level;
+			int id = RSProductionData.Get().itemPresets[0].id, before = user.itemDataDict[id].level, price = user.itemDataDict[id].upgradePrice;
+			int coins = user.coins, diamonds = user.diamonds;
 			var upgrade = ItemInfo().mainPanel.upgradePanel;
 			upgrade.OnButtonTap(Get<GrowButton>(upgrade, "powerUpButton"));
 			PressDialog("@button.ok");
 			Assert.Equal(before + 1, Game.runtimeData.user.itemDataDict[id].level);
+			AssertAssets(coins, diamonds - price);
 		}
 
 		[Fact]
-		public void ReforgeUnlockedInTheItemViewIsWornAndSwitchingBackIsKeptPendingOnLeaving()
+		public void ReforgeUnlockedInTheItemViewForItsPriceIsWornAndSwitchingBackIsKeptPendingOnLeaving()
 		{
 			using var h = new Harness();
-			var user = StartToHome();
-			user.coins = 1000000;
+			StartToHome();
+			var user = Fund();
+			int coins = user.coins, diamonds = user.diamonds;
 			Open(ViewIndex.ITEM);
 			int id = RSProductionData.Get().itemPresets[0].id;
 			var reforge = ItemInfo().reforgePanel;
@@ -74,24 +79,28 @@ namespace GameTests
 			Get<System.Action>(Get<Item_NavigationPanel>(View<Item_View>(), "navigationPanel"), "onBack")();
 			Assert.True(PPs.baseData.isPendingUpdate_ReforgesVal);
 			Assert.Contains(id + ":0", PPs.baseData.pendingUpdate_Reforges);
+			AssertAssets(coins - RSProductionData.Get().itemPresets[0].reforgeSettings[0].price, diamonds);
 		}
 
 		static void FairyReady() { RunUntil(() => !View<Fairy_View>().isBusy, "the fairy view idle"); }
 
 		[Fact]
-		public void EggBoughtInTheFairyShopIsAddedToTheUser()
+		public void EggBoughtInTheFairyShopForItsPriceIsAddedToTheUser()
 		{
 			using var h = new Harness();
-			var user = StartToHome();
-			user.coins = 1000000;
+			StartToHome();
+			var user = Fund();
+			int coins = user.coins, diamonds = user.diamonds;
 			Open(ViewIndex.FAIRY);
 			FairyReady();
 			Tap(Get<NavigationButton>(Get<Fairy_NavigationPanel>(View<Fairy_View>(), "navigationPanel"), "buyEggButton"));
 			FairyReady();
-			Tap(Get<Fairy_BuyEggPanelOption[]>(Get<Fairy_BuyEggPanel>(View<Fairy_View>(), "buyEggPanel"), "buyOptions")[0]);
+			var shop = Get<Fairy_BuyEggPanel>(View<Fairy_View>(), "buyEggPanel");
+			Tap(Get<Fairy_BuyEggPanelOption[]>(shop, "buyOptions")[0]);
 			PressDialog("@dialog.fairy.buyEgg.action");
 			PressDialog("@button.ok");
 			Assert.Equal(1, Game.runtimeData.user.fairyEggs);
+			AssertAssets(coins - shop.presetDict[0].price, diamonds);
 		}
 
 		[Fact]
@@ -99,6 +108,7 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			StartToHome();
+			Fund();
 			bool bought = false;
 			Call(new API.User.FairyPurchase(0, false, () => bought = true), () => bought, "egg purchase");
 			Open(ViewIndex.FAIRY);
@@ -115,6 +125,7 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			StartToHome();
+			Fund();
 			bool bought = false, drawn = false;
 			Call(new API.User.FairyPurchase(0, false, () => bought = true), () => bought, "egg purchase");
 			Call(new API.User.FairyDraw(0, (id, n) => drawn = true), () => drawn, "draw");
