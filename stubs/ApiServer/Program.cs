@@ -28,8 +28,8 @@ public class ApiServer
 		public JsonArray redeems = new JsonArray();
 	}
 
-	// Thrown to answer with this result and data: the transport's not-sync result where the stored user can't pay what the
-	// request asks.
+	// Thrown to answer with this result and data: the transport's not-sync result where the stored user can't do what the
+	// request asks (too few coins or diamonds, an achievement not completed).
 	class Refusal : Exception
 	{
 		public readonly string result;
@@ -290,10 +290,12 @@ public class ApiServer
 			}
 			case "/user/achievement/claim":
 			{
-				var list = Arr(u, "achievements", true);
-				var achievement = list.FirstOrDefault(x => N(x[0]) == N(P("achievementId")))?.AsArray();
-				if (achievement == null)
-					list.Add(achievement = new JsonArray(N(P("achievementId")), Now(), 0, false));
+				// [achievementId, completeTime, claimTime, isClaimed]: only a completed one not yet claimed pays its preset's reward.
+				var achievement = Arr(u, "achievements").FirstOrDefault(x => N(x[0]) == N(P("achievementId")))?.AsArray();
+				if (achievement == null || N(achievement[1]) == 0 || (bool)achievement[3])
+					throw new Refusal("3", "the achievement is not completed or already claimed");
+				var preset = Arr(prod, "achievementPresets").FirstOrDefault(p => N(p["achievementId"]) == N(P("achievementId")));
+				Credit(N(preset?["rewardTypeId"]), N(preset?["rewardValue"]));
 				achievement[2] = Now();
 				achievement[3] = true;
 				return UserReply();

@@ -77,17 +77,21 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void ClaimFromTheAchievementListMarksTheAchievementClaimed()
+		public void ClaimTappedOnTheCompletedAchievementPaysItsReward()
 		{
 			using var h = new Harness();
-			StartToHome();
+			int coins = StartToHome().coins;
 			Open(ViewIndex.ACHIEVEMENT);
 			var view = View<Achievement_View>();
 			Nav(view, 1);
-			var row = Get<List<Achievement_BasicAchv_ListData>>(Get<Achievement_BasicAchv_ListPanel>(view, "basicListPanel"), "achievementListDatas")[0];
-			Assert.False(Game.runtimeData.user.achievementDict[row.achievementId].isClaimed);
-			row.onClaim(row.achievementId);
-			RunUntil(() => Game.runtimeData.user.achievementDict[row.achievementId].isClaimed, "the achievement claimed");
+			var achievement = Game.runtimeData.user.achievementDict.Values.Single(a => a.canClaim);
+			var row = StartTests.All<Achievement_BasicAchv_ListObject>().Single(o => ((Achievement_BasicAchv_ListData)o.listData).achievementId == achievement.achievementId);
+			var claim = Get<GrowButton>(row, "claimButton");
+			Assert.True(claim.isEnable);
+			Tap(claim);
+			RunUntil(() => Game.runtimeData.user.achievementDict[achievement.achievementId].isClaimed, "the achievement claimed");
+			Assert.Equal(RewardType.COINS, achievement.reward.rewardType);
+			Assert.Equal(coins + achievement.reward.rewardValue1, Game.runtimeData.user.coins);
 		}
 
 		[Fact]
