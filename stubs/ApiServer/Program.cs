@@ -29,7 +29,7 @@ public class ApiServer
 	}
 
 	// Thrown to answer with this result and data: the transport's not-sync result where the stored user can't do what the
-	// request asks (too few coins or diamonds, an achievement not completed).
+	// request asks (too few coins or diamonds, an achievement not completed), or an error code.
 	class Refusal : Exception
 	{
 		public readonly string result;
@@ -496,11 +496,10 @@ public class ApiServer
 
 	JsonObject Item(int id, JsonObject user = null) { return Find(user ?? me.user, "items", "itemId", id, () => new JsonObject { ["itemId"] = id, ["level"] = 1, ["reforgeSelected"] = 0, ["reforgeUnlocked"] = new JsonArray() }); }
 
-	// The slot the request names; a mineType other than -1 starts it over with that type (0 empties it).
+	// The account's slot the request names; a mineType other than -1 starts it over with that type (0 empties it).
 	JsonObject MineSlot(int mineType)
 	{
-		int id = N(P("mineSlotId"));
-		var slot = Find(me.user, "mineSlots", "mineSlotId", id, () => new JsonObject { ["mineSlotId"] = id, ["isUnlocked"] = false, ["mineType"] = 0, ["mineStartTime"] = 0, ["mineFinishTime"] = 0 });
+		var slot = Arr(me.user, "mineSlots").FirstOrDefault(x => N(x["mineSlotId"]) == N(P("mineSlotId")))?.AsObject() ?? throw Invalid();
 		if (mineType >= 0)
 		{
 			slot["mineType"] = mineType;
@@ -510,7 +509,9 @@ public class ApiServer
 		return slot;
 	}
 
-	JsonArray Jewel() { return Arr(me.user, "jewels", true).First(j => N(j[0]) == N(P("jewelUid"))).AsArray(); }
+	JsonArray Jewel() { return Arr(me.user, "jewels").FirstOrDefault(j => N(j[0]) == N(P("jewelUid")))?.AsArray() ?? throw Invalid(); }
+
+	static Refusal Invalid() { return new Refusal("1", Error(ErrorCode.INVALID_REQUEST)); }
 
 	JsonNode DefaultOutlook(int characterId) { return Arr(look, "defaultOutlooks").FirstOrDefault(o => CharId(o["characterId"], true) == characterId); }
 
