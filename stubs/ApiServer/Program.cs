@@ -25,7 +25,8 @@ public class ApiServer
 		public bool isSetup;
 		public JsonObject user;
 		public List<int> outlooks = new List<int>(), friends = new List<int>(), requests = new List<int>();
-		public JsonArray redeems = new JsonArray();
+		public JsonArray redeems = new JsonArray(), gifts = new JsonArray();
+		public int lastLoginDay = -1, loginBonusDay;
 	}
 
 	// Thrown to answer with this result and data: the transport's not-sync result where the stored user can't do what the
@@ -46,9 +47,13 @@ public class ApiServer
 	static readonly string[] hidden = { "uid", "coins", "diamonds", "fairyEggs", "qualityEggs", "isTutorial", "starterPackAvailable", "fairies", "mineSlots" };
 	readonly List<Account> accounts = new List<Account>();
 	readonly HashSet<string> claimedTokens = new HashSet<string>();
-	readonly JsonObject db, prod, look;
+	// The database (data.json) and seconds added to the real time: a test may set the season's end or move the clock.
+	public readonly JsonObject db;
+	public int clockOffset;
+	readonly JsonObject prod, look;
 	List<KeyValuePair<string, string>> form;
 	Account me;
+	int rewardIds;
 
 	public static void Main(string[] args)
 	{
@@ -158,14 +163,44 @@ public class ApiServer
 				if (!me.isSetup)
 					return new JsonObject { ["session"] = me.session, ["isSetup"] = false };
 				ApplyPending();
+				// The day's first login: the next day of the login bonuses when the last login was yesterday (else the first),
+				// credited, and the announcements. The waiting gifts are credited and sent once.
+				int today = Now() / 86400;
+				bool firstToday = me.lastLoginDay != today;
+				var bonuses = Arr(db["all"], "loginBonus");
+				if (firstToday)
+				{
+					me.loginBonusDay = me.lastLoginDay == today - 1 ? me.loginBonusDay % bonuses.Count + 1 : 1;
+					Credit(N(bonuses[me.loginBonusDay - 1]["bonusType"]), N(bonuses[me.loginBonusDay - 1]["bonusValue"]));
+				}
+				me.lastLoginDay = today;
+				var gifts = me.gifts;
+				me.gifts = new JsonArray();
+				foreach (var gift in gifts)
+					Credit(N(gift["rewardType"]), N(gift["rewardValue"]), N(gift["rewardValue2"]));
+				// A season that has ended since the account's last login: its rank, and the account joins the new season.
+				var league = League();
+				var rank = Obj(me.user, "rank");
+				JsonObject newLeague = null;
+				if (N(rank["season"]) < N(league["season"]))
+				{
+					newLeague = new JsonObject { ["fromSeason"] = N(rank["season"]), ["fromPoint"] = N(rank["currentPoint"]), ["rewards"] = new JsonArray() };
+					rank["season"] = N(league["season"]);
+				}
 				var r = UserReply();
 				r["session"] = me.session;
 				r["isSetup"] = true;
 				r["ownedOutlooks"] = Ints(me.outlooks);
 				r["friends"] = SimpleUsers(me.friends);
 				r["friendRequests"] = SimpleUsers(me.requests);
+				r["rewards"] = gifts;
 				r["dailyUpdateCounter"] = 86400 - Now() % 86400;
-				r["leagueSetting"] = League();
+				r["loginBonus"] = me.loginBonusDay;
+				r["currentLoginBonus"] = firstToday;
+				r["announcements"] = firstToday ? db["announcements"]?.DeepClone() ?? new JsonArray() : new JsonArray();
+				r["leagueSetting"] = league;
+				if (newLeague != null)
+					r["newLeague"] = newLeague;
 				r["redeemRecordCount"] = me.redeems.Count;
 				return r;
 			}
@@ -204,6 +239,11 @@ public class ApiServer
 				u["defaultCharacter"] = CharId(P("characterId"));
 				Character(N(u["defaultCharacter"]))["unlocked"] = true;
 				me.isSetup = true;
+				if (key != 0)
+				{
+					Gift(me, N(db["all"]?["inviteeReward"]));
+					Gift(ByKey(key), N(db["all"]?["inviterReward"]));
+				}
 				return new JsonObject();
 			}
 			case "/user/refresh": return UserReply();
@@ -461,6 +501,7 @@ public class ApiServer
 		foreach (var preset in Arr(prod, "itemPresets"))
 			Item(N(preset["id"]), a.user);
 		a.user["defaultCharacter"] = N(a.user["characters"].AsArray().FirstOrDefault()?["characterId"]);
+		Obj(a.user, "rank")["season"] = N(League()["season"]);
 		return a;
 	}
 
@@ -543,6 +584,9 @@ public class ApiServer
 			Add(me.user, new[] { "diamonds", "coins", "", "", "qualityEggs", "fairyEggs" }[type], value);
 	}
 
+	// A gift of diamonds waiting for the account's next login.
+	void Gift(Account a, int diamonds) { a.gifts.Add(new JsonObject { ["rewardId"] = ++rewardIds, ["rewardType"] = 0, ["rewardValue"] = diamonds }); }
+
 	static JsonObject Find(JsonObject user, string list, string idKey, int id, Func<JsonObject> create)
 	{
 		var array = Arr(user, list, true);
@@ -571,7 +615,7 @@ public class ApiServer
 
 	static string S(JsonNode node) { return node?.ToString() ?? ""; }
 
-	static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+	int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + clockOffset; }
 
 	// A character id as the API sends it (1-4), from a number or a CharacterId name; a value read from the Resources data
 	// is a CharacterId (name or enum value).
@@ -625,12 +669,16 @@ public class ApiServer
 		}).ToArray());
 	}
 
-	// The season from data.json; it ends with the day, as the daily update does.
+	// The season from data.json; once its end time has passed, the next season begins, seasonDays long.
 	JsonObject League()
 	{
-		var league = db["leagueSetting"]?.DeepClone().AsObject() ?? new JsonObject();
-		league["seasonEndTime"] = Now() - Now() % 86400 + 86400;
-		return league;
+		var league = db["leagueSetting"].AsObject();
+		while (N(league["seasonEndTime"]) <= Now())
+		{
+			league["season"] = N(league["season"]) + 1;
+			league["seasonEndTime"] = N(league["seasonEndTime"]) + N(league["seasonDays"]) * 86400;
+		}
+		return (JsonObject)league.DeepClone();
 	}
 
 	// The currency of an OutlookData part's cost.

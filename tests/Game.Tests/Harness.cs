@@ -20,6 +20,8 @@ namespace GameTests
 		public static readonly string Repo = FindRepo();
 		static StandIn.ApiServer server;
 		public static int Port { get; private set; }
+		/// <summary>The API server stand-in, whose clock and season end a test may move.</summary>
+		public static StandIn.ApiServer Server { get { return server; } }
 		static int users;
 
 		/// <summary>The folder with Game.csproj above the test binaries, or (built elsewhere) above this source file.</summary>
@@ -86,15 +88,16 @@ namespace GameTests
 
 		/// <summary>
 		/// A registered, logged-in user as the start makes one: NewAccount (saved to PPs), Login (not set up yet:
-		/// only the session), Setup with the given name and first character, then Login, which fills Game.runtimeData.
+		/// only the session), Setup with the given name, first character and invitation code (another player's UID, or 0),
+		/// then Login, which fills Game.runtimeData.
 		/// </summary>
-		public static Data.User LogIn(string name = null, CharacterId first = CharacterId.PAGO)
+		public static Data.User LogIn(string name = null, CharacterId first = CharacterId.PAGO, int invitation = 0)
 		{
 			name = name ?? "Tester" + ++users;
 			bool created = false, session = false, setUp = false, loggedIn = false;
 			Call(new API.User.NewAccount(a => { a.SaveToPPs(); created = true; }, null, null, null, null), () => created, "new account");
 			Call(Login(ok => session = !ok), () => session, "first login (not set up)");
-			var reg = new Data.RegisterData { userName = name, selectedCharacter = first };
+			var reg = new Data.RegisterData { userName = name, selectedCharacter = first, searchKey = new GameSearchKey(invitation) };
 			Call(new API.User.Setup(reg, () => setUp = true, null, null, null), () => setUp, "setup");
 			Call(Login(ok => loggedIn = ok), () => loggedIn, "login");
 			return Game.runtimeData.user;

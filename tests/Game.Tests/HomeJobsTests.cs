@@ -7,36 +7,47 @@ namespace GameTests
 {
 	public class HomeJobsTests
 	{
-		[Fact]
-		public void HomeShowsTheDaysAnnouncementGiftAndLoginBonusOnceEach()
+		/// <summary>The login bonus panel on HOME: its dialog's OK, then the panel's next button once enabled.</summary>
+		internal static void TakeLoginBonus()
 		{
-			using var h = new Harness();
-			StartToHome();
-			// What a day's first login leaves in the runtime data (the API stand-in sends none of it).
-			var data = Game.runtimeData;
-			data.announcements.Add(new Data.Announcement(new ApiJson.GameApi.Announcement("{\"title\":\"News\",\"content\":\"Hello\"}")));
-			data.rewardController.UpdateUnclaimedRewards(new[] { new ApiJson.GameApi.Reward("{\"rewardId\":7,\"rewardType\":1,\"rewardValue\":100}") });
-			data.currentLoginBonus = 1;
-			data.isClaimLoginBouns = true;
-
-			ViewController.SwitchView(ViewIndex.HOME);
-			PressDialogCancel();
-			PressDialog("@button.ok");
 			RunUntil(() => Dialog()?.dialogSetting.title.Contains("loginBouns") == true, "the login bonus dialog");
 			PressDialog("@button.ok");
-			var panel = Get<Login_BounsPanel>(View<Home_View>(), "loginBounsPanel");
-			var next = Get<GrowButton>(panel, "nextButton");
+			var next = Get<GrowButton>(Get<Login_BounsPanel>(View<Home_View>(), "loginBounsPanel"), "nextButton");
 			RunUntil(() => next.isEnable, "the login bonus panel's next button");
 			Tap(next);
 			RunUntil(() => Get<Login_BounsPanel>(View<Home_View>(), "loginBounsPanel") == null, "the login bonus panel closed");
-			Assert.True(data.announcements[0].isRead);
-			Assert.False(data.rewardController.haveUnclaimedReward);
-			Assert.False(data.isClaimLoginBouns);
+		}
 
-			// Back at HOME the same day: nothing shows again.
-			ViewController.SwitchView(ViewIndex.HOME);
+		[Fact]
+		public void TheDaysFirstLoginShowsTheAnnouncementGiftSeasonResultAndLoginBonusOnce()
+		{
+			using var h = new Harness();
+			var me = StartToHome();
+			int coins = me.coins, diamonds = me.diamonds, season = Game.runtimeData.leagueData.currentSeason;
+			var mine = new Data.AccountData();
+			LogIn(invitation: me.searchKey);  // a new player names my UID: my inviter's reward waits as a gift
+			mine.SaveToPPs();
+			Server.clockOffset += 86400;  // the next day, and the season ended before it
+			Server.db["leagueSetting"]["seasonEndTime"] = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			Game.Restart();
+
+			RunUntil(() => Dialog()?.dialogSetting.title == (string)Server.db["announcements"][0]["title"], "the announcement", 6000);
+			PressDialogCancel();
+			RunUntil(() => Dialog()?.dialogSetting.title == Translate.T("ui.reward.claim.title"), "the gift");
+			PressDialog("@button.ok");
+			RunUntil(() => Dialog()?.dialogSetting.title == "@dialog.league.newSeason.title", "the season's result");
+			PressDialog("@button.ok");
+			TakeLoginBonus();
+			var data = Game.runtimeData;
+			Assert.Equal(2, data.currentLoginBonus);
+			Assert.Equal(coins + Game.database.loginBounses[1].bounsValue, data.user.coins);
+			Assert.Equal(diamonds + data.config.inviterReward, data.user.diamonds);
+			Assert.Equal(season + 1, data.leagueData.currentSeason);
+
+			// Started again the same day: nothing shows again.
+			Game.Restart();
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME && Get<Login_BounsPanel>(View<Home_View>(), "loginBounsPanel") == null, "HOME without dialogs", 6000);
 			Frames(60);
-			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME && Get<Login_BounsPanel>(View<Home_View>(), "loginBounsPanel") == null, "HOME without dialogs");
 			Assert.Null(Dialog()?.dialogSetting.title);
 		}
 

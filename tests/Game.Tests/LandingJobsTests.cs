@@ -61,6 +61,7 @@ namespace GameTests
 			using var h = new Harness();
 			StartTests.Boot(null);
 			StartTests.Register("Learner", () => StartTests.At(ViewIndex.HOME));
+			HomeJobsTests.TakeLoginBonus();
 			Assert.Equal(TutorialCheckPoint.SET_NAME, TutorialControl.GetTutorialCheckPoint());
 			Guide(() => StartTests.At(ViewIndex.GAMEPLAY_TUTORIAL), "HOME's explanation to the gameplay slides");
 			Assert.Equal(TutorialCheckPoint.HOME_EXPLAIN, TutorialControl.GetTutorialCheckPoint());

@@ -178,12 +178,13 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			var user = StartToHome();
+			int coins = user.coins;
 			Assert.Equal(0, user.diamonds);
 			TapFirstCoinPack();
 			RunUntil(() => Dialog() != null, "a dialog");
 			Assert.Equal("@error.diamond.insufficient.title", Dialog().dialogSetting.title);
 			Frames(30);
-			Assert.Equal(0, Game.runtimeData.user.coins);
+			Assert.Equal(coins, Game.runtimeData.user.coins);
 		}
 	}
 }

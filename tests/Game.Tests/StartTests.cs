@@ -1,6 +1,6 @@
 // Issue 9, the start: the guest button, the register screens (first character, name, empty invitation code) and the
-// login to HOME, driven as a player taps and types; a refused name; a second start with the same prefs file, which
-// also connects to Photon.
+// login to HOME, driven as a player taps and types; another player's UID as invitation code; a refused name; a second
+// start with the same prefs file, which also connects to Photon.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,8 +83,11 @@ namespace GameTests
 			return null;
 		}
 
-		/// <summary>From the landing screen: guest, its confirmation, a character, the name; until HOME or the refusal.</summary>
-		internal static void Register(string name, Func<bool> done)
+		/// <summary>
+		/// From the landing screen: guest, its confirmation, a character, the name, the invitation code (none unless given),
+		/// and the day's announcement closed; until HOME or the refusal.
+		/// </summary>
+		internal static void Register(string name, Func<bool> done, string code = null)
 		{
 			Play(() => At(ViewIndex.REGISTER_SELECTCHARACTER), "register: select character",
 				() => DialogButton("@dialog.landing.guestlogin.confirm"), () => Landing()?.guestButton);
@@ -94,8 +97,9 @@ namespace GameTests
 				if (nav == null) return null;
 				return All<Label>(nav.confirmation_Joint_T).Any(l => l.text != "") ? nav.confirmation_confirmButton : All<CharacterPlatform>().FirstOrDefault();
 			});
-			Play(done, "register: " + name, () => DialogButton("@button.ok"),
-				() => All<Register_InvitationCode_Panel>().Select(p => Labelled(p.transform, "@ui.register.invitation.ignore")).FirstOrDefault(),
+			Play(done, "register: " + name, () => DialogButton("@button.ok"), () => Harness.Dialog()?.cancelButton,
+				// The code panel's button sends the registration: not again while its loading dialog covers the screen.
+				() => All<DialogTemplate>().Any() ? null : All<Register_InvitationCode_Panel>().Select(p => code == null ? Labelled(p.transform, "@ui.register.invitation.ignore") : Type(code, p.inputArea_Button)).FirstOrDefault(),
 				() => All<Register_SetNamePanel>().Select(p => Type(name, p.inputArea_Button)).FirstOrDefault());
 		}
 
@@ -124,6 +128,24 @@ namespace GameTests
 				Assert.Empty(exceptions);
 			}
 			finally { File.Delete(prefs); }
+		}
+
+		[Fact]
+		public void RegisteringWithAnotherPlayersUidAsInvitationCodeGivesBothTheirRewardsAsGifts()
+		{
+			Data.AccountData inviter;
+			int key;
+			using (new Harness())
+			{
+				key = LogIn().searchKey;
+				inviter = new Data.AccountData();
+			}
+			using var h = new Harness();
+			Boot(null);
+			Register("Invited", () => Harness.Dialog()?.dialogSetting.title == Translate.T("ui.reward.claim.title"), key.ToString());
+			Assert.Equal(Game.runtimeData.config.inviteeReward, Game.runtimeData.user.diamonds);
+			Assert.Equal(Game.runtimeData.config.inviterReward, As(inviter).diamonds);
+			Assert.Contains(Game.runtimeData.rewardController.unclaimedRewards.Values, r => r.rewardType == RewardType.GEMS && r.rewardValue1 == Game.runtimeData.config.inviterReward);
 		}
 
 		[Fact]
