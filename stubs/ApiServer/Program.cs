@@ -25,16 +25,35 @@ public class ApiServer
 		public bool isSetup;
 		public JsonObject user;
 		public List<int> outlooks = new List<int>(), friends = new List<int>(), requests = new List<int>();
-		public JsonArray redeems = new JsonArray();
+		public JsonArray redeems = new JsonArray(), gifts = new JsonArray();
+		public int lastLoginDay = -1, loginBonusDay;
+	}
+
+	// Thrown to answer with this result and data: the transport's not-sync result where the stored user can't do what the
+	// request asks (too few coins or diamonds, an achievement not completed), or an error code.
+	class Refusal : Exception
+	{
+		public readonly string result;
+		public readonly JsonNode data;
+
+		public Refusal(string result, JsonNode data)
+		{
+			this.result = result;
+			this.data = data;
+		}
 	}
 
 	static readonly string[] open = { "/data/get/all", "/data/get/outlook", "/data/get/purchase", "/data/get/translation", "/user/newAccount", "/user/login", "/user/acc/validate", "/facebook/login" };
 	static readonly string[] hidden = { "uid", "coins", "diamonds", "fairyEggs", "qualityEggs", "isTutorial", "starterPackAvailable", "fairies", "mineSlots" };
 	readonly List<Account> accounts = new List<Account>();
 	readonly HashSet<string> claimedTokens = new HashSet<string>();
-	readonly JsonObject db, prod, look;
+	// The database (data.json) and seconds added to the real time: a test may set the season's end or move the clock.
+	public readonly JsonObject db;
+	public int clockOffset;
+	readonly JsonObject prod, look;
 	List<KeyValuePair<string, string>> form;
 	Account me;
+	int rewardIds;
 
 	public static void Main(string[] args)
 	{
@@ -94,6 +113,11 @@ public class ApiServer
 			else
 				data = Handle(path.Substring(4));
 		}
+		catch (Refusal e)
+		{
+			result = e.result;
+			data = e.data;
+		}
 		catch (Exception e)
 		{
 			Console.WriteLine(e);
@@ -127,7 +151,7 @@ public class ApiServer
 				var all = (JsonObject)db["all"].DeepClone();
 				all["characterList"] = new JsonArray(Arr(prod, "characterSettingPresets").Select(p =>
 				{
-					var d = Arr(look, "defaultOutlooks").FirstOrDefault(o => CharId(o["characterId"], true) == CharId(p["characterId"], true));
+					var d = DefaultOutlook(CharId(p["characterId"], true));
 					return (JsonNode)new JsonObject { ["characterId"] = CharId(p["characterId"], true), ["price"] = N(d?["price"]), ["defaultUpperId"] = N(d?["defaultUpperPart"]), ["defaultLowerId"] = N(d?["defaultLowerPart"]), ["isAvailable"] = true };
 				}).ToArray());
 				all["outlook"] = Outlooks();
@@ -147,14 +171,44 @@ public class ApiServer
 				if (!me.isSetup)
 					return new JsonObject { ["session"] = me.session, ["isSetup"] = false };
 				ApplyPending();
+				// The day's first login: the next day of the login bonuses when the last login was yesterday (else the first),
+				// credited, and the announcements. The waiting gifts are credited and sent once.
+				int today = Now() / 86400;
+				bool firstToday = me.lastLoginDay != today;
+				var bonuses = Arr(db["all"], "loginBonus");
+				if (firstToday)
+				{
+					me.loginBonusDay = me.lastLoginDay == today - 1 ? me.loginBonusDay % bonuses.Count + 1 : 1;
+					Credit(N(bonuses[me.loginBonusDay - 1]["bonusType"]), N(bonuses[me.loginBonusDay - 1]["bonusValue"]));
+				}
+				me.lastLoginDay = today;
+				var gifts = me.gifts;
+				me.gifts = new JsonArray();
+				foreach (var gift in gifts)
+					Credit(N(gift["rewardType"]), N(gift["rewardValue"]), N(gift["rewardValue2"]));
+				// A season that has ended since the account's last login: its rank, and the account joins the new season.
+				var league = League();
+				var rank = Obj(me.user, "rank");
+				JsonObject newLeague = null;
+				if (N(rank["season"]) < N(league["season"]))
+				{
+					newLeague = new JsonObject { ["fromSeason"] = N(rank["season"]), ["fromPoint"] = N(rank["currentPoint"]), ["rewards"] = new JsonArray() };
+					rank["season"] = N(league["season"]);
+				}
 				var r = UserReply();
 				r["session"] = me.session;
 				r["isSetup"] = true;
 				r["ownedOutlooks"] = Ints(me.outlooks);
 				r["friends"] = SimpleUsers(me.friends);
 				r["friendRequests"] = SimpleUsers(me.requests);
+				r["rewards"] = gifts;
 				r["dailyUpdateCounter"] = 86400 - Now() % 86400;
-				r["leagueSetting"] = League();
+				r["loginBonus"] = me.loginBonusDay;
+				r["currentLoginBonus"] = firstToday;
+				r["announcements"] = firstToday ? db["announcements"]?.DeepClone() ?? new JsonArray() : new JsonArray();
+				r["leagueSetting"] = league;
+				if (newLeague != null)
+					r["newLeague"] = newLeague;
 				r["redeemRecordCount"] = me.redeems.Count;
 				return r;
 			}
@@ -193,12 +247,20 @@ public class ApiServer
 				u["defaultCharacter"] = CharId(P("characterId"));
 				Character(N(u["defaultCharacter"]))["unlocked"] = true;
 				me.isSetup = true;
+				if (key != 0)
+				{
+					Gift(me, N(db["all"]?["inviteeReward"]));
+					Gift(ByKey(key), N(db["all"]?["inviterReward"]));
+				}
 				return new JsonObject();
 			}
 			case "/user/refresh": return UserReply();
 			case "/user/rename":
 				if (!NameFree(P("newName")))
 					return Error(ErrorCode.INVALID_NAME);
+				// Free only where the name is being fixed: the stored one is not valid by the game's own rule.
+				if (new GameName(S(u["name"])).isValid)
+					Pay("diamonds", N(db["all"]?["config"]?["renameGems"]));
 				u["name"] = P("newName");
 				return UserReply();
 			case "/user/tutorial/done":
@@ -209,11 +271,21 @@ public class ApiServer
 				ApplyPending();
 				return UserReply();
 			case "/user/character/unlock":
-				Character(CharId(P("characterId")))["unlocked"] = true;
+			{
+				var character = Character(CharId(P("characterId")));
+				if (!(bool)character["unlocked"])
+					Pay("coins", N(DefaultOutlook(CharId(P("characterId")))?["price"]));
+				character["unlocked"] = true;
 				return UserReply();
+			}
 			case "/user/character/upgrade":
-				Add(Character(CharId(P("characterId"))), "level", 1);
+			{
+				var character = Character(CharId(P("characterId")));
+				var preset = Arr(prod, "characterSettingPresets").FirstOrDefault(p => CharId(p["characterId"], true) == CharId(P("characterId")));
+				PayLevel(At(Arr(preset, "levelSettings"), N(character["level"]))?["upgradePrice"]);
+				Add(character, "level", 1);
 				return UserReply();
+			}
 			case "/user/fairy/draw":
 			{
 				Add(u, P("eggType") == "1" ? "qualityEggs" : "fairyEggs", -1);
@@ -224,34 +296,54 @@ public class ApiServer
 				return r;
 			}
 			case "/user/fairy/purchase":
-				Add(u, P("eggType") == "1" ? "qualityEggs" : "fairyEggs", P("isPackage") == "True" ? N(db["eggPackage"]) : 1);
+			{
+				var egg = Arr(db, "eggs").ElementAtOrDefault(N(P("eggType")));
+				if (egg == null)
+					return Error(ErrorCode.INVALID_REQUEST);
+				bool package = P("isPackage") == "True";
+				Pay(S(egg["currency"]), N(egg[package ? "packagePrice" : "price"]));
+				Add(u, S(egg["eggs"]), package ? N(egg["package"]) : 1);
 				return UserReply();
+			}
 			case "/user/item/upgrade":
-				Add(Item(N(P("itemId"))), "level", 1);
+			{
+				var item = Item(N(P("itemId")));
+				PayLevel(At(Arr(ItemPreset(N(P("itemId"))), "levelSettings"), N(item["level"]))?["price"]);
+				Add(item, "level", 1);
 				return UserReply();
+			}
 			case "/user/item/reforge":
 			{
 				var item = Item(N(P("itemId")));
 				int reforge = N(P("reforgeId"));
 				if (!item["reforgeUnlocked"].AsArray().Any(x => N(x) == reforge))
+				{
+					Pay("coins", N(Arr(ItemPreset(N(P("itemId"))), "reforgeSettings").ElementAtOrDefault(reforge - 1)?["price"]));
 					item["reforgeUnlocked"].AsArray().Add(reforge);
+				}
 				item["reforgeSelected"] = reforge;
 				return UserReply();
 			}
 			case "/user/outlook/unlock":
 			{
 				if (!me.outlooks.Contains(N(P("outlookId"))))
+				{
+					var part = Arr(look, "partsDatas").FirstOrDefault(p => N(p["id"]) == N(P("outlookId")));
+					Pay(Currency(part), N(part?["cost"]));
 					me.outlooks.Add(N(P("outlookId")));
+				}
 				var r = UserReply();
 				r["ownedOutlooks"] = Ints(me.outlooks);
 				return r;
 			}
 			case "/user/achievement/claim":
 			{
-				var list = Arr(u, "achievements", true);
-				var achievement = list.FirstOrDefault(x => N(x[0]) == N(P("achievementId")))?.AsArray();
-				if (achievement == null)
-					list.Add(achievement = new JsonArray(N(P("achievementId")), Now(), 0, false));
+				// [achievementId, completeTime, claimTime, isClaimed]: only a completed one not yet claimed pays its preset's reward.
+				var achievement = Arr(u, "achievements").FirstOrDefault(x => N(x[0]) == N(P("achievementId")))?.AsArray();
+				if (achievement == null || N(achievement[1]) == 0 || (bool)achievement[3])
+					throw new Refusal("3", "the achievement is not completed or already claimed");
+				var preset = Arr(prod, "achievementPresets").FirstOrDefault(p => N(p["achievementId"]) == N(P("achievementId")));
+				Credit(N(preset?["rewardTypeId"]), N(preset?["rewardValue"]));
 				achievement[2] = Now();
 				achievement[3] = true;
 				return UserReply();
@@ -362,7 +454,7 @@ public class ApiServer
 				var product = Arr(db["all"]?["purchase"], "coinList").FirstOrDefault(p => N(p["coinId"]) == N(P("coinId")));
 				if (product == null)
 					return Error(ErrorCode.INVALID_REQUEST);
-				Add(u, "diamonds", -N(product["price"]));
+				Pay("diamonds", N(product["price"]));
 				Add(u, "coins", N(product["coins"]));
 				var r = UserReply();
 				r["coins"] = N(product["coins"]);
@@ -385,13 +477,7 @@ public class ApiServer
 				if (redeem == null || me.redeems.Any(x => S(x["code"]) == code))
 					return Error(ErrorCode.INVALID_REDEEM_CODE);
 				var reward = redeem["reward"];
-				int type = N(reward["rewardType"]), value = N(reward["rewardValue"]);
-				if (type == 2 && !me.outlooks.Contains(value))
-					me.outlooks.Add(value);
-				else if (type == 3)
-					Add(Obj(u, "fairies"), value.ToString(), Math.Max(1, N(reward["rewardValue2"])));
-				else if (type >= 0 && type != 2)
-					Add(u, new[] { "diamonds", "coins", "", "", "qualityEggs", "fairyEggs" }[type], value);
+				Credit(N(reward["rewardType"]), N(reward["rewardValue"]), N(reward["rewardValue2"]));
 				var record = new JsonObject { ["code"] = code, ["claimTime"] = Now(), ["reward"] = reward.DeepClone() };
 				me.redeems.Add(record);
 				var r = UserReply();
@@ -415,7 +501,7 @@ public class ApiServer
 		accounts.Add(a);
 		foreach (var preset in Arr(prod, "characterSettingPresets"))
 		{
-			var d = Arr(look, "defaultOutlooks").FirstOrDefault(o => CharId(o["characterId"], true) == CharId(preset["characterId"], true));
+			var d = DefaultOutlook(CharId(preset["characterId"], true));
 			var parts = new[] { "defaultUpperPart", "defaultLowerPart", "defaultHeadpeice", "defaultDecoration", "defaultEffect" }.Select(k => N(d?[k])).Where(id => id > 0).ToList();
 			a.outlooks.AddRange(parts.Except(a.outlooks).ToList());
 			a.user["characters"].AsArray().Add(new JsonObject { ["characterId"] = CharId(preset["characterId"], true), ["level"] = 1, ["unlocked"] = false, ["outlook"] = string.Join(",", parts) });
@@ -423,6 +509,7 @@ public class ApiServer
 		foreach (var preset in Arr(prod, "itemPresets"))
 			Item(N(preset["id"]), a.user);
 		a.user["defaultCharacter"] = N(a.user["characters"].AsArray().FirstOrDefault()?["characterId"]);
+		Obj(a.user, "rank")["season"] = N(League()["season"]);
 		return a;
 	}
 
@@ -458,11 +545,10 @@ public class ApiServer
 
 	JsonObject Item(int id, JsonObject user = null) { return Find(user ?? me.user, "items", "itemId", id, () => new JsonObject { ["itemId"] = id, ["level"] = 1, ["reforgeSelected"] = 0, ["reforgeUnlocked"] = new JsonArray() }); }
 
-	// The slot the request names; a mineType other than -1 starts it over with that type (0 empties it).
+	// The account's slot the request names; a mineType other than -1 starts it over with that type (0 empties it).
 	JsonObject MineSlot(int mineType)
 	{
-		int id = N(P("mineSlotId"));
-		var slot = Find(me.user, "mineSlots", "mineSlotId", id, () => new JsonObject { ["mineSlotId"] = id, ["isUnlocked"] = false, ["mineType"] = 0, ["mineStartTime"] = 0, ["mineFinishTime"] = 0 });
+		var slot = Arr(me.user, "mineSlots").FirstOrDefault(x => N(x["mineSlotId"]) == N(P("mineSlotId")))?.AsObject() ?? throw Invalid();
 		if (mineType >= 0)
 		{
 			slot["mineType"] = mineType;
@@ -472,7 +558,42 @@ public class ApiServer
 		return slot;
 	}
 
-	JsonArray Jewel() { return Arr(me.user, "jewels", true).First(j => N(j[0]) == N(P("jewelUid"))).AsArray(); }
+	JsonArray Jewel() { return Arr(me.user, "jewels").FirstOrDefault(j => N(j[0]) == N(P("jewelUid")))?.AsArray() ?? throw Invalid(); }
+
+	static Refusal Invalid() { return new Refusal("1", Error(ErrorCode.INVALID_REQUEST)); }
+
+	JsonNode DefaultOutlook(int characterId) { return Arr(look, "defaultOutlooks").FirstOrDefault(o => CharId(o["characterId"], true) == characterId); }
+
+	JsonNode ItemPreset(int id) { return Arr(prod, "itemPresets").FirstOrDefault(p => N(p["id"]) == id); }
+
+	// A preset's level setting for a level (from 1), the last one past the end, as the client reads them.
+	static JsonNode At(JsonArray levelSettings, int level) { return levelSettings.ElementAtOrDefault(Math.Min(level, levelSettings.Count) - 1); }
+
+	// Takes a price from the stored user; too few answers the transport's not-sync result.
+	void Pay(string currency, int price)
+	{
+		if (N(me.user[currency]) < price)
+			throw new Refusal("3", "too few " + currency);
+		Add(me.user, currency, -price);
+	}
+
+	// A level's price: as the client pays it, 1000 or more in coins, less in diamonds.
+	void PayLevel(JsonNode price) { Pay(N(price) >= 1000 ? "coins" : "diamonds", N(price)); }
+
+	// Gives the stored user a reward of a Data.Reward type: 0 diamonds, 1 coins, 2 an outlook, 3 a fairy (count times), 4 quality
+	// eggs, 5 fairy eggs.
+	void Credit(int type, int value, int count = 0)
+	{
+		if (type == 2 && !me.outlooks.Contains(value))
+			me.outlooks.Add(value);
+		else if (type == 3)
+			Add(Obj(me.user, "fairies"), value.ToString(), Math.Max(1, count));
+		else if (type >= 0 && type != 2)
+			Add(me.user, new[] { "diamonds", "coins", "", "", "qualityEggs", "fairyEggs" }[type], value);
+	}
+
+	// A gift of diamonds waiting for the account's next login.
+	void Gift(Account a, int diamonds) { a.gifts.Add(new JsonObject { ["rewardId"] = ++rewardIds, ["rewardType"] = 0, ["rewardValue"] = diamonds }); }
 
 	static JsonObject Find(JsonObject user, string list, string idKey, int id, Func<JsonObject> create)
 	{
@@ -502,7 +623,7 @@ public class ApiServer
 
 	static string S(JsonNode node) { return node?.ToString() ?? ""; }
 
-	static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+	int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + clockOffset; }
 
 	// A character id as the API sends it (1-4), from a number or a CharacterId name; a value read from the Resources data
 	// is a CharacterId (name or enum value).
@@ -556,13 +677,20 @@ public class ApiServer
 		}).ToArray());
 	}
 
-	// The season from data.json; it ends with the day, as the daily update does.
+	// The season from data.json; once its end time has passed, the next season begins, seasonDays long.
 	JsonObject League()
 	{
-		var league = db["leagueSetting"]?.DeepClone().AsObject() ?? new JsonObject();
-		league["seasonEndTime"] = Now() - Now() % 86400 + 86400;
-		return league;
+		var league = db["leagueSetting"].AsObject();
+		while (N(league["seasonEndTime"]) <= Now())
+		{
+			league["season"] = N(league["season"]) + 1;
+			league["seasonEndTime"] = N(league["seasonEndTime"]) + N(league["seasonDays"]) * 86400;
+		}
+		return (JsonObject)league.DeepClone();
 	}
+
+	// The currency of an OutlookData part's cost.
+	static string Currency(JsonNode part) { return S(part?["buyType"]) is "" or "COIN" or "1" ? "coins" : "diamonds"; }
 
 	// Every part of OutlookData with the price, availability and event flag it holds there (priceType 1 is coins).
 	JsonObject Outlooks()
@@ -572,7 +700,7 @@ public class ApiServer
 			["expireTime"] = Now() + 3600,
 			["outlookList"] = new JsonArray(Arr(look, "partsDatas").Select(p => (JsonNode)new JsonObject
 			{
-				["outlookId"] = N(p["id"]), ["priceType"] = S(p["buyType"]) is "" or "COIN" or "1" ? 1 : 2, ["price"] = N(p["cost"]),
+				["outlookId"] = N(p["id"]), ["priceType"] = Currency(p) == "coins" ? 1 : 2, ["price"] = N(p["cost"]),
 				["isAvailable"] = p["isAvailable"]?.DeepClone() ?? false, ["isEventOutlook"] = p["isEventOutlook"]?.DeepClone() ?? false
 			}).ToArray())
 		};

@@ -20,6 +20,8 @@ namespace GameTests
 		public static readonly string Repo = FindRepo();
 		static StandIn.ApiServer server;
 		public static int Port { get; private set; }
+		/// <summary>The API server stand-in, whose clock and season end a test may move.</summary>
+		public static StandIn.ApiServer Server { get { return server; } }
 		static int users;
 
 		/// <summary>The folder with Game.csproj above the test binaries, or (built elsewhere) above this source file.</summary>
@@ -87,15 +89,16 @@ namespace GameTests
 
 		/// <summary>
 		/// A registered, logged-in user as the start makes one: NewAccount (saved to PPs), Login (not set up yet:
-		/// only the session), Setup with the given name and first character, then Login, which fills Game.runtimeData.
+		/// only the session), Setup with the given name, first character and invitation code (another player's UID, or 0),
+		/// then Login, which fills Game.runtimeData.
 		/// </summary>
-		public static Data.User LogIn(string name = null, CharacterId first = CharacterId.PAGO)
+		public static Data.User LogIn(string name = null, CharacterId first = CharacterId.PAGO, int invitation = 0)
 		{
 			name = name ?? "Tester" + ++users;
 			bool created = false, session = false, setUp = false, loggedIn = false;
 			Call(new API.User.NewAccount(a => { a.SaveToPPs(); created = true; }, null, null, null, null), () => created, "new account");
 			Call(Login(ok => session = !ok), () => session, "first login (not set up)");
-			var reg = new Data.RegisterData { userName = name, selectedCharacter = first };
+			var reg = new Data.RegisterData { userName = name, selectedCharacter = first, searchKey = new GameSearchKey(invitation) };
 			Call(new API.User.Setup(reg, () => setUp = true, null, null, null), () => setUp, "setup");
 			Call(Login(ok => loggedIn = ok), () => loggedIn, "login");
 			return Game.runtimeData.user;
@@ -113,6 +116,26 @@ namespace GameTests
 			Application.LoadLevel(1);
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME, "HOME view after the start", 6000);
 			return Game.runtimeData.user;
+		}
+
+		/// <summary>Diamonds and coins for purchases, bought as the shop does: a paid diamond pack, then a coin pack with some of them.</summary>
+		public static Data.User Fund()
+		{
+			int diamonds = 0, coins = 0;
+			Call(new API.Purchase.DiamondAndroid("diamonds_7", "token-" + Guid.NewGuid(), n => diamonds = n, null, null), () => diamonds > 0, "a diamond pack");
+			Call(new API.Purchase.Coin(Game.runtimeData.productCoins[0], n => coins = n), () => coins > 0, "a coin pack");
+			return Game.runtimeData.user;
+		}
+
+		/// <summary>The coins and diamonds in HOME's header, and on the server (the user a fresh login gives).</summary>
+		public static void AssertAssets(int coins, int diamonds)
+		{
+			Open(ViewIndex.HOME);
+			var header = Get<Home_HeaderPanel>(View<Home_View>(), "headerPanel");
+			Assert.Equal(new GameCoin(coins).coinString, Get<Label>(header, "coin_Label").text);
+			Assert.Equal(new GameDiamond(diamonds).diamondString, Get<Label>(header, "diamond_Label").text);
+			var user = As(new Data.AccountData());
+			Assert.Equal((coins, diamonds), (user.coins, user.diamonds));
 		}
 
 		/// <summary>Switches views as the game does, runs frames until the view has walked in, then a few for its delayed setup.</summary>

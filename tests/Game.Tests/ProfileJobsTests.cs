@@ -27,12 +27,12 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void RenameInTheSocialViewChangesTheName()
+		public void RenameInTheSocialViewChangesTheNameForTheRenamePrice()
 		{
 			using var h = new Harness();
 			StartToHome();
-			int gained = 0;
-			Call(new API.Purchase.DiamondAndroid("diamonds_7", "token-" + System.Guid.NewGuid(), n => gained = n, null, null), () => gained > 0, "diamonds for the rename");
+			var user = Fund();
+			int coins = user.coins, diamonds = user.diamonds;
 			Open(ViewIndex.SOCIAL);
 			var view = View<Social_View>();
 			Nav(view, 3);
@@ -42,6 +42,7 @@ namespace GameTests
 			PressDialog("@button.ok");
 			PressDialog("@button.ok");
 			Assert.Equal(name, Game.runtimeData.user.name);
+			AssertAssets(coins, diamonds - Game.runtimeData.config.renameGems);
 		}
 
 		[Fact]
@@ -76,19 +77,21 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void TheClaimButtonOfAnAchievementNotReachedClaimsNothing()
+		public void ClaimTappedOnTheCompletedAchievementPaysItsReward()
 		{
 			using var h = new Harness();
-			StartToHome();
+			int coins = StartToHome().coins;
 			Open(ViewIndex.ACHIEVEMENT);
 			var view = View<Achievement_View>();
 			Nav(view, 1);
-			var row = Get<List<Achievement_BasicAchv_ListData>>(Get<Achievement_BasicAchv_ListPanel>(view, "basicListPanel"), "achievementListDatas")[0];
-			Assert.False(Game.runtimeData.user.achievementDict[row.achievementId].isCompleted);
-			Tap(Get<GrowButton>(row.listObject, "claimButton"));
-			int frames = 0;
-			RunUntil(() => ++frames > 200, "time for a claim to come back");
-			Assert.False(Game.runtimeData.user.achievementDict[row.achievementId].isClaimed);
+			var achievement = Game.runtimeData.user.achievementDict.Values.Single(a => a.canClaim);
+			var row = StartTests.All<Achievement_BasicAchv_ListObject>().Single(o => ((Achievement_BasicAchv_ListData)o.listData).achievementId == achievement.achievementId);
+			var claim = Get<GrowButton>(row, "claimButton");
+			Assert.True(claim.isEnable);
+			Tap(claim);
+			RunUntil(() => Game.runtimeData.user.achievementDict[achievement.achievementId].isClaimed, "the achievement claimed");
+			Assert.Equal(RewardType.COINS, achievement.reward.rewardType);
+			Assert.Equal(coins + achievement.reward.rewardValue1, Game.runtimeData.user.coins);
 		}
 
 		[Fact]
