@@ -1,4 +1,4 @@
-// J3 (log in with Facebook from the landing screen) and J35 (the tutorial, up to its race's online search).
+// J3 (log in with Facebook from the landing screen) and J35 (the tutorial, through its race to HOME).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,7 +56,7 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void ANewPlayersTutorialGoesFromRegisterThroughHomesExplanationAndTheSlidesToTheLobby()
+		public void ANewPlayersTutorialGoesFromRegisterThroughTheSlidesAndItsRaceToTheCharacterView()
 		{
 			using var h = new Harness();
 			StartTests.Boot(null);
@@ -73,8 +73,15 @@ namespace GameTests
 			}, "the slides to the lobby");
 			Assert.Equal(new[] { "GameTutor_00", "GameTutor_01", "GameTutor_02", "GameTutor_03" }, slides);
 			Guide(() => TutorialControl.GetTutorialCheckPoint() == TutorialCheckPoint.GAMEPLAY_LOBBY, "the lobby's explanation");
-			// Its last step, the match button, starts the tutorial race's online search (the race itself needs the match server).
-			Guide(() => PhotonNetwork.inRoom, "the tutorial race's search in a room");
+			// Its last step, the match button, starts the tutorial race: an online match, raced to the results.
+			Guide(() => StartTests.At(ViewIndex.GAMEPLAY), "the tutorial race");
+			var overview = Get<ResultOverViewPanel>(OnlineJobsTests.RaceToResult(), "resultOverviewPanel");
+			RunUntil(() => Get<GrowButton>(overview, "okButton").isEnable, "the results' OK button");
+			Tap(Get<GrowButton>(overview, "okButton"));
+			Guide(() => StartTests.At(ViewIndex.HOME), "the results' explanation to HOME");
+			Assert.Equal(TutorialCheckPoint.GAMEPLAY_END, TutorialControl.GetTutorialCheckPoint());
+			Assert.False(PhotonNetwork.inRoom);
+			Guide(() => StartTests.At(ViewIndex.CHARACTER), "HOME's guide on to the character view");
 		}
 
 		[Fact]

@@ -46,9 +46,11 @@ namespace GameTests
 		}
 
 		/// <summary>Another client of that player, as the in-process server sees it: an actor in the room (one process has one client).</summary>
-		static void AnotherClientIn(Room room, int key)
+		static PhotonPlayer AnotherClientIn(Room room, int key)
 		{
-			Server("Join").Invoke(null, new object[] { room, new PhotonPlayer { name = key.ToString() } });
+			var actor = new PhotonPlayer { name = key.ToString() };
+			Server("Join").Invoke(null, new object[] { room, actor });
+			return actor;
 		}
 
 		/// <summary>The idle handler's next rounds: Photon's friend list asked again (its 8-second real-time wait skipped), then merged.</summary>
@@ -69,7 +71,7 @@ namespace GameTests
 		}
 
 		/// <summary>Frames until the results screen is ready after the race, each frame's check run before it.</summary>
-		static Result_View RaceToResult(Action eachFrame = null)
+		internal static Result_View RaceToResult(Action eachFrame = null)
 		{
 			RunUntil(() =>
 			{
@@ -203,10 +205,13 @@ namespace GameTests
 		/// The host (this player) with a friend playing elsewhere (online in the host's friend list): LOBBY's create room
 		/// button, the friend picked in the friend selection, and its next button; up to TEAMMATCH in the new room.
 		/// </summary>
-		static (int host, (Data.AccountData account, int key) guest) HostFriendMatch()
+		static (int host, (Data.AccountData account, int key) guest, string profile) HostFriendMatch()
 		{
 			int host = Game.runtimeData.user.searchKey;
 			var guest = Other();
+			var me = new Data.AccountData();
+			string profile = As(guest.account).GetBaseUserJsonCache();
+			As(me);
 			SocialJobsTests.Befriend(guest.account, guest.key);
 			var elsewhere = (Room)Server("Create").Invoke(null, new object[] { "elsewhere", new RoomOptions(), new TypedLobby("elsewhere", LobbyType.Default) });
 			AnotherClientIn(elsewhere, guest.key);
@@ -225,7 +230,7 @@ namespace GameTests
 			Get<ListArea.Setting>(Get<ListArea>(selection, "listArea"), "setting").onListItemTapped(row.index, row, null);
 			Tap(Get<GrowButton>(selection, "nextButton"));
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH, "TEAMMATCH view");
-			return (host, guest);
+			return (host, guest, profile);
 		}
 
 		[Fact]
@@ -233,7 +238,7 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			StartToHome();
-			var (host, guest) = HostFriendMatch();
+			var (host, guest, _) = HostFriendMatch();
 			var room = PhotonNetwork.room;
 			Assert.Equal(0, room.customProperties["publicGame"]);
 			Assert.Equal(host, room.customProperties["masterId"]);
@@ -275,23 +280,48 @@ namespace GameTests
 			Assert.Equal(points - Game.runtimeData.matchPref_leaguePointsAdjust, Property("C1"));
 		}
 
+		/// <summary>
+		/// The host's start search (TEAMMATCH's status button) with the friend in the room opens the room to the search
+		/// (public, C0/C4, its invitations kept); the two and AI racers race, the friend's client loading and running past
+		/// the finish as it reports them; RESULT's again button re-creates the room under its next name, inviting the
+		/// friend again.
+		/// </summary>
 		[Fact]
-		public void TheHostsStartOpensTheFriendRoomToTheSearch()
+		public void TheHostsStartRacesTheFriendRoomAndItsAgainButtonOpensTheNextRoomForBoth()
 		{
 			using var h = new Harness();
 			StartToHome();
-			var (host, guest) = HostFriendMatch();
-			AnotherClientIn(PhotonNetwork.room, guest.key);
-			string invitation = (string)Property("invitation");
+			var (host, guest, profile) = HostFriendMatch();
+			var room = PhotonNetwork.room;
+			string next = (string)Property("nextRoomName"), invitation = (string)Property("invitation");
+			var friend = AnotherClientIn(room, guest.key);
+			friend.SetCustomProperties(new Hashtable { { "userJson", profile } });
 			var view = View<TeamMatch_View>();
 			RunUntil(() => !Get<bool>(view, "isBusy"), "team match view ready");
 			Tap(Get<GrowButton>(Get<TeamMatch_NavigationPanel>(view, "navigationPanel"), "statusButton"));
-			var handler = Get<TeamMatchingHandler>(view, "matchingHandler");
-			RunUntil(() => handler.mode == TeamMatchingHandler.Mode.WAIT_MATCH_RESPONSE, "waiting for the match data");
+			RunUntil(() => Get<TeamMatchingHandler>(view, "matchingHandler").mode == TeamMatchingHandler.Mode.WAIT_MATCH_RESPONSE, "waiting for the match data");
 			Assert.Equal(1, Property("publicGame"));
 			Assert.Equal(1, Property("C0"));
 			Assert.Equal(0, Property("C4"));
 			Assert.Equal(invitation, Property("invitation"));
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.GAMEPLAY, "GAMEPLAY", 1200);
+			var match = Data.Match.GetCurrentMatch();
+			Assert.Equal(new[] { host, guest.key }, match.players.Where(p => !p.isAI).Select(p => p.searchKey));
+			Assert.Equal(4, match.players.Count);
+
+			friend.SetCustomProperties(new Hashtable { { PlayerPropertyType.LOADING_PROGRESS.ToString(), 100 } });
+			RunUntil(() => match.isRaceStarted, "the countdown's end", 3000);
+			var racer = match.GetPlayerBySearchKey(guest.key);
+			string past = string.Join("|", guest.key, PhotonNetwork.time, Game.GetActivity().playgroundControl.stage.trackTotalLength + 1, 0,
+				racer.characterData.GetPackage(), (int)ActionManager.Type.RUNNING, 0);
+			Server("Raise").Invoke(null, new object[] { room, friend, (byte)PhotonBase.PackageType.GAME_SYNC, past, new RaiseEventOptions() });
+			var result = RaceToResult();
+			Assert.True(match.logHandler.battleResult.isPrivateRoom);
+
+			Tap(Get<Button>(Get<Result_NavigationPanel>(result, "navigationPanel"), "playAgainButton"));
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH && PhotonNetwork.room?.name == next, "TEAMMATCH in the next room");
+			Assert.Equal(true, room.customProperties["nextRoomCreated"]);
+			Assert.Equal(new[] { guest.key }, MultiplayController.GetRoomInvitations().Select(i => i.targetSearchKey));
 		}
 	}
 }
