@@ -233,8 +233,27 @@ namespace GameTests
 			return (host, guest, profile);
 		}
 
+		/// <summary>Raises an event in the room as another player's client does (to all).</summary>
+		static void RaiseAs(Room room, PhotonPlayer client, PhotonBase.PackageType code, string content)
+		{
+			Server("Raise").Invoke(null, new object[] { room, client, (byte)code, content, new RaiseEventOptions { Receivers = ReceiverGroup.All } });
+		}
+
+		/// <summary>A sync package of a racer past the finish, as that racer's client sends it.</summary>
+		static string PastTheFinish(Data.Player racer)
+		{
+			return string.Join("|", racer.searchKey, PhotonNetwork.time, Game.GetActivity().playgroundControl.stage.trackTotalLength + 1, 0,
+				racer.characterData.GetPackage(), (int)ActionManager.Type.RUNNING, 0);
+		}
+
+		/// <summary>
+		/// The invited friend (this client) sees the host's invitation, accepts it in the lobby and joins the host's room;
+		/// the host's client starts the search and runs the race as master (its AI racers' finishes and its own it
+		/// reports), this client races as the guest; on RESULT, once the host's client has made the next room, the
+		/// guest's again button re-joins it.
+		/// </summary>
 		[Fact]
-		public void AFriendMatchRoomCarriesTheInvitationThatTheFriendSeesAndAccepts()
+		public void TheInvitedFriendAcceptsRacesAsTheGuestAndRejoinsTheHostsNextRoom()
 		{
 			using var h = new Harness();
 			StartToHome();
@@ -242,9 +261,11 @@ namespace GameTests
 			var room = PhotonNetwork.room;
 			Assert.Equal(0, room.customProperties["publicGame"]);
 			Assert.Equal(host, room.customProperties["masterId"]);
+			string hostProfile = Game.runtimeData.user.GetBaseUserJsonCache(), next = (string)Property("nextRoomName");
 
 			// The host's own client stays in its room while this process's one client becomes the guest's.
-			AnotherClientIn(room, host);
+			var hostClient = AnotherClientIn(room, host);
+			hostClient.SetCustomProperties(new Hashtable { { "userJson", hostProfile } });
 			PhotonNetwork.LeaveRoom();
 			RunUntil(() => !PhotonNetwork.inRoom, "out of the room");
 			As(guest.account);
@@ -262,6 +283,28 @@ namespace GameTests
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH, "TEAMMATCH view as the guest");
 			Assert.Same(room, PhotonNetwork.room);
 			Assert.Equal(host.ToString(), PhotonNetwork.masterClient.name);
+
+			// The host's client opens the room to the search, loads and, after the start, reports the finishes.
+			room.SetCustomProperties(new Hashtable { { "publicGame", 1 }, { "C0", 1 }, { "C4", 0 } });
+			RaiseAs(room, hostClient, PhotonBase.PackageType.INIT, string.Empty);
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.GAMEPLAY, "GAMEPLAY as the guest", 1200);
+			var match = Data.Match.GetCurrentMatch();
+			hostClient.SetCustomProperties(new Hashtable { { PlayerPropertyType.LOADING_PROGRESS.ToString(), 100 } });
+			RunUntil(() => match.isRaceStarted, "the countdown's end", 3000);
+			foreach (var ai in match.players.Where(p => p.isAI))
+				RaiseAs(room, hostClient, PhotonBase.PackageType.RACE_COMPLETE, ai.searchKey + "|" + 60000);
+			RaiseAs(room, hostClient, PhotonBase.PackageType.GAME_SYNC, PastTheFinish(match.GetPlayerBySearchKey(host)));
+			var nav = Get<Result_NavigationPanel>(RaceToResult(), "navigationPanel");
+
+			// The host's client re-creates its room under the next name; the guest's again button then re-joins it.
+			Assert.Null(nav.againButtonAction);
+			room.SetCustomProperties(new Hashtable { { "nextRoomCreated", true } });
+			Server("Leave").Invoke(null, new object[] { room, hostClient });
+			var nextRoom = (Room)Server("Create").Invoke(null, new object[] { next, new RoomOptions { maxPlayers = 4, customRoomProperties = new Hashtable { { "masterId", host } } }, MultiplayController.sqlLobby });
+			Server("Join").Invoke(null, new object[] { nextRoom, hostClient });
+			RunUntil(() => nav.againButtonAction != null, "the again button for the next room");
+			Tap(Get<Button>(nav, "playAgainButton"));
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH && PhotonNetwork.room == nextRoom, "TEAMMATCH in the host's next room");
 		}
 
 		[Fact]
@@ -282,19 +325,15 @@ namespace GameTests
 
 		/// <summary>
 		/// The host's start search (TEAMMATCH's status button) with the friend in the room opens the room to the search
-		/// (public, C0/C4, its invitations kept); the two and AI racers race, the friend's client loading and running past
-		/// the finish as it reports them; RESULT's again button re-creates the room under its next name, inviting the
-		/// friend again.
+		/// (public, C0/C4, its invitations kept) and leads to the race of the two and AI racers, up to its start; the
+		/// friend's client publishes its profile and loads.
 		/// </summary>
-		[Fact]
-		public void TheHostsStartRacesTheFriendRoomAndItsAgainButtonOpensTheNextRoomForBoth()
+		static (Data.Match match, Room room, PhotonPlayer friend, int guest) FriendRace()
 		{
-			using var h = new Harness();
 			StartToHome();
 			var (host, guest, profile) = HostFriendMatch();
-			var room = PhotonNetwork.room;
-			string next = (string)Property("nextRoomName"), invitation = (string)Property("invitation");
-			var friend = AnotherClientIn(room, guest.key);
+			string invitation = (string)Property("invitation");
+			var friend = AnotherClientIn(PhotonNetwork.room, guest.key);
 			friend.SetCustomProperties(new Hashtable { { "userJson", profile } });
 			var view = View<TeamMatch_View>();
 			RunUntil(() => !Get<bool>(view, "isBusy"), "team match view ready");
@@ -308,20 +347,43 @@ namespace GameTests
 			var match = Data.Match.GetCurrentMatch();
 			Assert.Equal(new[] { host, guest.key }, match.players.Where(p => !p.isAI).Select(p => p.searchKey));
 			Assert.Equal(4, match.players.Count);
-
 			friend.SetCustomProperties(new Hashtable { { PlayerPropertyType.LOADING_PROGRESS.ToString(), 100 } });
 			RunUntil(() => match.isRaceStarted, "the countdown's end", 3000);
-			var racer = match.GetPlayerBySearchKey(guest.key);
-			string past = string.Join("|", guest.key, PhotonNetwork.time, Game.GetActivity().playgroundControl.stage.trackTotalLength + 1, 0,
-				racer.characterData.GetPackage(), (int)ActionManager.Type.RUNNING, 0);
-			Server("Raise").Invoke(null, new object[] { room, friend, (byte)PhotonBase.PackageType.GAME_SYNC, past, new RaiseEventOptions() });
+			return (match, PhotonNetwork.room, friend, guest.key);
+		}
+
+		/// <summary>The friend's client runs past the finish as it reports it; RESULT's again button re-creates the room under its next name, inviting the friend again.</summary>
+		[Fact]
+		public void TheHostsStartRacesTheFriendRoomAndItsAgainButtonOpensTheNextRoomForBoth()
+		{
+			using var h = new Harness();
+			var (match, room, friend, guest) = FriendRace();
+			string next = (string)Property("nextRoomName");
+			RaiseAs(room, friend, PhotonBase.PackageType.GAME_SYNC, PastTheFinish(match.GetPlayerBySearchKey(guest)));
 			var result = RaceToResult();
 			Assert.True(match.logHandler.battleResult.isPrivateRoom);
 
 			Tap(Get<Button>(Get<Result_NavigationPanel>(result, "navigationPanel"), "playAgainButton"));
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH && PhotonNetwork.room?.name == next, "TEAMMATCH in the next room");
 			Assert.Equal(true, room.customProperties["nextRoomCreated"]);
-			Assert.Equal(new[] { guest.key }, MultiplayController.GetRoomInvitations().Select(i => i.targetSearchKey));
+			Assert.Equal(new[] { guest }, MultiplayController.GetRoomInvitations().Select(i => i.targetSearchKey));
+		}
+
+		/// <summary>A friend whose client leaves mid-race is run to the finish by the host as master; RESULT's lobby button leaves the room for LOBBY.</summary>
+		[Fact]
+		public void AFriendWhoLeavesMidRaceIsFinishedByTheHostAndTheLobbyButtonLeavesTheRoom()
+		{
+			using var h = new Harness();
+			var (match, room, friend, guest) = FriendRace();
+			Frames(60);
+			Server("Leave").Invoke(null, new object[] { room, friend });
+			var result = RaceToResult();
+			Assert.True(match.GetPlayerBySearchKey(guest).isAI);
+			Assert.NotNull(match.GetPlayerBySearchKey(guest).goalResult);
+
+			Tap(Get<Button>(Get<Result_NavigationPanel>(result, "navigationPanel"), "lobbyButton"));
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.LOBBY, "LOBBY");
+			Assert.False(PhotonNetwork.inRoom);
 		}
 	}
 }

@@ -38,6 +38,20 @@ namespace GameTests
 			AssertAssets(coins - Game.runtimeData.outlookDb[403].finalCost, diamonds);
 		}
 
+		[Fact]
+		public void AHatPreviewedSitsOnTheCharacter()
+		{
+			using var h = new Harness();
+			StartToHome(first: CharacterId.PAGO);
+			ViewController.SwitchView(ViewIndex.OUTLOOK_PREVIEW, Outlook_Preview_View.DATA_KEY, new Outlook_Preview_View.InitData { outlookPosition = OutlookPosition.ACCESSORIE });
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.OUTLOOK_PREVIEW, "outlook preview");
+			Frames(10);
+			var selection = Get<Outlook_Preview_SelectionPanel>(View<Outlook_Preview_View>(), "outlookSelectionPanel");
+			Tap(Get<Dictionary<int, OutlookIcon>>(Get<Outlook_Preview_OutlookGird>(selection, "currentOutlookGrid"), "outlookIconDict")[901]);
+			Frames(30);
+			Assert.Contains(StartTests.All<CharacterObject>(), c => c.accessoriesDict.ContainsKey(901));
+		}
+
 		static Item_InfoPanel ItemInfo() { return Get<Item_InfoPanel>(View<Item_View>(), "infoPanel"); }
 
 		[Fact]
