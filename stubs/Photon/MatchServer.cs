@@ -57,7 +57,7 @@ public static class MatchServer
 	internal static void Heard(Room room, PhotonPlayer sender, byte code, object content)
 	{
 		Race race = races.Find(r => r.room == room);
-		if (code == Init && race == null && Equals(room.customProperties.TryGetValue("publicGame", out object isPublic) ? isPublic : null, 1))
+		if (code == Init && race == null && room.customProperties.TryGetValue("publicGame", out object isPublic) && Equals(isPublic, 1))
 		{
 			races.Add(new Race { room = room, due = PhotonNetwork.time + PlayersWait });
 		}
@@ -134,8 +134,8 @@ public static class MatchServer
 	}
 
 	// The players in the room with a published profile, seated in the order they came, then AI racers in the empty
-	// seats, each a copy of a player's profile under a key and name of its own. The track: every section of the
-	// game's data between a theme's start and end sections (those have names, the track's sections numbers).
+	// seats, each a copy of a player's profile under a key and name of its own. The track: theme 1, every section of the
+	// game's data between that theme's start and end sections (those have names, the track's sections numbers).
 	static void Match(Race race, double now)
 	{
 		race.room.open = false;
@@ -160,9 +160,8 @@ public static class MatchServer
 		}
 		JsonArray sections = (JsonArray)Directory.GetFiles(Host.ResourcesRoot, "*.json").Select(f => JsonNode.Parse(File.ReadAllText(f)))
 			.First(d => (string)d["$type"] == "RSProductionData")["sectionPresets"];
-		int themeId = 1;
 		var tracks = sections.Where(s => s["stageSectionId"].GetValueKind() == System.Text.Json.JsonValueKind.Number).ToList();
-		string[] ends = themeId == 1 ? new[] { "StageSection_Start", "StageSection_End" } : new[] { "StageSection_M_Start", "StageSection_M_End" };
+		string[] ends = { "StageSection_Start", "StageSection_End" };
 		// As the game's Stage measures it: the sections' widths, less 60.
 		race.length = tracks.Concat(sections.Where(s => ends.Contains(s["stageSectionId"].ToString()))).Sum(s => (float)s["endPoint"]["x"]) - 60f;
 		race.countdown = 11;
@@ -170,7 +169,7 @@ public static class MatchServer
 		var data = new JsonObject
 		{
 			["roomId"] = race.room.name, ["waitUntil"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)LoadingWait,
-			["tracks"] = new JsonArray(tracks.Select(s => s["stageSectionId"].DeepClone()).ToArray()), ["themeId"] = themeId, ["players"] = players
+			["tracks"] = new JsonArray(tracks.Select(s => s["stageSectionId"].DeepClone()).ToArray()), ["themeId"] = 1, ["players"] = players
 		};
 		Raise(race.room, MatchData, new JsonObject { ["result"] = "1", ["data"] = data }.ToJsonString(), null);
 	}

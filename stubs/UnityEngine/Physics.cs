@@ -193,7 +193,7 @@ namespace UnityEngine
 		}
 
 		// The enabled colliders of active scene objects on the masked layers.
-		static IEnumerable<Collider> Colliders(int layerMask)
+		static Collider[] Colliders(int layerMask)
 		{
 			Collider.all.RemoveAll(c => c.destroyed);
 			return Collider.all.Where(c => c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && !c.gameObject.isAsset && c.gameObject.activeInHierarchy).ToArray();
@@ -220,7 +220,7 @@ namespace UnityEngine
 		// and trigger overlaps of this step are told to both sides.
 		internal static void Step(float dt)
 		{
-			Collider[] all = Colliders(-1).ToArray();
+			Collider[] all = Colliders(-1);
 			Dictionary<Collider, Rigidbody> bodyOf = all.ToDictionary(c => c, c => c.body);
 			Collider[] walls = all.Where(c => !c.isTrigger && bodyOf[c] == null).ToArray();
 			var nowTouching = new HashSet<(Collider, Collider)>();
