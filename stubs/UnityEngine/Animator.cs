@@ -1,5 +1,5 @@
 // Stand-in for the engine (UnityEngine): animators, curves and gradients. Nothing is animated; the animator's
-// settings are kept.
+// settings are kept, and a curve evaluates between its keys.
 
 namespace UnityEngine
 {
@@ -39,10 +39,27 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { }
 	}
 
-	// A curve with no keys, as a new one is in the engine: it evaluates to 0.
+	// A curve through the keys a data file gives it, linear between them and flat beyond them; with no keys, as a new
+	// one is in the engine, it evaluates to 0.
 	public class AnimationCurve
 	{
-		public float Evaluate(float time) { return 0f; }
+		[SerializeField] Keyframe[] keys = new Keyframe[0];
+
+		public float Evaluate(float time)
+		{
+			if (keys.Length == 0) return 0f;
+			int i = System.Array.FindIndex(keys, k => k.time > time);
+			if (i < 0) return keys[keys.Length - 1].value;
+			if (i == 0) return keys[0].value;
+			Keyframe a = keys[i - 1], b = keys[i];
+			return a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
+		}
+	}
+
+	public struct Keyframe
+	{
+		public float time;
+		public float value;
 	}
 
 	// The engine's default gradient: white all along.

@@ -101,6 +101,8 @@ namespace UnityEngine
 			Coroutine.StopAll(null);
 			Invoker.Cancel(null);
 			Time.Reset();
+			// As the fixed time step repeats the frames, a fixed seed repeats the random draws.
+			Random.source = new System.Random(1);
 			Resources.Clear();
 			Physics.Clear();
 			PlayerPrefs.Clear();

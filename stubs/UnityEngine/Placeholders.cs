@@ -44,23 +44,30 @@ namespace UnityEngine
 			return go;
 		}
 
-		// A named part of a prefab: a blank child of owner, carrying type; with set, a part that the file describes.
+		// A named part of a prefab: a blank child of owner, carrying type; with set, a part that the file describes. A
+		// name that the file gives twice is one part.
 		internal static Object Part(Component owner, string name, Type type, Func<Component, ICollection<FieldInfo>> set = null)
 		{
+			GameObject go = owner.transform.children.Find(t => t.name == name)?.gameObject;
 			if (set != null)
 			{
-				var part = new GameObject(name, owner.gameObject.isAsset);
-				part.transform.Link(owner.transform);
-				return Build(part, type, set);
+				if (go == null)
+				{
+					go = new GameObject(name, owner.gameObject.isAsset);
+					go.transform.Link(owner.transform);
+				}
+				Component part = Build(go, type, set);
+				return type == typeof(GameObject) ? go : part;
 			}
-			GameObject go = Child(owner, name);
+			go = go ?? Child(owner, name);
 			return type == typeof(GameObject) ? go : go.GetComponent(type);
 		}
 
-		// Adds type to go, sets it as set does (its own parts within this path), then blanks the rest.
-		static Component Build(GameObject go, Type type, Func<Component, ICollection<FieldInfo>> set)
+		// Adds type to go (a GameObject or Transform part: none), sets it as set does (its own parts within this path),
+		// then blanks the rest.
+		internal static Component Build(GameObject go, Type type, Func<Component, ICollection<FieldInfo>> set)
 		{
-			Component c = go.AddComponent(type);
+			Component c = type == typeof(GameObject) || type == typeof(Transform) ? go.transform : go.AddComponent(type);
 			ICollection<FieldInfo> given;
 			path.Add(c);
 			try { given = set(c); }
@@ -71,9 +78,10 @@ namespace UnityEngine
 		}
 
 		// Gives a component added to a placeholder blank children for its null GameObject, Transform and component
-		// fields, and empty arrays and lists. A field of an engine component type that the object itself carries gets
-		// that one, and a field of a component type already on this path gets that component (as a prefab links back
-		// to its owner), instead of a new child. A [HideInInspector] field is set only at run time.
+		// fields, new curves and gradients (which the engine keeps by value), and empty arrays and lists. A field of a
+		// component type that the object itself carries gets that one, and a field of a component type already on this
+		// path gets that component (as a prefab links back to its owner), instead of a new child. A [HideInInspector]
+		// field is set only at run time.
 		internal static void Fill(Component c, ICollection<FieldInfo> given = null)
 		{
 			path.Add(c);
@@ -87,8 +95,9 @@ namespace UnityEngine
 					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
 					else if (t == typeof(GameObject)) f.SetValue(c, Child(c, f.Name));
 					else if (t == typeof(Transform)) f.SetValue(c, Child(c, f.Name).transform);
+					else if (t == typeof(AnimationCurve) || t == typeof(Gradient)) f.SetValue(c, New(t));
 					else if (!typeof(Component).IsAssignableFrom(t) || typeof(Transform).IsAssignableFrom(t)) continue;
-					else if (t.Assembly == typeof(Object).Assembly && c.gameObject.components.Find(t.IsInstanceOfType) is Component own) f.SetValue(c, own);
+					else if (c.gameObject.components.Find(o => o != c && t.IsInstanceOfType(o)) is Component own) f.SetValue(c, own);
 					else if (path.FindLast(t.IsInstanceOfType) is Component owner) f.SetValue(c, owner);
 					else if (!t.IsAbstract && !Holds(t, c.GetType())) f.SetValue(c, Child(c, f.Name).GetComponent(t));
 				}

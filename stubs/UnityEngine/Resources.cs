@@ -1,9 +1,10 @@
 // Stand-in for the engine (UnityEngine): Resources. Resources/<path>.json under Host.ResourcesRoot is read into the
 // ScriptableObject class its "$type" names, or, where it names a component class, is a prefab: a placeholder carrying
 // that component with the fields the file sets (a name in a component or GameObject field is a blank part of the
-// prefab, an object a part described the same way, a path with a '/' another resource, and a null stays null; in a
-// prefab or part, "layer" names its layer and a key naming an engine or plug-in component gives its object that
-// component with the fields set). Any other path gives a blank placeholder (see Placeholders).
+// prefab, the same name twice the same part, an object a part described the same way, a path with a '/' another
+// resource, and a null stays null; in a prefab or part, "layer" names its layer, "active" false starts it inactive,
+// and a key naming a component gives its object that component with the fields set). Any other path gives a blank
+// placeholder (see Placeholders).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -77,7 +78,8 @@ namespace UnityEngine
 		}
 
 		// A prefab's component, or a part of it, as the file describes it: its fields, and of its GameObject the
-		// "layer" by name and the engine components a key names (with their fields).
+		// "layer" by name, "active" false for one that starts inactive, and the components a key names (with their
+		// fields; a game script's own parts and links as a part's).
 		static List<FieldInfo> FillPart(Component c, JsonElement json)
 		{
 			Component outer = prefab;
@@ -86,8 +88,12 @@ namespace UnityEngine
 			{
 				foreach (JsonProperty p in json.EnumerateObject())
 					if (p.Name == "layer") c.gameObject.layer = LayerMask.NameToLayer(p.Value.GetString());
-					else if (Types.Find(p.Name, typeof(Component)) is Type t && t.Assembly == typeof(Object).Assembly)
-						Fill(c.gameObject.GetComponent(t) ?? c.gameObject.AddComponent(t), p.Value);
+					else if (p.Name == "active") c.gameObject.active = p.Value.GetBoolean();
+					else if (Types.Find(p.Name, typeof(Component)) is Type t)
+					{
+						if (t.Assembly == typeof(Object).Assembly) Fill(c.gameObject.GetComponent(t) ?? c.gameObject.AddComponent(t), p.Value);
+						else Placeholders.Build(c.gameObject, t, added => Fill(added, p.Value));
+					}
 				return Fill(c, json);
 			}
 			finally { prefab = outer; }
@@ -96,7 +102,7 @@ namespace UnityEngine
 		static object Read(JsonElement json, Type type, string name = null)
 		{
 			if (json.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
-			if (prefab != null && typeof(Component).IsAssignableFrom(type) && json.ValueKind == JsonValueKind.Object)
+			if (prefab != null && (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject)) && json.ValueKind == JsonValueKind.Object)
 				return Placeholders.Part(prefab, name, type, c => FillPart(c, json));
 			if (type == typeof(string)) return json.ValueKind == JsonValueKind.String ? json.GetString() : json.GetRawText();
 			if (type.IsEnum) return json.ValueKind == JsonValueKind.Number ? Enum.ToObject(type, json.GetInt64()) : Enum.Parse(type, json.GetString(), true);
