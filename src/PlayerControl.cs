@@ -136,8 +136,7 @@ public class PlayerControl : iMono
 		{
 			return;
 		}
-		// Checks the local player's item state, not this racer's, even when the call is for an AI.
-		if (match.me.characterData.haveItem && match.me.characterData.canFireItem)
+		if (player.characterData.haveItem && player.characterData.canFireItem)
 		{
 			itemControl.RpcPlayerFireItem(player);
 		}

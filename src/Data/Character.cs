@@ -64,7 +64,7 @@ namespace Data
 
 		public float gameplayColliderWidth { get { return characterSettingPreset.playgroundScale; } }
 
-		public float gameplayColliderHeight { get { return characterSettingPreset.playgroundScale * 2f; } }
+		public float gameplayColliderHeight { get { return characterSettingPreset.playgroundScale * 3f; } }
 
 		public bool isLevelMax { get { return currentLevel >= characterSettingPreset.levelSettings.Length; } }
 
