@@ -264,6 +264,10 @@ public class ApiServer
 				u["name"] = P("newName");
 				return UserReply();
 			case "/user/tutorial/done":
+				// Finished, not skipped: the tutorial's present from data.json, once.
+				if (P("finished") == "True" && (bool)u["isTutorial"])
+					foreach (var reward in Arr(db, "tutorialPresent"))
+						Credit(N(reward["rewardType"]), N(reward["rewardValue"]), N(reward["rewardValue2"]));
 				u["isTutorial"] = false;
 				return UserReply();
 			case "/user/character/edit":

@@ -1,4 +1,4 @@
-// J3 (log in with Facebook from the landing screen) and J35 (the tutorial, through its race to HOME).
+// J3 (log in with Facebook from the landing screen) and J35 (the tutorial, through its race, the feature views and the fairy draw).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,7 +56,7 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void ANewPlayersTutorialGoesFromRegisterThroughTheSlidesAndItsRaceToTheCharacterView()
+		public void ANewPlayersTutorialGoesFromRegisterThroughTheSlidesItsRaceAndTheFeatureViewsToTheFairyDraw()
 		{
 			using var h = new Harness();
 			StartTests.Boot(null);
@@ -82,17 +82,33 @@ namespace GameTests
 			Assert.Equal(TutorialCheckPoint.GAMEPLAY_END, TutorialControl.GetTutorialCheckPoint());
 			Assert.False(PhotonNetwork.inRoom);
 			Guide(() => StartTests.At(ViewIndex.CHARACTER), "HOME's guide on to the character view");
+			// The character, outlook and item views explain themselves and go back to HOME, whose guide leads on.
+			Guide(() => StartTests.At(ViewIndex.FAIRY), "the feature views' guides to the fairy view");
+			Guide(() => Dialog()?.dialogSetting.title == "@Tutorial.finish.present.title", "the fairy view's guides to the present");
+			PressDialog("@button.ok");
+			Assert.Equal(1, Game.runtimeData.user.qualityEggs);
+			// The next guide draws the present's quality egg.
+			var view = View<Fairy_View>();
+			Func<Fairy_DrawResultPanel> drawn = () => Get<Fairy_DrawResultPanel>(view, "drawResultPanel");
+			Guide(() => drawn()?.gameObject.activeInHierarchy == true && !view.isBusy, "the egg's guide to the drawn fairy");
+			Tap(drawn());
+			string fairy = new Data.Fairy(Game.runtimeData.user.fairyDict.Keys.Single()).name;
+			RunUntil(() => StartTests.All<GroundyTemplate>().FirstOrDefault()?.groundySetting.scripts[0].script == Translate.T("Tutorial.54", "@fairyname", fairy), "the drawn fairy's guide");
+			Guide(() => StartTests.At(ViewIndex.HOME), "the fairy's guides to HOME");
+			Assert.Equal((TutorialCheckPoint.FAITY_EGG_DRAW, 0), (TutorialControl.GetTutorialCheckPoint(), Game.runtimeData.user.qualityEggs));
+			Guide(() => TutorialControl.GetTutorialCheckPoint() == TutorialCheckPoint.FINAL, "HOME's last guide");
 		}
 
 		[Fact]
-		public void APlayerSkippingTheTutorialAtHomeHasItDoneOnTheServer()
+		public void APlayerSkippingTheTutorialAtHomeHasItDoneOnTheServerWithoutItsPresent()
 		{
 			using var h = new Harness();
 			StartToHome(tutorialDone: false);
 			Assert.True(TutorialControl.isTutorialMode);
 			PressDialog("@Tutorial.skip.action.skip");
 			RunUntil(() => !TutorialControl.isTutorialMode, "out of the tutorial");
-			Assert.False(As(new Data.AccountData()).isTutorial);
+			var user = As(new Data.AccountData());
+			Assert.Equal((false, 0), (user.isTutorial, user.qualityEggs));  // skipped: no present
 		}
 
 		[Fact]
