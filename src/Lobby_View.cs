@@ -298,6 +298,8 @@ public class Lobby_View : DragView
             isBusy = false;
             leftPanel.teamMatchPanel.isListen = true;
             Tutorial_Control();
+            // RESULT's play again asks for the search the match button starts.
+            if(_viewData.GetParam<bool>("autoJoin")) OnMatch();
         }, 0.2f);
 
         // Delayed by a zero-time action so the platform setup runs after this call returns.

@@ -84,7 +84,7 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void APublicMatchFromHomesGoRacesToTheResultsAndPlaysAgain()
+		public void APublicMatchFromHomesGoRacesToTheResultsAndAgainSearchesForTheNext()
 		{
 			using var h = new Harness();
 			var exceptions = Exceptions();
@@ -137,8 +137,12 @@ namespace GameTests
 			Assert.Equal(collected, overview.coinGain);
 			Assert.Equal(coins + collected, Game.runtimeData.user.coins);
 
+			// Again: LOBBY starts the next search itself, and the next match's data leads to its race.
 			Tap(Get<Button>(Get<Result_NavigationPanel>(result, "navigationPanel"), "playAgainButton"));
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.LOBBY, "LOBBY to play again");
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.GAMEPLAY, "the next match's GAMEPLAY", 1200);
+			Assert.Equal(PhotonNetwork.room.name, Data.Match.GetCurrentMatch().roomId);
+			Assert.NotEqual(match.roomId, PhotonNetwork.room.name);
 			Assert.Equal(coins + collected, As(account).coins);
 		}
 
@@ -369,7 +373,7 @@ namespace GameTests
 			Assert.Equal(new[] { guest }, MultiplayController.GetRoomInvitations().Select(i => i.targetSearchKey));
 		}
 
-		/// <summary>A friend whose client leaves mid-race is run to the finish by the host as master; RESULT's lobby button leaves the room for LOBBY.</summary>
+		/// <summary>A friend whose client leaves mid-race is run to the finish by the host as master; RESULT's lobby button leaves the room for LOBBY, starting no search.</summary>
 		[Fact]
 		public void AFriendWhoLeavesMidRaceIsFinishedByTheHostAndTheLobbyButtonLeavesTheRoom()
 		{
@@ -383,7 +387,10 @@ namespace GameTests
 
 			Tap(Get<Button>(Get<Result_NavigationPanel>(result, "navigationPanel"), "lobbyButton"));
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.LOBBY, "LOBBY");
-			Assert.False(PhotonNetwork.inRoom);
+			// Only to LOBBY: its buttons wait, no search starts.
+			RunUntil(() => !Get<bool>(View<Lobby_View>(), "isBusy"), "the lobby's buttons");
+			Frames(60);
+			Assert.False(PhotonNetwork.inRoom || Get<bool>(View<Lobby_View>(), "isBusy"));
 		}
 	}
 }
