@@ -1,5 +1,7 @@
-// Stand-in for the game's API server: answers the client's signed form POSTs at /api/<path> on 127.0.0.1 from accounts kept in
-// memory. Game data comes from the repo's Resources/ files and from data.json; it has no prices, odds or limits of its own.
+// Stand-in for the game's API server on 127.0.0.1: answers the client's signed form POSTs at /api/<path> from accounts kept in
+// memory, and the match server's POSTs at /match/result (a race's coins). Game data comes from the repo's Resources/ files and
+// from its own database, data.json (egg prices, invitation rewards, the tutorial's present, ...): every price, reward and
+// limit it applies is named there, none in this code, and it has no odds.
 using System;
 using System.Collections.Generic;
 using System.IO;
