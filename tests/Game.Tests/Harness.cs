@@ -160,20 +160,17 @@ namespace GameTests
 		public static T View<T>() where T : View { return Assert.IsAssignableFrom<T>(ViewController.currentView); }
 
 		/// <summary>
-		/// A finger lifted on the button, as the touch handler reports it to the views, dialogs and shop (ENABLE, then
-		/// TAP); as the engine's ray, it misses a disabled button (its collider is off) and one not active in the scene.
+		/// A finger put down and lifted on the button, a touch as the touch handler makes one reporting it to the views,
+		/// dialogs and shop (DOWN, UP, ENABLE, TAP); the touch ends itself in the next frame. As the engine's ray, it
+		/// misses a disabled button (its collider is off) and one not active in the scene.
 		/// </summary>
 		public static void Tap(Button button)
 		{
 			if (!Hit(button)) return;
-			Game.GetActivity().OnButtonEventListener(ButtonEventId.ENABLE, null, button);
-			Game.GetActivity().OnButtonEventListener(ButtonEventId.TAP, null, button);
-		}
-
-		/// <summary>A finger put down on the button (DOWN), as the touch handler reports it; the race's buttons act on it.</summary>
-		public static void Down(Button button)
-		{
-			if (Hit(button)) Game.GetActivity().OnButtonEventListener(ButtonEventId.DOWN, null, button);
+			var manager = Get<TouchManager>(Game.GetActivity(), "_touchManager");
+			var touch = TouchEvent.Create(manager, manager.transform);
+			foreach (var e in new[] { ButtonEventId.DOWN, ButtonEventId.UP, ButtonEventId.ENABLE, ButtonEventId.TAP })
+				Game.GetActivity().OnButtonEventListener(e, touch, button);
 		}
 
 		static bool Hit(Button button)

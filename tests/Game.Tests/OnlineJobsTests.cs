@@ -109,12 +109,12 @@ namespace GameTests
 			var ui = Get<Gameplay_Interface>(View<Gameplay_View>(), "gameInterface");
 			var body = match.me.playerControl.physicsControl;
 			Frames(30);
-			Down(ui.jumpButton);
+			Tap(ui.jumpButton);
 			RunUntil(() => body.localY > 1f, "the jump");
 			RunUntil(() => body.isGrouded && match.me.playerControl.currentActionManagerType == ActionManager.Type.RUNNING, "the landing");
 			RunUntil(() => match.me.characterData.haveItem && match.me.characterData.canFireItem, "an item from the item box", 1200);
 			var item = match.me.characterData.currentItem;
-			Down(ui.itemSkillPanel.itemButton);
+			Tap(ui.itemSkillPanel.itemButton);
 			RunUntil(() => match.me.characterData.currentItem != item, "the item fired");
 
 			// Every racer runs on the ground to the finish, once.
