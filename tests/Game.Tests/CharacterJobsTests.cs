@@ -27,10 +27,7 @@ namespace GameTests
 			int before = user.characters[CharacterId.PAGO].currentLevel, price = user.characters[CharacterId.PAGO].levelSetting.upgradePrice;
 			int coins = user.coins, diamonds = user.diamonds;
 			Open(ViewIndex.CHARACTER);
-			var powerUp = Info().powerUpPanel;
-			// Tapped on its own panel: through the view, the selection row's GetComponent<its button>() check adds that
-			// component to the blank power-up button in the engine stand-in (Unity gives null) and throws.
-			powerUp.OnButtonTap(Get<GrowButton>(powerUp, "powerUpButton"));
+			Tap(Get<GrowButton>(Info().powerUpPanel, "powerUpButton"));
 			PressDialog("@button.ok");
 			Assert.Equal(before + 1, Game.runtimeData.user.characters[CharacterId.PAGO].currentLevel);
 			AssertAssets(coins - price, diamonds);
@@ -46,8 +43,7 @@ namespace GameTests
 			Open(ViewIndex.CHARACTER);
 			Select(CharacterId.KAPU);
 			Assert.False(Game.runtimeData.user.characters[CharacterId.KAPU].isUnlocked);
-			var unlock = Info().unlockPanel;
-			unlock.OnButtonTap(Get<GrowButton>(unlock, "unlockButton"));
+			Tap(Get<GrowButton>(Info().unlockPanel, "unlockButton"));
 			PressDialog("@dialog.character.unlock.action");
 			PressDialog("@button.ok");
 			Assert.True(Game.runtimeData.user.characters[CharacterId.KAPU].isUnlocked);
@@ -59,12 +55,10 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			var user = StartToHome(first: CharacterId.PAGO);
-			user.coins = 0;
 			Open(ViewIndex.CHARACTER);
 			Select(CharacterId.KAPU);
 			Assert.True(user.characters[CharacterId.KAPU].price > 0);
-			var unlock = Info().unlockPanel;
-			unlock.OnButtonTap(Get<GrowButton>(unlock, "unlockButton"));
+			Tap(Get<GrowButton>(Info().unlockPanel, "unlockButton"));
 			RunUntil(() => Dialog() != null, "a dialog");
 			Assert.Equal("@error.coins.insufficient.title", Dialog().dialogSetting.title);
 			Frames(30);
@@ -81,7 +75,7 @@ namespace GameTests
 			Call(new API.User.CharacterUnlock(CharacterId.KAPU, () => unlocked = true), () => unlocked, "unlock");
 			Open(ViewIndex.CHARACTER);
 			Select(CharacterId.KAPU);
-			Get<System.Action>(Get<Character_NavigationPanel>(View<Character_View>(), "navigationPanel"), "onBack")();
+			Tap(Get<Character_NavigationPanel>(View<Character_View>(), "navigationPanel").backButton);
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME, "HOME after back");
 			Assert.Equal(CharacterId.KAPU, Game.runtimeData.user.currentCharacterId);
 			Assert.Equal(Common.CharacterEnum2CharacterId(CharacterId.KAPU), PPs.baseData.pendingUpdate_CurrentCharacter);
