@@ -13,7 +13,7 @@ namespace GameTests
 			return (BuyAssetController)typeof(BuyAssetController).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		}
 
-		/// <summary>HOME's diamond button, the shop built, and the first diamond tile tapped as the shop's list reports it.</summary>
+		/// <summary>HOME's diamond button, the shop built, and the first diamond tile tapped.</summary>
 		static Data.DiamondProduct BuyFirstDiamondPack()
 		{
 			var home = View<Home_View>();
@@ -24,7 +24,7 @@ namespace GameTests
 			System.Func<System.Collections.Generic.List<ShopProductItem_ListData>> tiles = () => Get<System.Collections.Generic.List<ShopProductItem_ListData>>(panel, "listDatas");
 			RunUntil(() => tiles()?.Count > 0, "the diamond packs listed");
 			var pack = tiles()[0];
-			panel.OnItemSelected(0, pack, null);
+			Tap(pack.listObject);
 			return pack.diamondProduct;
 		}
 

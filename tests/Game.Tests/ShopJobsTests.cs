@@ -9,6 +9,24 @@ namespace GameTests
 {
 	public class ShopJobsTests
 	{
+		/// <summary>HOME's outlook button, then the preview's button of that position: the preview's selection panel.</summary>
+		static Outlook_Preview_SelectionPanel Outlooks(OutlookPosition position)
+		{
+			RunUntil(() => !Get<bool>(View<Home_View>(), "isBusy"), "home ready");
+			Tap(Get<List<Home_FeatureButton_ListData>>(Get<Home_NavigationPanel>(View<Home_View>(), "navigationPanel"), "itemListDatas")
+				.Single(d => d.type == Home_FeatureButton_ListData.Type.OUTLOOK).listObject);
+			RunUntil(() => ViewController.currentViewIndex == ViewIndex.OUTLOOK_PREVIEW, "outlook preview");
+			Frames(10);
+			Tap(Position(position));
+			Frames(30);
+			return Get<Outlook_Preview_SelectionPanel>(View<Outlook_Preview_View>(), "outlookSelectionPanel");
+		}
+
+		static OutlookTypeIcon Position(OutlookPosition position)
+		{
+			return Get<Dictionary<OutlookPosition, OutlookTypeIcon>>(Get<Outlook_Preview_PositionPanel>(View<Outlook_Preview_View>(), "outlookPositionPanel"), "typeButtons")[position];
+		}
+
 		[Fact]
 		public void OutlookBoughtInThePreviewForItsPriceIsOwnedWornAndSentWithTheNextLogin()
 		{
@@ -16,20 +34,16 @@ namespace GameTests
 			StartToHome(first: CharacterId.PAGO);
 			var user = Fund();
 			int coins = user.coins, diamonds = user.diamonds;
-			ViewController.SwitchView(ViewIndex.OUTLOOK_PREVIEW, Outlook_Preview_View.DATA_KEY, new Outlook_Preview_View.InitData { outlookPosition = OutlookPosition.UPPER });
-			RunUntil(() => ViewController.currentViewIndex == ViewIndex.OUTLOOK_PREVIEW, "outlook preview");
-			Frames(10);
-			var selection = Get<Outlook_Preview_SelectionPanel>(View<Outlook_Preview_View>(), "outlookSelectionPanel");
+			var selection = Outlooks(OutlookPosition.UPPER);
 			var icon = Get<Dictionary<int, OutlookIcon>>(Get<Outlook_Preview_OutlookGird>(selection, "currentOutlookGrid"), "outlookIconDict")[403];
 			Assert.False(user.HaveOutlooks(403));
 			Tap(icon);
 			Frames(30);
-			var detail = Get<Outlook_Preview_OutlookDetail>(selection, "currentOutlookDetail");
-			detail.OnButtonTap(Get<GrowButton>(detail, "_actionButton"));
+			Tap(Get<GrowButton>(Get<Outlook_Preview_OutlookDetail>(selection, "currentOutlookDetail"), "_actionButton"));
 			PressDialog("@dialog.outlook.unlock.action");
 			RunUntil(() => Game.runtimeData.user.HaveOutlooks(403) && Game.runtimeData.user.currentCharacter.IsUsingOutlook(403), "outlook 403 owned and worn");
 
-			Get<System.Action<OutlookPosition>>(Get<Outlook_Preview_PositionPanel>(View<Outlook_Preview_View>(), "outlookPositionPanel"), "onPositionChanged")(OutlookPosition.NONE);
+			Tap(Position(OutlookPosition.NONE));
 			Assert.Contains("403", PPs.baseData.pendingUpdate_Outlooks);
 			bool loggedIn = false;
 			Call(Login(ok => loggedIn = ok), () => loggedIn, "login");
@@ -43,11 +57,7 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			StartToHome(first: CharacterId.PAGO);
-			ViewController.SwitchView(ViewIndex.OUTLOOK_PREVIEW, Outlook_Preview_View.DATA_KEY, new Outlook_Preview_View.InitData { outlookPosition = OutlookPosition.ACCESSORIE });
-			RunUntil(() => ViewController.currentViewIndex == ViewIndex.OUTLOOK_PREVIEW, "outlook preview");
-			Frames(10);
-			var selection = Get<Outlook_Preview_SelectionPanel>(View<Outlook_Preview_View>(), "outlookSelectionPanel");
-			Tap(Get<Dictionary<int, OutlookIcon>>(Get<Outlook_Preview_OutlookGird>(selection, "currentOutlookGrid"), "outlookIconDict")[901]);
+			Tap(Get<Dictionary<int, OutlookIcon>>(Get<Outlook_Preview_OutlookGird>(Outlooks(OutlookPosition.ACCESSORIE), "currentOutlookGrid"), "outlookIconDict")[901]);
 			Frames(30);
 			Assert.Contains(StartTests.All<CharacterObject>(), c => c.accessoriesDict.ContainsKey(901));
 		}
@@ -63,8 +73,7 @@ namespace GameTests
 			Open(ViewIndex.ITEM);
 			int id = RSProductionData.Get().itemPresets[0].id, before = user.itemDataDict[id].level, price = user.itemDataDict[id].upgradePrice;
 			int coins = user.coins, diamonds = user.diamonds;
-			var upgrade = ItemInfo().mainPanel.upgradePanel;
-			upgrade.OnButtonTap(Get<GrowButton>(upgrade, "powerUpButton"));
+			Tap(Get<GrowButton>(ItemInfo().mainPanel.upgradePanel, "powerUpButton"));
 			PressDialog("@button.ok");
 			Assert.Equal(before + 1, Game.runtimeData.user.itemDataDict[id].level);
 			AssertAssets(coins, diamonds - price);
@@ -79,10 +88,9 @@ namespace GameTests
 			int coins = user.coins, diamonds = user.diamonds;
 			Open(ViewIndex.ITEM);
 			int id = RSProductionData.Get().itemPresets[0].id;
-			var reforge = ItemInfo().reforgePanel;
 			System.Func<int, Item_InfoPanel_Reforge_Button> button = r => Get<List<Item_InfoPanel_Reforge_Button>>(ItemInfo().reforgePanel, "buttons").First(b => b.reforgeId == r);
 			Tap(button(1));
-			reforge.unlockPanel.OnButtonTap(Get<GrowButton>(reforge.unlockPanel, "reforgeButton"));
+			Tap(Get<GrowButton>(ItemInfo().reforgePanel.unlockPanel, "reforgeButton"));
 			PressDialog("@dialog.item.reforge.unlock.action");
 			PressDialog("@button.ok");
 			Assert.True(Game.runtimeData.user.itemDataDict[id].IsReforgeUnlocked(1));
@@ -90,7 +98,7 @@ namespace GameTests
 
 			Tap(button(0));
 			Assert.Equal(0, Game.runtimeData.user.itemDataDict[id].reforge);
-			Get<System.Action>(Get<Item_NavigationPanel>(View<Item_View>(), "navigationPanel"), "onBack")();
+			Tap(Get<Item_NavigationPanel>(View<Item_View>(), "navigationPanel").backButton);
 			Assert.True(PPs.baseData.isPendingUpdate_ReforgesVal);
 			Assert.Contains(id + ":0", PPs.baseData.pendingUpdate_Reforges);
 			AssertAssets(coins - RSProductionData.Get().itemPresets[0].reforgeSettings[0].price, diamonds);
@@ -147,9 +155,8 @@ namespace GameTests
 			Open(ViewIndex.LOBBY);
 			var fairies = Get<Lobby_FairyrSelectionPanel>(Get<Lobby_RightPanel>(View<Lobby_View>(), "rightPanel"), "fairySelection");
 			var row = Get<List<Lobby_FairyOption_ListData>>(fairies, "listDatas").First(d => d.fairyId == fairyId);
-			// The list's tap callback: in the engine stand-in a list slot's listObject field starts as a blank placeholder,
-			// so the slot never loads the row's own button (ListAreaItemContainer.Load).
-			Get<ListArea.Setting>(Get<ListArea>(fairies, "listArea"), "setting").onListItemTapped(row.index, row, null);
+			RunUntil(() => !Get<bool>(View<Lobby_View>(), "isBusy"), "lobby ready");
+			Tap(row.listObject);
 			Assert.Equal(fairyId, Game.runtimeData.user.currentFairyId);
 		}
 
@@ -158,7 +165,7 @@ namespace GameTests
 			return (BuyAssetController)typeof(BuyAssetController).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
 		}
 
-		/// <summary>HOME's coin button, then the first coin pack tapped as the shop's list reports it.</summary>
+		/// <summary>HOME's coin button, then the first coin pack's tile.</summary>
 		static Data.CoinProduct TapFirstCoinPack()
 		{
 			var home = View<Home_View>();
@@ -168,7 +175,7 @@ namespace GameTests
 			var panel = Get<ShopPanel>(BuyAsset(), "shopPanel");
 			System.Func<List<ShopProductItem_ListData>> tiles = () => Get<List<ShopProductItem_ListData>>(panel, "listDatas");
 			RunUntil(() => tiles()?.Count > 0, "the coin packs listed");
-			panel.OnItemSelected(0, tiles()[0], null);
+			Tap(tiles()[0].listObject);
 			return tiles()[0].coinProduct;
 		}
 
