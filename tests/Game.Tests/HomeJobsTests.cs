@@ -66,7 +66,7 @@ namespace GameTests
 			Assert.NotEqual(language, PPs.baseData.playerSetting_Language);
 			var changed = PPs.baseData.playerSetting_Language;
 
-			Get<System.Action>(Get<Setting_NavigationPanel>(View<Setting_View>(), "navigationPanel"), "onBack")();
+			Tap(Get<Setting_NavigationPanel>(View<Setting_View>(), "navigationPanel").backButton);
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.LANDING || ViewController.currentViewIndex == ViewIndex.NONE, "the restart");
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME, "HOME after the restart", 6000);
 			Assert.Equal(changed, PPs.baseData.playerSetting_Language);

@@ -227,7 +227,7 @@ namespace GameTests
 			var selection = Get<Lobby_FriendSelection_Panel>(lobby, "friendSelection_Panel");
 			RunUntil(() => !Get<bool>(selection, "isBusy"), "the friend selection");
 			var row = Get<System.Collections.Generic.List<FriendSelection_ListData>>(selection, "friendListDatas").Single(r => r.friend.searchKey == guest.key);
-			Get<ListArea.Setting>(Get<ListArea>(selection, "listArea"), "setting").onListItemTapped(row.index, row, null);
+			Tap(row.listObject);
 			Tap(Get<GrowButton>(selection, "nextButton"));
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.TEAMMATCH, "TEAMMATCH view");
 			return (host, guest, profile);

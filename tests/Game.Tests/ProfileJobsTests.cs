@@ -17,9 +17,9 @@ namespace GameTests
 		}
 
 		/// <summary>Taps an input area, and the person types the text and confirms on the on-screen keyboard.</summary>
-		static void Type(UIComponent panel, Button inputArea, string text)
+		static void Type(Button inputArea, string text)
 		{
-			panel.OnButtonTap(inputArea);
+			Tap(inputArea);
 			Frames(2);
 			Assert.True(Host.Type(text, false));
 			Frames(2);
@@ -36,9 +36,8 @@ namespace GameTests
 			Open(ViewIndex.SOCIAL);
 			var view = View<Social_View>();
 			Nav(view, 3);
-			var rename = Get<Social_RenamePanel>(view, "renamePanel").renameController;
 			string name = "Renamed" + System.Guid.NewGuid().ToString("N").Substring(0, 4);
-			Type(rename, rename.inputArea_Button, name);
+			Type(Get<Social_RenamePanel>(view, "renamePanel").renameController.inputArea_Button, name);
 			PressDialog("@button.ok");
 			PressDialog("@button.ok");
 			Assert.Equal(name, Game.runtimeData.user.name);
@@ -53,8 +52,7 @@ namespace GameTests
 			Open(ViewIndex.SOCIAL);
 			var view = View<Social_View>();
 			Nav(view, 4);
-			var input = Get<Reward_RedeemPanel>(view, "redeemPanel").inputControl;
-			Type(input, input.inputArea_Button, "12345678-ABCDEFGH-1234-5678");
+			Type(Get<Reward_RedeemPanel>(view, "redeemPanel").inputControl.inputArea_Button, "12345678-ABCDEFGH-1234-5678");
 			PressDialog("@button.ok");
 			PressDialog("@button.ok");
 			Assert.Equal(coins + 5000, Game.runtimeData.user.coins);
@@ -69,8 +67,7 @@ namespace GameTests
 			Open(ViewIndex.SOCIAL);
 			var view = View<Social_View>();
 			Nav(view, 4);
-			var input = Get<Reward_RedeemPanel>(view, "redeemPanel").inputControl;
-			Type(input, input.inputArea_Button, "87654321ZZZZZZZZ99999999");
+			Type(Get<Reward_RedeemPanel>(view, "redeemPanel").inputControl.inputArea_Button, "87654321ZZZZZZZZ99999999");
 			PressDialog("@button.ok");
 			RunUntil(() => Dialog()?.dialogSetting.subTitle == "@ui.reward.redeem.fail.description", "the refused code dialog");
 			Assert.Equal(coins, Game.runtimeData.user.coins);
