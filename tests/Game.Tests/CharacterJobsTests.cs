@@ -97,7 +97,8 @@ namespace GameTests
 			var icon = Get<System.Collections.Generic.Dictionary<Data.Talent, TalentIcon>>(Get<Talent_OverviewPanel>(view, "overviewPanelSta"), "talentIcons")
 				.First(p => !p.Key.isRequireOtherTalent).Value;
 			int id = icon.talent.id;
-			ViewController.OnButtonEventListener(ButtonEventId.DOUBLE_TAP, null, icon);
+			Tap(icon);
+			Tap(Get<GrowButton>(Get<Talent_DetailPanel>(view, "detailPanel"), "addButton"));
 			Assert.Equal(1, Game.runtimeData.user.userTalentManager.GetCurrentLevel(id));
 			Tap(view.backButton);
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.HOME, "HOME after back");

@@ -29,12 +29,13 @@ namespace GameTests
 			Assert.Contains(other.key, TopPlayers());
 			Assert.Contains(Game.runtimeData.leagueData.groupPlayers, u => u.isMe);
 
-			// A top player's row opens that player's profile.
-			var ladder = Get<League_Panel>(View<League_View>(), "mainPanel");
-			ladder.SwitchMode(League_Panel.Mode.TOP_PLAYERS);
-			var list = Get<League_TopPlayerListPanel>(ladder, "topPlayerListPanel");
-			var row = Get<List<League_TopPlayerListData>>(list, "listDatas").First(r => r.leagueUser.searchKeyObject.key == other.key);
-			Get<ListArea.Setting>(Get<ListArea>(list, "listArea"), "setting").onListItemDoubleTapped(row.index, row, null);
+			// The top players' button, then a double tap on a player's row opens that player's profile.
+			RunUntil(() => !Get<bool>(View<League_View>(), "isBusy"), "the league view idle");
+			Tap(Get<NavigationButton[]>(Get<NavigationPanel>(View<League_View>(), "navigationPanel"), "navButtons")[1]);
+			var list = Get<League_TopPlayerListPanel>(Get<League_Panel>(View<League_View>(), "mainPanel"), "topPlayerListPanel");
+			var row = Get<List<League_TopPlayerListData>>(list, "listDatas").First(r => r.leagueUser.searchKeyObject.key == other.key).listObject;
+			Tap(row);
+			Tap(row);
 			var dialogs = Game.GetActivity().dialogCameraContainer_T.gameObject.GetComponentInChildren<DialogController>();
 			RunUntil(() => Get<UserDetailDialog>(dialogs, "currentUserDetailDialog") != null, "the player's profile");
 			Assert.Equal(other.key, Get<Data.BaseUser>(Get<UserDetailDialog>(dialogs, "currentUserDetailDialog"), "baseUser").searchKey);
