@@ -83,26 +83,42 @@ namespace GameTests
 			return result;
 		}
 
-		[Fact]
-		public void APublicMatchFromHomesGoRacesToTheResultsAndAgainSearchesForTheNext()
+		/// <summary>A new player with that first character starts a public match from HOME's GO: frames to its race's start.</summary>
+		static Data.Match PublicRace(CharacterId first = CharacterId.PAGO)
 		{
-			using var h = new Harness();
-			var exceptions = Exceptions();
-			int coins = StartToHome().coins;
-			var account = new Data.AccountData();
+			StartToHome(first: first);
 			var home = View<Home_View>();
 			RunUntil(() => !Get<bool>(home, "isBusy"), "HOME ready");
 			Tap(Get<Button>(home, "goButton"));
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.LOBBY, "LOBBY");
 			Match();
-
-			// The match server's MATCH_DATA: this player and AI racers in the other seats.
 			RunUntil(() => ViewController.currentViewIndex == ViewIndex.GAMEPLAY, "GAMEPLAY", 1200);
 			var match = Data.Match.GetCurrentMatch();
+			RunUntil(() => match.isRaceStarted, "the countdown's end", 3000);
+			return match;
+		}
+
+		/// <summary>The race's game events raised from now on, as the game reads them.</summary>
+		static List<EventPackage> Events()
+		{
+			var events = new List<EventPackage>();
+			PhotonNetwork.OnEventCall += (code, content, sender) => { if (code == (byte)PhotonBase.PackageType.GAME_EVENT) events.Add(new EventPackage((string)content)); };
+			return events;
+		}
+
+		[Fact]
+		public void APublicMatchFromHomesGoRacesToTheResultsAndAgainSearchesForTheNext()
+		{
+			using var h = new Harness();
+			var exceptions = Exceptions();
+			var match = PublicRace();
+			int coins = Game.runtimeData.user.coins;
+			var account = new Data.AccountData();
+
+			// The match server's MATCH_DATA: this player and AI racers in the other seats.
 			Assert.Equal(PhotonNetwork.room.name, match.roomId);
 			Assert.Equal(new[] { false, true, true, true }, match.players.OrderBy(p => p.order).Select(p => p.isAI));
 			Assert.True(match.me.order == 0 && match.players.Select(p => p.searchKey).Distinct().Count() == 4);
-			RunUntil(() => match.isRaceStarted, "the countdown's end", 3000);
 			Assert.Equal(100, PhotonNetwork.player.customProperties[PlayerPropertyType.LOADING_PROGRESS.ToString()]);
 
 			// The jump button jumps and lands; the item box's item fires from the item button.
@@ -117,11 +133,12 @@ namespace GameTests
 			Tap(ui.itemSkillPanel.itemButton);
 			RunUntil(() => match.me.characterData.currentItem != item, "the item fired");
 
-			// Every racer runs on the ground to the finish, once.
+			// Every racer runs on the ground to the finish (beyond it the track's run-out ends), once.
 			var finishes = new List<string>();
 			PhotonNetwork.OnEventCall += (code, content, sender) => { if (code == (byte)PhotonBase.PackageType.RACE_COMPLETE) finishes.Add(((string)content).Split('|')[0]); };
 			float lowest = 0f, deep = Game.GetActivity().playgroundControl.stage.deepPoint;
-			var result = RaceToResult(() => lowest = Math.Min(lowest, match.players.Min(p => p.playerControl.physicsControl.localY)));
+			var result = RaceToResult(() => lowest = match.players.Where(p => !p.playerControl.physicsControl.isFinished)
+				.Aggregate(lowest, (low, p) => Math.Min(low, p.playerControl.physicsControl.localY)));
 			Assert.True(lowest >= deep);
 			Assert.Equal(match.players.Select(p => p.searchKey.ToString()).OrderBy(k => k), finishes.OrderBy(k => k));
 			Assert.Empty(exceptions);
@@ -144,6 +161,60 @@ namespace GameTests
 			Assert.Equal(PhotonNetwork.room.name, Data.Match.GetCurrentMatch().roomId);
 			Assert.NotEqual(match.roomId, PhotonNetwork.room.name);
 			Assert.Equal(coins + collected, As(account).coins);
+		}
+
+		[Fact]
+		public void TheRaceViewsItemAndSkillButtonsFireAtTheOtherRacers()
+		{
+			using var h = new Harness();
+			var match = PublicRace(CharacterId.KAPU);
+			var me = match.me;
+			var events = Events();
+			var ui = Get<Gameplay_Interface>(View<Gameplay_View>(), "gameInterface");
+			ActionManager.Type? hit = null;
+			bool slowed = false;
+
+			// The player fires each item the item boxes give and uses the skill when the MP is full. An item hits another
+			// racer (the item controller launched it and its script hit), which its hit knocks down; Kapu's clouds slow
+			// the racers running through them.
+			RaceToResult(() =>
+			{
+				if (me.characterData.haveItem && me.characterData.canFireItem) Tap(ui.itemSkillPanel.itemButton);
+				if (me.characterData.canUseSkill) Tap(ui.itemSkillPanel.skillButton);
+				hit = hit ?? events.Find(e => e.eventType == EventPackageType.ONHIT_ITEM && e.playerItemData.owner == me)?.player.playerControl.currentActionManagerType;
+				slowed |= match.players.Exists(p => p != me && p.characterData.kapuSpeedDown.isActivated);
+			});
+			Assert.Contains(hit, new ActionManager.Type?[] { ActionManager.Type.KNOCK_DOWN, ActionManager.Type.KNOCK_BACK });
+			Assert.True(slowed);
+		}
+
+		[Fact]
+		public void ComputerRacersTakeItemBoxesAndFireTheirItemsAtThePlayer()
+		{
+			using var h = new Harness();
+			var match = PublicRace();
+			var me = match.me;
+			var events = Events();
+			var ui = Get<Gameplay_Interface>(View<Gameplay_View>(), "gameInterface");
+			bool knocked = false;
+			var result = RaceToResult(() =>
+			{
+				if (me.characterData.haveItem && me.characterData.canFireItem) Tap(ui.itemSkillPanel.itemButton);
+				knocked |= me.playerControl.currentActionManagerType == ActionManager.Type.KNOCK_DOWN;
+			});
+			foreach (var ai in match.players.Where(p => p.isAI))
+			{
+				Assert.Contains(events, e => e.eventType == EventPackageType.ITEM_GET && e.player == ai);
+				Assert.Contains(events, e => e.eventType == EventPackageType.ITEM_FIRE && e.player == ai);
+			}
+
+			// The player is knocked down by their items too. The racers hit finish behind the places their seats alone would
+			// give them, as RESULT shows.
+			Assert.True(knocked);
+			var byTime = match.players.OrderBy(p => p.goalResult.timeSpan).ToList();
+			var behind = match.players.First(p => byTime.IndexOf(p) > p.order);
+			var rows = Get<Result_Option[]>(Get<Result_RightPanel>(result, "rightPanel"), "resultOptions");
+			Assert.Equal(byTime.IndexOf(behind), rows.Single(row => row.player == behind).goalPosition);
 		}
 
 		[Fact]
