@@ -45,8 +45,7 @@ namespace API.User
 
         protected override void OnAPICallbackException(int errorCode, string message, object errorObject)
         {
-            // Code 30 asks the caller to retry. Any other code calls nothing, and onFail is never
-            // called from this method.
+            // Code 30 asks the caller to retry. Any other code calls onFail.
             switch( errorCode ) {
             case 3:
                 onMaintenance( message );
@@ -56,6 +55,9 @@ namespace API.User
                 break;
 			case 30:
 				onRetry();
+				break;
+			default:
+				onFail();
 				break;
             }
         }
