@@ -189,7 +189,7 @@ public class Activity : iMono
             return true;
         };
 
-        // On a failed load the web view object is destroyed, and onClose does not run from here.
+        // On a failed load the web view object is destroyed, music state is restored and onClose runs.
         this.uniWebView.OnLoadComplete += delegate(UniWebView webView, bool success, string errorMessage) {
             if(success)
             {
@@ -200,6 +200,11 @@ public class Activity : iMono
                 if (uniWebView != null)
                 {
                     GameObject.DestroyObject(uniWebView.gameObject);
+                }
+                AudioManager.UpdateBGMStats();
+                if(onClose != null)
+                {
+                    onClose();
                 }
             }
         };
