@@ -472,9 +472,11 @@ public partial class ApiJson {
 
 
 
-				// The indexer throws KeyNotFoundException when "talents" is absent. Only a missing
-				// or non-object value that comes through as null is tolerated.
-				var talentBox = dict["talents"] as Dictionary<string, object>;
+				// A missing "talents" key, or a non-object value that comes through as null, leaves
+				// talentDict empty.
+				object talentObj;
+				dict.TryGetValue("talents", out talentObj);
+				var talentBox = talentObj as Dictionary<string, object>;
 				if(talentBox != null) {
 					foreach(KeyValuePair<string, object> pair in talentBox) {
 
@@ -525,9 +527,9 @@ public partial class ApiJson {
 			/// </summary>
 			public string GetSerializedString() {
 
-				// This is the same dictionary held by the object, not a copy. The removals are
-				// permanent, so SerializeToDict returns the stripped data afterwards as well.
-				var cleanUpDict = dict;
+				// This is a shallow copy of the dictionary held by the object, so the removals do
+				// not change what SerializeToDict returns.
+				var cleanUpDict = new Dictionary<string, object>(dict);
 
 				cleanUpDict.Remove("uid");
 				cleanUpDict.Remove("coins");
