@@ -92,6 +92,8 @@ public class AudioManager : iMono
                 if (id == BgmIds.NONE)
                 {
                     DestroyAndCreateAS();
+                    this.clips = new AudioClip[] { };
+                    this.lastBgmId = BgmIds.NONE;
                 }
             }
         }
