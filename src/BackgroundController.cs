@@ -151,11 +151,15 @@ public class BackgroundController : iMono
 
     void _SetBrightness(bool darken)
     {
-        // Only MAIN_THEME_BRIGHT supports brightness, and it relies on that template being
-        // MainThemeBrightBackground.
+        // Only MAIN_THEME_BRIGHT supports brightness; until its MainThemeBrightBackground template
+        // has walked in, nothing changes.
         if (this.currentBackgroundId == BackgroundId.MAIN_THEME_BRIGHT)
         {
-            ((MainThemeBrightBackground)currentTemplate).SetBrightness(darken);
+            MainThemeBrightBackground bright = currentTemplate as MainThemeBrightBackground;
+            if (bright != null)
+            {
+                bright.SetBrightness(darken);
+            }
         }
     }
 }
