@@ -105,12 +105,12 @@ public class DebuggerLayout {
     }
 
     /// <summary>
-    /// Width leaves room for the close button on the left and, as written, three header-height
-    /// squares on the right, inset by the padding on each side.
+    /// Width leaves room for the close button on the left and the four header-height action
+    /// button squares on the right, inset by the padding on each side.
     /// </summary>
     public Rect headerCommandBarRect {
         get {
-            return new Rect(headerCloseButtonRect.width + headerCommandBarPadding, headerCommandBarPadding, Screen.width - headerCommandBarPadding * 2 - headerRect.height * 3, headerRect.height - headerCommandBarPadding * 2);
+            return new Rect(headerCloseButtonRect.width + headerCommandBarPadding, headerCommandBarPadding, Screen.width - headerCommandBarPadding * 2 - headerRect.height * 5, headerRect.height - headerCommandBarPadding * 2);
         }
     }
 
