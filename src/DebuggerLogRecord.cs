@@ -137,6 +137,7 @@ public class DebuggerLogRecord : DebuggerInterface {
         currentLogs.ForEach((log) => {
             // Even and odd rows use different styles so adjacent records can be told apart.
             if (logCount % 2 == 0) { GUILayout.BeginVertical(GetStyle("logRecord")); } else { GUILayout.BeginVertical(GetStyle("logRecordAlt")); }
+            bool showStack = !log.collapsed && log.haveStackTrace;
             GUILayout.BeginHorizontal();
             // Severity mark is a square twice the title font size, matching the stack indent.
             GUILayout.Button(string.Empty, GetStyle(GetMarkStyleName(log.logGroup)), GUILayout.Width(GetStyle("logRecordTitle").fontSize * 2), GUILayout.Height(GetStyle("logRecordTitle").fontSize * 2));
@@ -146,7 +147,7 @@ public class DebuggerLogRecord : DebuggerInterface {
             GUILayout.EndHorizontal();
             // Tapping the title or the stack text toggles expansion; records without a stack trace
             // never show a second row.
-            if (!log.collapsed && log.haveStackTrace) {
+            if (showStack) {
                 if (GUILayout.Button(log.stackTrace, GetStyle("logRecordStack"))) {
                     log.collapsed = !log.collapsed;
                 }
