@@ -68,7 +68,7 @@ public class DescriptionPanel : UIComponent {
 			contentLabel.SetActive(true);
 			contentBackgroundSprite.gameObject.SetActive(true);
 			contentLabel.SetText(content).Commit();
-			contentBackgroundSprite.enabled = false;
+			contentBackgroundSprite.enabled = true;
 		}
 	}
 	
