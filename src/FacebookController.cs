@@ -59,7 +59,8 @@ public class FacebookController
 	public static void Clear()
 	{
 		FB.Logout();
-		// A new instance is made, but the stored access token in prefs is kept.
+		// A new instance is made, and the stored access token in prefs is emptied.
+		instance.accessToken = string.Empty;
 		_instance = new FacebookController();
 	}
 	
