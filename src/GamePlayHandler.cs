@@ -158,6 +158,7 @@ public class GamePlayHandler : PhotonBase
 
             if(int.TryParse(message, out gameStartCounter))
             {
+                startLoadingTime = new ITime();
                 if(gameStartCounter == 5)
                 {
                     match.isRaceLoadCompleted = true;
