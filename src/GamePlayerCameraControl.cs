@@ -210,8 +210,8 @@ public class GamePlayerCameraControl : MonoBehaviour
 			darkenSprite.color = new Color(0,0,0,Easing.EaseInOutCubic(fromRate, toRate, offset));
 			
 		}, ()=>{
-			// Hides the overlay renderer at the end whenever toRate is non-negative.
-			if(toRate>=0)
+			// Hides the overlay renderer at the end when the fade ends fully transparent.
+			if(toRate<=0)
 				darkenSprite.GetComponent<Renderer>().enabled = false;
 			if(onComplete!=null)
 				onComplete();
