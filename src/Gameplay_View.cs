@@ -66,7 +66,7 @@ public class Gameplay_View : View
 
 	private void OnDisconnected()
 	{
-		gameInterface.SetMaskAlpha(0.7f, delegate {
+		System.Action showDialog = delegate {
 			DialogSetting dialogSetting = new DialogSetting();
 			dialogSetting.SetTitle("@error.game.disconnected.title");
 			dialogSetting.SetSubTitle("@error.game.disconnected.description");
@@ -77,13 +77,26 @@ public class Gameplay_View : View
 				});
 			}, true);
 			DialogController.Show(dialogSetting);
-		});
+		};
+
+		if (gameInterface == null)
+		{
+			showDialog();
+			return;
+		}
+		gameInterface.SetMaskAlpha(0.7f, showDialog);
 	}
 
 	private void StartQuitGameFlow(System.Action onComplete)
 	{
 		// The screen is fully masked before the UI is unloaded and the playground cleared, so the
 		// teardown is never seen.
+		if (gameInterface == null)
+		{
+			playgroundControl.CleanUp ();
+			onComplete();
+			return;
+		}
 		gameInterface.SetMaskAlpha(1, delegate {
 			gameInterface.ForceUnloadUI();
 			playgroundControl.CleanUp ();
