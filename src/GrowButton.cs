@@ -254,7 +254,7 @@ public class GrowButton : Button
 	public GrowButton SetDrawOrder (int drawOrder, DrawLayerIds layer = DrawLayerIds.DEFAULT)
 	{
 		this.drawOrder = drawOrder;
-		this.drawLayer = DrawLayerIds.DEFAULT;
+		this.drawLayer = layer;
 
 		return this;
 	}
