@@ -45,7 +45,7 @@ public class ITime
     public DateTime dateTime
     {
         // The setter stores the value as given, so writing back a read value adds the offset
-        // again; AddSecond does this each call.
+        // again; AddSecond works on the stored value instead.
         get { return _dateTime.AddSeconds(timeAdjustment); }
         set { _dateTime = value; }
     }
@@ -158,7 +158,7 @@ public class ITime
 
     public void AddSecond(float second)
     {
-        this.dateTime = this.dateTime.AddSeconds(second);
+        _dateTime = _dateTime.AddSeconds(second);
     }
 
     public TimeSpan GetTimeSpanFromNow()
