@@ -40,14 +40,13 @@ public class InputManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Calls onCancel without a null check and does not destroy the object, so a session set up
-    /// with a null onCancel throws here.
+    /// Calls onCancel if one was given and destroys the object, ending the session.
     /// </summary>
     public static void Cancel()
     {
         if (__instance != null)
         {
-            __instance.onCancel();
+            __instance._Cancel();
         }
     }
 
