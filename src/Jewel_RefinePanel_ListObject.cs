@@ -164,6 +164,10 @@ public class Jewel_RefinePanel_ListObject : ListAreaItemObject {
         {
             SetActive(true);
 
+            labels[1].SetText(mineSlot.unlockGems.diamondStringFull).Commit();
+            labels[2].SetText(mineSlot.name).Commit();
+            labels[3].SetText(mineSlot.name).Commit();
+
             switch(mineSlot.status){                
                 case Data.MineSlot.MineSlotStatus.STANDBY: 
                     statusIconSprite.SetSprite("UI_Jewel_Refine_Status_StandBy");
