@@ -26,7 +26,7 @@ public abstract class JsonArray
 
     bool isContainIndex(int index)
     {
-        return index >= 0 && index < objects.Count;
+        return index >= 0 && index < objects.Count && objects[index] != null;
     }
 
     public void TryGetInt(int index, out int variable, int defaultInt = 0)
