@@ -165,10 +165,10 @@ public class ListArea : UIComponent {
   }
 
   /// <summary>
-  /// restorePosition is not read; the stored friend list scroll position is used in its place.
+  /// restorePosition is the scroll position, as a fraction of content size, the list opens at.
   /// </summary>
   public void Build(ListAreaItemData[] itemDataArray, Vector2 restorePosition) {
-    _Build(itemDataArray, Game.runtimeData.viewPref_socialFriendListScroll);
+    _Build(itemDataArray, restorePosition);
     scrollArea.Refresh();
   }
 
