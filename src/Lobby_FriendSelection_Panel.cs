@@ -170,8 +170,9 @@ public class Lobby_FriendSelection_Panel : UIComponent {
 			});
 		}
 
-		// isBusy is not set here, so a second tap during the walk-out can start another walk-out.
+		// isBusy is set here, so a second tap during the walk-out is ignored.
 		if (button == nextButton) {
+			isBusy = true;
 			AudioManager.sfx.Play(SfxIds.UI_MATCH_MAKE);
 			WalkOut(() => {
 				var res = new List<Data.GameInvitation>();
