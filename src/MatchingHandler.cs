@@ -165,7 +165,7 @@ public class MatchingHandler : PhotonBase
 
     private void AdjustPoints()
     {
-        if (mode != Mode.WAIT_MATCH_RESPONSE)
+        if (mode != Mode.WAIT_MATCH_RESPONSE || PhotonNetwork.room == null)
         {
             return;
         }
