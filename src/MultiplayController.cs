@@ -136,6 +136,11 @@ public class MultiplayController : Photon.MonoBehaviour
         PhotonNetwork.OnEventCall += new PhotonNetwork.EventCallback(EventCallBackHandler);
     }
 
+    void OnDestroy()
+    {
+        PhotonNetwork.OnEventCall -= new PhotonNetwork.EventCallback(EventCallBackHandler);
+    }
+
     /// <summary>
     /// 连接服务器之后，可以使用这个属性来判断是否玩家改名完成，以决定是否可以玩游戏
     /// </summary>
@@ -294,12 +299,12 @@ public class MultiplayController : Photon.MonoBehaviour
     List<PhotonBase> GetHandlers()
     {
         List<PhotonBase> result = new List<PhotonBase>();
-        foreach (var handler in photonHandlers)
+        foreach (var handler in photonHandlers.ToList())
         {
             if (handler.Value == null)
             {
-                // Removing during foreach over a Dictionary throws InvalidOperationException, so
-                // any null entry here aborts the whole dispatch.
+                // Iterating over a copy lets a null entry be removed here without aborting the
+                // dispatch.
                 photonHandlers.Remove(handler.Key);
                 continue;
             }
