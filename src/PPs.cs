@@ -89,10 +89,11 @@ public class PPs
 
     public static void CleanAll()
     {
-        // Deletes every key, but only the user cache is reset; the base and transaction caches
-        // keep their old values until reloaded.
+        // Deletes every key and resets the user, base and transaction caches.
         UnityEngine.PlayerPrefs.DeleteAll();
         _userData = null;
+        _baseData = null;
+        _completedTransactions = null;
     }
 
     public static bool FirstPlayVideo {
