@@ -50,9 +50,9 @@ public class PlayerFaiyControl : iMono
 
     void FixedUpdate()
     {
-        // Remote AI players are skipped here, so only the local player or a locally simulated AI
+        // Remote human players are skipped here, so only the local player or a locally simulated AI
         // grants items.
-        if (!playerControl.player.isMe && playerControl.player.isAI)
+        if (!playerControl.player.isMe && !playerControl.player.isAI)
         {
             return;
         }
