@@ -251,13 +251,13 @@ public class RSProductionData : ScriptableObject
 	public void UpdateTranslationData(ApiJson.DatabaseApi.TranslationData translationJson)
 	{
 		// Replaces any existing entry so the Add below cannot throw.
-		if (this.translationDict.ContainsKey(translationJson.translationKey))
+		if (PPs.baseData.playerSetting_Language == LanguageId.EN && this.translationDict.ContainsKey(translationJson.translationKey))
 		{
 			this.translationDict.Remove(translationJson.translationKey);
 		}
 
 		// Only the English setting takes server text, and it stores the zh field; other languages
-		// lose the key after removal.
+		// keep their existing entry.
 		switch(PPs.baseData.playerSetting_Language)
 		{
 			case LanguageId.EN:
