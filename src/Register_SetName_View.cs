@@ -117,7 +117,9 @@ public class Register_SetName_View : View {
 			setNamePanel.OnButtonTap ( button );
 		}
 
-		navigationPanel.OnButtonTap ( button );
+		if ( navigationPanel != null ){
+			navigationPanel.OnButtonTap ( button );
+		}
 		base.OnButtonTap (button);
 	}
 }
