@@ -108,8 +108,8 @@ public class Result_RightPanel : UIComponent {
 
 	public void OnEmotionRecieved(int senderId, int emotionId){
 		for(int i = 0; i < resultOptions.Length; i++){
-			if(resultOptions[i] != null){
-				// Rows without a player would throw here because player is null.
+			if(resultOptions[i] != null && resultOptions[i].player != null){
+				// Rows without a player are skipped.
 				if(resultOptions[i].player.photonId == senderId){
 					resultOptions[i].PopUpEmotion(emotionId);
 				}
