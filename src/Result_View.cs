@@ -141,7 +141,7 @@ public class Result_View : DragView {
 		var room = PhotonNetwork.room;
 		var updateInfo = new ExitGames.Client.Photon.Hashtable();
 		updateInfo.Add("nextRoomCreated", true);
-		room.SetCustomProperties(updateInfo);
+		if(room != null) room.SetCustomProperties(updateInfo);
 		if(MultiplayController.isInRoom) PhotonNetwork.LeaveRoom();
 
 		// Blocks taps until matchmaking either succeeds, fails with the dialog dismissed, or the
