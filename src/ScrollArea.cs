@@ -77,7 +77,7 @@ public class ScrollArea : UIComponent {
             {
                 return false;
             }
-            return scrollY;
+            return lastContentPosition.y < 0f;
         }
     }
 
@@ -89,7 +89,7 @@ public class ScrollArea : UIComponent {
             {
                 return false;
             }
-            return scrollY;
+            return lastContentPosition.y > -maxHeight;
         }
     }
 
