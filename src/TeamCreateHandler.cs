@@ -28,6 +28,8 @@ public class TeamCreateHandler:PhotonBase
 
 	bool isCancel;
 
+	bool isLeavingToCreate;
+
 	public TeamCreateHandler (List<GameInvitation> invitations, Action onCreateRoomComplete, Action onCreateRoomFail, string defaultRoomName = ""){
 		this.invitations = invitations;
 		this.onCreateRoomComplete = onCreateRoomComplete;
@@ -85,6 +87,7 @@ public class TeamCreateHandler:PhotonBase
 			if (MultiplayController.isPlayerNameReady) {
 				if (MultiplayController.isInRoom) {
 					//当处于房间里面的时候，先退出房间
+					isLeavingToCreate = true;
 					PhotonNetwork.LeaveRoom ();
 					Common.RunDelayAction (() => {
 						Create ();
@@ -166,6 +169,11 @@ public class TeamCreateHandler:PhotonBase
 			break;
 		// JoinCancelAndQuit sets isCancel first, so the delayed Create below returns immediately.
 		case RoomStatus.LEFT:
+			if (isLeavingToCreate) {
+				// Create scheduled its own retry after leaving.
+				isLeavingToCreate = false;
+				break;
+			}
 			//试图ROOM创建过程中途退出ROOM，此时要报错
 			JoinCancelAndQuit ();
 			//继续尝试创建房间其他情况下，主动出去之后重新再创建一个房间
