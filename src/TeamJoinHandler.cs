@@ -16,6 +16,8 @@ public class TeamJoinHandler:PhotonBase
 
 	bool isCancel;
 
+	bool isLeavingForJoin;
+
 	Action onJoinedRoom;
 
 
@@ -109,6 +111,7 @@ public class TeamJoinHandler:PhotonBase
 			if (MultiplayController.isPlayerNameReady) {
 				if (MultiplayController.isInRoom) {
 					//当处于房间里面的时候，先退出房间
+					isLeavingForJoin = true;
 					PhotonNetwork.LeaveRoom ();
 					Common.RunDelayAction (() => {
 						JoinRoom ();
@@ -164,9 +167,13 @@ public class TeamJoinHandler:PhotonBase
 				return;
 			}
 				
-		// Leaving any room, including the one left inside JoinRoom, ends the join with a network
+		// Leaving a room, other than the one left inside JoinRoom, ends the join with a network
 		// error.
 		case RoomStatus.LEFT:
+			if (isLeavingForJoin) {
+				isLeavingForJoin = false;
+				break;
+			}
 			//试图ROOM创建过程中途退出ROOM，此时要报错
 			JoinCancelAndQuit (FailType.NETWORK_ERROR);
 			break;
