@@ -133,8 +133,8 @@ public class UserDetailDialog_ACHV : UIComponent
     
     // labels[2] sits at y = -150 and labels[3] at -390, each showing the empty message for the
     // list its text is tested against here.
-    labels[2].SetText(specialAchievementListDatas.Count > 0 ? string.Empty : "@ui.achievement.list.empty").Commit();
-    labels[3].SetText(basicAchievementListDatas.Count > 0 ? string.Empty : "@ui.achievement.list.empty").Commit();
+    labels[2].SetText(basicAchievementListDatas.Count > 0 ? string.Empty : "@ui.achievement.list.empty").Commit();
+    labels[3].SetText(specialAchievementListDatas.Count > 0 ? string.Empty : "@ui.achievement.list.empty").Commit();
   }
   
   public void OnBasicAchievementTapped (int i, ListAreaItemData d, ListAreaItemObject o) 
