@@ -40,7 +40,7 @@ public class WordPhase
         //"길어진나를" => "길" "어" "진" "나" "를"
         for (int i = 0; i < _charArray.Count(); i++)
         {
-            if (_charArray[i] == '<')
+            if (_charArray[i] == '<' && Array.IndexOf(_charArray, '>', i) >= 0)
             {
                 for (; _charArray[i] != '>'; i++) { }
             }
