@@ -93,6 +93,11 @@ public class Debugger : MonoBehaviour {
 		lowPassValue = Input.acceleration;
 	}
 	
+	void OnDestroy ()
+	{
+		Application.logMessageReceivedThreaded -= LogActivity;
+	}
+	
 	void Update ()
 	{
 		acceleration = Input.acceleration;
