@@ -23,6 +23,8 @@ namespace GameTests
 		/// <summary>The API server stand-in, whose clock and season end a test may move.</summary>
 		public static StandIn.ApiServer Server { get { return server; } }
 		static int users;
+		/// <summary>The real milliseconds RunUntil waits after each frame: more makes a slower device.</summary>
+		public static int FrameMs = 1;
 
 		/// <summary>The folder with Game.csproj above the test binaries, or (built elsewhere) above this source file.</summary>
 		static string FindRepo([CallerFilePath] string source = "")
@@ -45,6 +47,7 @@ namespace GameTests
 				server = new StandIn.ApiServer(Port, Path.Combine(Repo, "Resources"));
 			}
 			Host.Reset();
+			FrameMs = 1;
 			Host.ResourcesRoot = Path.Combine(Repo, "Resources");
 			Host.PlayerPrefsPath = null;
 			foreach (string name in new[] { "_userData", "_baseData", "_completedTransactions" })
@@ -70,7 +73,7 @@ namespace GameTests
 			{
 				if (done()) return;
 				Host.RunFrame();
-				Thread.Sleep(1);  // lets the stand-in's HTTP replies arrive within few frames
+				Thread.Sleep(FrameMs);  // lets the stand-in's HTTP replies arrive within few frames
 			}
 			if (!done()) Assert.Fail("Not reached after " + maxFrames + " frames: " + what);
 		}

@@ -401,9 +401,9 @@ namespace GameTests
 		/// <summary>
 		/// The host's start search (TEAMMATCH's status button) with the friend in the room opens the room to the search
 		/// (public, C0/C4, its invitations kept) and leads to the race of the two and AI racers, up to its start; the
-		/// friend's client publishes its profile and loads.
+		/// friend's client publishes its profile and loads, after that many frames of a slow device when given.
 		/// </summary>
-		static (Data.Match match, Room room, PhotonPlayer friend, int guest) FriendRace()
+		static (Data.Match match, Room room, PhotonPlayer friend, int guest) FriendRace(int slowLoadingFrames = 0)
 		{
 			StartToHome();
 			var (host, guest, profile) = HostFriendMatch();
@@ -422,9 +422,24 @@ namespace GameTests
 			var match = Data.Match.GetCurrentMatch();
 			Assert.Equal(new[] { host, guest.key }, match.players.Where(p => !p.isAI).Select(p => p.searchKey));
 			Assert.Equal(4, match.players.Count);
+			if (slowLoadingFrames > 0)
+			{
+				FrameMs = 40;  // the race's loading timeout counts real time
+				int frames = 0;
+				RunUntil(() => ++frames > slowLoadingFrames, "the friend's slow loading");
+			}
 			friend.SetCustomProperties(new Hashtable { { PlayerPropertyType.LOADING_PROGRESS.ToString(), 100 } });
 			RunUntil(() => match.isRaceStarted, "the countdown's end", 3000);
 			return (match, PhotonNetwork.room, friend, guest.key);
+		}
+
+		/// <summary>A slow device's loading and countdown end over 30 seconds after the race view came: the race starts in the room.</summary>
+		[Fact]
+		public void AFriendRaceThatLoadsSlowlyStartsAfterItsCountdown()
+		{
+			using var h = new Harness();
+			var (match, room, _, _) = FriendRace(slowLoadingFrames: 300);
+			Assert.True(match.isRaceStarted && PhotonNetwork.inRoom);
 		}
 
 		/// <summary>The friend's client runs past the finish as it reports it; RESULT's again button re-creates the room under its next name, inviting the friend again.</summary>
