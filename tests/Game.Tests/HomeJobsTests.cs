@@ -52,6 +52,21 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void ANewsPageThatFailsToLoadLeavesTheMusicOn()
+		{
+			using var h = new Harness();
+			Server.db["all"]["config"]["newsUrl"] = "https://news.example/";
+			StartToHome();
+			Server.db["all"]["config"]["newsUrl"] = "";
+			var home = View<Home_View>();
+			RunUntil(() => !Get<bool>(home, "isBusy"), "HOME ready");
+			Tap(Get<GrowButton>(Get<Home_AnnouncementPanel>(home, "announcementPanel"), "moreButton"));
+			Assert.NotNull(Game.GetActivity().uniWebView);  // the page opened
+			Frames(2);
+			Assert.All(Get<AudioSource[]>(AudioManager.bgm, "audioSources"), source => Assert.False(source.mute));
+		}
+
+		[Fact]
 		public void SettingsTogglesAreSavedAndALanguageChangeRestartsTheGameInThatLanguage()
 		{
 			using var h = new Harness();
