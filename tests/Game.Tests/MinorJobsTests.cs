@@ -70,6 +70,8 @@ namespace GameTests
 		{
 			using var h = new Harness();
 			StartToHome();
+			Open(ViewIndex.SETTING);
+			Tap(Get<Setting_Panel>(View<Setting_View>(), "mainPanel").musicButton);
 			Host.Shake(shake);
 			foreach (string button in new[] { "headerCommandsButton", "Delete PP", "headerCommandsButton", "Restart Game" })
 			{
@@ -78,6 +80,7 @@ namespace GameTests
 			}
 			RunUntil(() => StartTests.Landing()?.guestButton.gameObject.activeInHierarchy == true, "the landing's guest button");
 			Assert.False(new Data.AccountData().haveLoginData);
+			Assert.True(PPs.baseData.playerSetting_IsMusicOn);  // the settings went too
 		}
 	}
 }
