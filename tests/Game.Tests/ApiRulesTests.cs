@@ -1,4 +1,4 @@
-// Rules every API call of J6-J29 rests on: the request signature the server checks, a refused session, and a price the
+// Rules every API call rests on: the request signature the server checks, a refused session, and a price the
 // server can't take.
 using UnityEngine;
 using Xunit;

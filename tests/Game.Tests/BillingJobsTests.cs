@@ -1,4 +1,4 @@
-// J15 (buy diamonds through Google Play billing; an unconsumed purchase is claimed when the shop opens).
+// Buying diamonds through Google Play billing; an unconsumed purchase is claimed when the shop opens.
 using System.Linq;
 using System.Reflection;
 using Xunit;

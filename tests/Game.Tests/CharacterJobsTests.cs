@@ -1,4 +1,4 @@
-// J7 (upgrade / unlock a character), J8 (switch the active character), J10 (spend talent points).
+// Upgrading or unlocking a character, switching the active character, spending talent points.
 using System.Linq;
 using Xunit;
 using static GameTests.Harness;

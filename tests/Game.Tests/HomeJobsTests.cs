@@ -1,4 +1,4 @@
-// J6 (the daily home flow) and J29 (settings).
+// The daily home flow and the settings.
 using UnityEngine;
 using Xunit;
 using static GameTests.Harness;

@@ -1,4 +1,4 @@
-// J3 (log in with Facebook from the landing screen) and J35 (the tutorial, through its race, the feature views and the fairy draw).
+// Logging in with Facebook from the landing screen, and the tutorial (through its race, the feature views and the fairy draw).
 using System;
 using System.Collections.Generic;
 using System.Linq;

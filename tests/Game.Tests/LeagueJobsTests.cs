@@ -1,4 +1,4 @@
-// J27 (the league ladder; a row opens the player's profile, J18).
+// The league ladder; a row opens the player's profile.
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;

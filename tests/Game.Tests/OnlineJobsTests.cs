@@ -1,6 +1,6 @@
-// J30 (public match: Photon connection, random join or a room of its own, the race to the results), J31 (friend match:
-// a private room with invitations that the invited friend sees and accepts, its race and the next room), J33 (the
-// race), J34 (the results' buttons). One process has one Photon client: another player's client is an actor made on
+// The public match (Photon connection, random join or a room of its own, the race to the results), the friend match
+// (a private room with invitations that the invited friend sees and accepts, its race and the next room), the race
+// and the results' buttons. One process has one Photon client: another player's client is an actor made on
 // the in-process server, and what that client would publish or raise is done for it.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// J25 (rename), J26 (redeem a code / history), J28 (claim an achievement).
+// Renaming, redeeming a code and its history, claiming an achievement.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

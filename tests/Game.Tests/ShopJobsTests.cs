@@ -1,5 +1,5 @@
-// J9 (buy and wear an outlook), J11 (upgrade an item / reforge), J12 (draw a fairy), J13 (buy eggs),
-// J14 (companion fairy), J16 (buy coins with diamonds).
+// Buying and wearing an outlook, upgrading or reforging an item, drawing a fairy, buying eggs, the companion fairy,
+// buying coins with diamonds.
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;

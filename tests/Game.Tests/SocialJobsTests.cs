@@ -1,5 +1,5 @@
-// J18 (find a player, view the profile), J19-J21 (friend requests, unfriend), J22 (friend list), J23-J24 (Facebook link
-// and friends), J32 (report).
+// Finding a player and viewing the profile, friend requests, unfriending, the friend list, the Facebook link and
+// friends, reporting a player.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 9, the start: the guest button, the register screens (first character, name, empty invitation code) and the
+// The start: the guest button, the register screens (first character, name, empty invitation code) and the
 // login to HOME, driven as a player taps and types; another player's UID as invitation code; a refused name; a second
 // start with the same prefs file, which also connects to Photon.
 using System;
