@@ -126,7 +126,7 @@ public class GamePlayHandler : PhotonBase
 
     public void PingLoadingComplete()
     {
-        RpcSend(PackageType.LOADING, ((int)100).ToString(), false);
+        RpcSend(PackageType.LOADING, 100.ToString(), false);
     }
 
     public override void OnPackageReceived(PhotonPlayer sender, PackageType packageType, string message)
