@@ -177,14 +177,19 @@ public class Activity : iMono
             }
         };
 
-        // Returning true lets the view close. Music state is restored from the player setting,
-        // undoing the mute applied when the page opened.
-        this.uniWebView.OnWebViewShouldClose += delegate(UniWebView webView) {
+        // Music state is restored from the player setting, undoing the mute applied when the page
+        // opened.
+        Action onClosed = delegate {
             AudioManager.UpdateBGMStats();
             if(onClose != null)
             {
                 onClose();
             }
+        };
+
+        // Returning true lets the view close.
+        this.uniWebView.OnWebViewShouldClose += delegate(UniWebView webView) {
+            onClosed();
             
             return true;
         };
@@ -201,11 +206,7 @@ public class Activity : iMono
                 {
                     GameObject.DestroyObject(uniWebView.gameObject);
                 }
-                AudioManager.UpdateBGMStats();
-                if(onClose != null)
-                {
-                    onClose();
-                }
+                onClosed();
             }
         };
 
