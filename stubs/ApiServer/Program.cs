@@ -631,12 +631,12 @@ public class ApiServer
 
 	int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + clockOffset; }
 
-	// A character id as the API sends it (1-4), from a number or a CharacterId name; a value read from the Resources data
-	// is a CharacterId (name or enum value).
+	// A character id as the API sends it (1-4), a number; a value read from the Resources data is a CharacterId (name or
+	// enum value).
 	static int CharId(object value, bool isEnum = false)
 	{
 		string text = value?.ToString() ?? "";
-		return !isEnum && int.TryParse(text, out int id) ? id : Enum.TryParse(text, out CharacterId c) ? CharacterEnum2CharacterId(c) : 0;
+		return isEnum ? (Enum.TryParse(text, out CharacterId c) ? CharacterEnum2CharacterId(c) : 0) : int.TryParse(text, out int id) ? id : 0;
 	}
 
 	static int Key(Account a) { return N(a.user["searchKey"]); }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace API.User
 {
     /// <summary>
-    /// Unlocks a character. The converted numeric id is kept for the analytics event.
+    /// Unlocks a character. The converted numeric id is sent, and kept for the analytics event.
     /// </summary>
     public class CharacterUnlock : APIBase
     {
@@ -16,7 +16,7 @@ namespace API.User
         {
             this.onSuccess = onSuccess;
             this.characterId = Common.CharacterEnum2CharacterId(characterId);
-            AddParam("characterId", characterId);
+            AddParam("characterId", this.characterId);
         }
 
         protected override string GetApiPath() => "/user/character/unlock";
