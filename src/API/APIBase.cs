@@ -128,7 +128,7 @@ namespace API
 			DialogController.Show(settings);
 		}
 		
-		private void JSONFail(string text)
+		protected void JSONFail(string text)
 		{
 			DialogSetting settings = new DialogSetting();
 			settings.SetTitle("@error.json.title");

@@ -1,6 +1,6 @@
 // The start: the guest button, the register screens (first character, name, empty invitation code) and the
 // login to HOME, driven as a player taps and types; another player's UID as invitation code; a refused name; a second
-// start with the same prefs file, which also connects to Photon.
+// start with the same prefs file, which also connects to Photon; a data reply the start can't read.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -152,6 +152,20 @@ namespace GameTests
 			Boot(null);
 			Register("Taken", () => Harness.Dialog()?.dialogSetting.title == "@error.register.invalidName.title");
 			Play(() => At(ViewIndex.REGISTER_SETNAME), "back to the name", () => DialogButton("@button.ok"));
+		}
+
+		[Fact]
+		public void AStartWhoseDataReplyCannotBeReadGivesTheJsonErrorDialog()
+		{
+			using var h = new Harness();
+			var bonuses = Server.db["all"]["loginBonus"];
+			Server.db["all"]["loginBonus"] = new System.Text.Json.Nodes.JsonObject();  // an object where a list belongs
+			try
+			{
+				Boot(null);
+				RunUntil(() => Harness.Dialog()?.dialogSetting.title == "@error.json.title", "the JSON error dialog at the start");
+			}
+			finally { Server.db["all"]["loginBonus"] = bonuses; }
 		}
 	}
 }

@@ -42,7 +42,8 @@ namespace API.Database
 
         protected override void OnAPICallback(string apiResult)
         {
-            // Any parse or setup failure is logged and swallowed, so onSuccess is not called.
+            // Any parse or setup failure is logged and shown as the JSON error dialog, so onSuccess is
+            // not called.
             try
             {
                 ApiResult _result = new ApiResult(apiResult);
@@ -82,6 +83,7 @@ namespace API.Database
             catch(Exception e)
             {
                 UnityEngine.Debug.LogError(e);
+                JSONFail(apiResult);
             }
         }
 
