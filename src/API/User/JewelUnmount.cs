@@ -35,6 +35,7 @@ namespace API.User
             }
             else {
                 Game.runtimeData.user.apiJewelsDict.Remove( userJewel.jewelUid );
+                Game.runtimeData.user.userJewelsDict.Remove( userJewel.jewelUid );
             }
 
             // gemsAdd is applied as reported, and it defaults to 0 when missing.
