@@ -148,7 +148,7 @@ public class PlayerControl : iMono
 		{
 			return;
 		}
-		if (match.me.characterData.canUseSkill)
+		if (player.characterData.canUseSkill)
 		{
 			itemControl.RpcPlayerUseSkill(player);
 		}
