@@ -22,11 +22,7 @@ public class CharacterStatsBonus
 		ONHIT_TAGET_SPEED_ADD					= 1104,
 
 		ONHIT_SELF_SLOW_ONLY_2ITEMS				= 1151,
-		/// <summary>
-		/// Shares value 1151 with the entry above, so both names are the same value and switch
-		/// cases cannot tell them apart.
-		/// </summary>
-		ONHIT_SELF_SLOW_ONLY_ALL				= 1151,
+		ONHIT_SELF_SLOW_ONLY_ALL				= 1152,
 
 		DRAW_ITEM_WHEN_DIVE						= 1201,
 		DRAW_ITEM_WHEN_USE_SKILL				= 1202,
