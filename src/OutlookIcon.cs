@@ -129,10 +129,10 @@ public class OutlookIcon : Button
         SetupSpecial();
 
         // Status is reset to NORMAL after the Setup steps, because a pooled icon may still carry
-        // the status of its last use.
-        this.alpha = 1f;
+        // the status of its last use; alpha then applies the NORMAL tint.
         this.isSelected = false;
         this.status = Status.NORMAL;
+        this.alpha = 1f;
         // Applied again after alpha and status have been set up.
         this.drawOrder = drawOrder;
     }
